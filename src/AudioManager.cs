@@ -48,6 +48,7 @@ public class AudioManager : MonoBehaviour
     public AudioClip[] enemyGhostForestDead;
     public AudioClip[] enemyShovelEyeDead;
     public AudioClip[] enemyMushRoomDead;
+    public AudioClip[] enemyMachineOfDeathDead;
     public AudioClip[] metal;
     public AudioClip[] enemyLaugh;
     public AudioClip[] effectSpawn;
@@ -179,6 +180,9 @@ public class AudioManager : MonoBehaviour
     }
     public void EnemyMushRoomDead() {
         RandomizeSfx(enemyMushRoomDead, 0.2f);
+    }
+    public void EnemyMachineOfDeathDead() {
+        RandomizeSfx(enemyMachineOfDeathDead, 0.2f);
     }
     public void Metal() {
         RandomizeSfx(metal, 0.15f);

@@ -19,4 +19,11 @@ public class Destroy : MonoBehaviour {
 	{
         Destroy(gameObject);
 	}
+
+	/// <summary>
+	/// Drops the scheduled destruction, so the object stays until something else removes it.
+	/// </summary>
+	public void CancelInvokeDestroy() {
+        CancelInvoke("DestroyMe");
+	}
 }

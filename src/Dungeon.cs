@@ -20,6 +20,36 @@ public class Dungeon : MonoBehaviour {
 
 	private Vector2 scrollOffset = new Vector2(0, 0);
 
+    /// <summary>
+    /// The wings are DungeonWing components on the dungeon object (its children must all be rooms).
+    /// Each active wing widens the bounds to at least its SetWidth/SetHeight plus its AddWidth/AddHeight,
+    /// then gets a first room on row 0, column = its index, that its path grows north from.
+    /// </summary>
+    void Start() {
+        if (!GenerateOnStart) {
+            return;
+        }
+        if (RandomizeSeed) {
+            Seed = Random.Range(0, int.MaxValue);
+        }
+        Random.InitState(Seed);
+        DungeonWing[] wings = gameObject.GetComponentsInChildren<DungeonWing>();
+        foreach (DungeonWing wing in wings) {
+            if (wing.Active) {
+                MaxWidth = System.Math.Max(MaxWidth, wing.SetWidth) + wing.AddWidth;
+                MaxHeight = System.Math.Max(MaxHeight, wing.SetHeight) + wing.AddHeight;
+            }
+        }
+        for (int i = 0; i < wings.Length; i++) {
+            if (wings[i].Active) {
+                DungeonRoom firstRoom = Instantiate(BaseRoom);
+                firstRoom.Initialize(this, 0, wings[i], i, 0);
+                Extents.Update(i, 0);
+                GeneratePath(firstRoom, wings[i]);
+            }
+        }
+    }
+
 	public Vector2 DirectionToVector2(MapWaveDirection direction) {
         switch (direction) {
             case MapWaveDirection.Any:

@@ -56,7 +56,7 @@ public abstract class Enemy : Photon.MonoBehaviour
 	/// Every check below is independent, so one contact can match more than one branch. The
 	/// explosion branch has no isDead guard, so a dead enemy can still be hit by an explosion.
 	/// </summary>
-	private void OnTriggerEnter2D(Collider2D coll)
+	protected virtual void OnTriggerEnter2D(Collider2D coll)
 	{
 		if (coll.gameObject.CompareTag("Bullet") && !this.isDead)
 		{
@@ -179,7 +179,7 @@ public abstract class Enemy : Photon.MonoBehaviour
 	/// as long as the two touch. Melee weapons here are destroyed, unlike on entry, which keeps
 	/// them from hitting again every frame.
 	/// </summary>
-	private void OnTriggerStay2D(Collider2D coll)
+	protected virtual void OnTriggerStay2D(Collider2D coll)
 	{
 		if (coll.gameObject.CompareTag("Bullet") && !this.isDead)
 		{

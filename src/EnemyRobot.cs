@@ -45,7 +45,7 @@ public class EnemyRobot : Enemy
 
     public GameObject enemyCollider;
 
-    public EnemyRobotMachineGun enemyRobotMachineGun01;
+    public EnemyVertebralSkullWeapon enemyRobotMachineGun01;
 
     /// <summary>
     /// The first burst cannot fire until 10 seconds have passed; after each check the wait is

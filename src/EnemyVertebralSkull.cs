@@ -71,7 +71,7 @@ public class EnemyVertebralSkull : Enemy {
 
 	public void InstantiatePointLight() {	 
 		GameObject pointLight = Instantiate(Resources.Load ("MSEnemyGhostHumanPointLightFollow"), transform.position, Quaternion.identity) as GameObject;
-		pointLight.GetComponent<PointLightFollow> ().objectToFollow = this.gameObject;
+		pointLight.GetComponent<FollowGO> ().objectToFollow = this.gameObject;
 	}
 
 	void Update () {

@@ -181,8 +181,8 @@ public class GameModeAdventure : GameModeBase
         Invoke("EffectSpawnSFXImpact", 0.25f);
 
         GameObject effect = (GameObject)Instantiate(Resources.Load("EffectSpawnTwo"), new Vector2(pos.x, pos.y + 0.2f), Quaternion.identity);
-        // The prefab must have a DestroyGO component, or this throws.
-        effect.GetComponent<DestroyGO>().CancelInvokeDestroy();
+        // The prefab must have a Destroy component, or this throws.
+        effect.GetComponent<Destroy>().CancelInvokeDestroy();
         effect.transform.localScale += new Vector3(-0.2f, 0, 0);
 
         CameraFollow.Instance.ShakeSpawn();

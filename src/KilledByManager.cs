@@ -39,6 +39,7 @@ public class KilledByManager : MonoBehaviour {
         HSDungeoneer,
         HSPig,
         HSChicken,
+        MSMachineOfDeath,
     }
 
     /// <summary>
@@ -79,6 +80,7 @@ public class KilledByManager : MonoBehaviour {
     public Sprite GBMiniDragon;
     public Sprite HSExplosion;
     public Sprite HSDungeoneer;
+    public Sprite MSEnemyMachineOfDeath;
 
     /// <summary>
     /// The first instance becomes Instance. Any later instance destroys its own GameObject, so only
@@ -177,6 +179,9 @@ public class KilledByManager : MonoBehaviour {
             case KilledBy.HSDungeoneer:
                 currentSprite = HSDungeoneer;
                 break;            
+            case KilledBy.MSMachineOfDeath:
+                currentSprite = MSEnemyMachineOfDeath;
+                break;
         }
         return currentSprite;
     }

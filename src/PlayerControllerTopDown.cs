@@ -702,7 +702,7 @@ public class PlayerControllerTopDown : PlayerController
     {
         GameObject pointLightFollow = (GameObject)Instantiate(Resources.Load("GeneralPointLightFollow"), transform.position, Quaternion.identity);
         DontDestroyOnLoad(pointLightFollow);
-        pointLightFollow.GetComponent<PointLightFollow>().objectToFollow = gameObject;
+        pointLightFollow.GetComponent<FollowGO>().objectToFollow = gameObject;
     }
 
 
@@ -791,7 +791,7 @@ public class PlayerControllerTopDown : PlayerController
         }
     }
 
-    public override void SetTeam(PlayerController.Team team)
+    public override void SetTeam(Team team)
     {
         this.m_Team = team;
     }

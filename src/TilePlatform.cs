@@ -145,7 +145,7 @@ public class TilePlatform : MonoBehaviour
         // The prefab must exist under that name in a Resources folder. Otherwise the cast gives
         // null and the next line throws.
         GameObject newGameObject = Instantiate(Resources.Load("GeneralExplosionParticleSystem"), transform.position, Quaternion.identity) as GameObject;
-        newGameObject.GetComponent<ParticleSortLayer>().sortingLayerName = "PlayerBehind";
+        newGameObject.GetComponent<RendererSortLayer>().sortingLayerName = "PlayerBehind";
         CameraFollow.Instance.ShakeCameraExplosion();
         Destroy(gameObject);
     }

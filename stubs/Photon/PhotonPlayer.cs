@@ -1,0 +1,22 @@
+// Stand-in for PUN classic's PhotonPlayer (global namespace); plain C#, no network.
+
+/// <summary>
+/// A client in the room.
+/// </summary>
+public class PhotonPlayer
+{
+    private readonly bool local;
+
+    public PhotonPlayer(bool isLocal, string name)
+    {
+        local = isLocal;
+        this.name = name;
+    }
+
+    public bool isLocal
+    {
+        get { return local; }
+    }
+
+    public string name { get; set; }
+}

@@ -1,0 +1,23 @@
+// Stand-in for Unity's Cursor and CursorLockMode (UnityEngine); plain C#, no engine. Keeps what was set.
+namespace UnityEngine
+{
+    public enum CursorLockMode
+    {
+        None,
+        Locked,
+        Confined
+    }
+
+    public static class Cursor
+    {
+        public static CursorLockMode lockState { get; set; }
+
+        public static bool visible { get; set; } = true;
+
+        internal static void Reset()
+        {
+            lockState = CursorLockMode.None;
+            visible = true;
+        }
+    }
+}

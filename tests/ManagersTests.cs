@@ -1,0 +1,291 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game's managers and game-flow types, driven as a scene drives them.
+/// </summary>
+public class ManagersTests
+{
+    // A fresh world whose PlayerPrefs file lives in a folder of its own.
+    private static void NewWorld()
+    {
+        Engine.Reset();
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ManagersTests-" + System.Guid.NewGuid().ToString("N"));
+    }
+
+    private static T Add<T>(string name) where T : Component
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    private static Sprite SpriteOf(string prefab)
+    {
+        return ((GameObject)Resources.Load(prefab)).GetComponent<SpriteRenderer>().sprite;
+    }
+
+    private static GameObject Spawn(string prefab, Vector3 position)
+    {
+        return (GameObject)Object.Instantiate(Resources.Load(prefab), position, Quaternion.identity);
+    }
+
+    // The persistent managers, the camera rig and the limits of an MS adventure level.
+    private static void AdventureLevel()
+    {
+        PhotonNetwork.offlineMode = true;
+        ServerOptions.CreateRoom("Room", "MSSceneLevelAdventure1_1:Adventure");
+        Spawn("GameManager", Vector3.zero);
+        Spawn("AudioManager", Vector3.zero);
+        Spawn("TrashMan", Vector3.zero);
+        Add<SettingsManager>("SettingsManager");
+        Add<PickupItemManager>("PickupItemManager");
+        Camera camera = Add<Camera>("Main Camera");
+        camera.tag = "MainCamera";
+        CameraFollow follow = Add<CameraFollow>("CameraFollow");
+        follow.gameCamera = camera;
+        follow.liquidCamera = Add<Camera>("LiquidCamera");
+        Limits limits = Add<Limits>("Limits");
+        limits.clampEnemyMinPosX = -50;
+        limits.clampEnemyMaxPosX = 50;
+        limits.clampEnemyMinPosY = -50;
+        limits.clampEnemyMaxPosY = 50;
+    }
+
+    [Fact]
+    public void AdventureRoundEndsWhenTheLastEnemyDiesAndTheNextLevelPickupAppearsWhereItDied()
+    {
+        NewWorld();
+        AdventureLevel();
+        Add<GameModeAdventure>("GameModeAdventure");
+        GameObject first = Spawn("MSEnemyMachineOfDeath", new Vector3(3, 2, 0));
+        GameObject last = Spawn("MSEnemyMachineOfDeath", new Vector3(-4, 5, 0));
+        Engine.Run(1f);
+        Assert.Equal(2, GameManager.Instance.enemiesLive);
+
+        first.GetComponent<EnemyHealth>().Damage(8);
+        Engine.Run(2f);
+        Assert.Equal(1, GameManager.Instance.enemiesLive);
+        Assert.Null(GameObject.Find("HSPickupNextLevel(Clone)"));
+
+        last.GetComponent<EnemyHealth>().Damage(8);
+        Engine.Run(1.5f);
+
+        Assert.Equal(0, GameManager.Instance.enemiesLive);
+        GameObject pickup = GameObject.Find("HSPickupNextLevel(Clone)");
+        Assert.NotNull(pickup);
+        Assert.Equal(last.transform.position, pickup.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void MachineOfDeathPlaysItsOwnDeathSound()
+    {
+        NewWorld();
+        AdventureLevel();
+        EnemyMachineOfDeath enemy = Spawn("MSEnemyMachineOfDeath", Vector3.zero).GetComponent<EnemyMachineOfDeath>();
+        Engine.Frame();
+
+        enemy.Dead();
+
+        AudioSource sound = AudioManager.Instance.soundSource;
+        Assert.Equal("enemyMachineOfDeathDead", sound.oneShotsPlayed[sound.oneShotsPlayed.Count - 1].name);
+    }
+
+    [Fact]
+    public void OnlyTheGameModeOfTheRoomRuns()
+    {
+        NewWorld();
+        PhotonNetwork.offlineMode = true;
+        ServerOptions.CreateRoom("Room", "LevelSurvival1_1:Survival;MSSceneLevelAdventure1_1:Adventure");
+        Add<GameManager>("GameManager");
+        GameModeAdventure adventure = Add<GameModeAdventure>("GameModeAdventure");
+        GameModeSurvival survival = Add<GameModeSurvival>("GameModeSurvival");
+
+        Engine.Run(2f);
+
+        Assert.Same(survival, GameModeManager.CurrentGameMode);
+        // No enemies: the adventure round would be over, but adventure is not the room's mode.
+        Assert.True(adventure.IsRoundFinished());
+        Assert.Null(GameObject.Find("HSPickupNextLevel(Clone)"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TimerCountsOnlyWhileNotPaused()
+    {
+        NewWorld();
+        Timer timer = Add<Timer>("Timer");
+        Engine.Run(1f);
+        Assert.Equal(0f, timer.GetPlayedTime());
+
+        timer.UnPause();
+        Engine.Run(61.5f);
+        timer.Pause();
+        Engine.Run(1f);
+
+        Assert.Equal(61.5f, timer.GetPlayedTime(), 2);
+        Assert.Equal("00", timer.GetStringHours());
+        Assert.Equal("01", timer.GetStringMinutes());
+        Assert.Equal("01", timer.GetStringSeconds());
+    }
+
+    [Fact]
+    public void MapQueueOfTheRoomGivesTheNextMapAndWraps()
+    {
+        NewWorld();
+        PhotonNetwork.offlineMode = true;
+        ServerOptions.CreateRoom("Room", "MSSceneLevelAdventure1_1:Adventure;LevelSurvival1_1:Survival;LevelModeUpWell1_1:UpWell");
+        ExitGames.Client.Photon.Hashtable room = PhotonNetwork.room.customProperties;
+        Assert.Equal("MSSceneLevelAdventure1_1", room["C0"]);
+        Assert.Equal((int)GameMode.Adventure, room["C1"]);
+        Assert.Equal(3, MapQueue.GetCurrentMapQueueLength());
+
+        MapQueueEntry next = MapQueue.GetNextMap();
+        Assert.Equal("LevelSurvival1_1", next.Name);
+        Assert.Equal(GameMode.Survival, next.Mode);
+
+        room["MI"] = 2;
+        Assert.Equal("MSSceneLevelAdventure1_1", MapQueue.GetNextMap().Name);
+    }
+
+    [Fact]
+    public void EnemyIsVisibleWhileItsRendererIsInTheMainCamerasView()
+    {
+        NewWorld();
+        Camera camera = Add<Camera>("Main Camera");
+        camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0, 0, -10);
+        SpriteRenderer enemy = Add<SpriteRenderer>("Enemy");
+
+        enemy.transform.position = new Vector3(8, 4, 0);
+        Assert.True(enemy.IsVisibleFrom(Camera.main));
+
+        enemy.transform.position = new Vector3(12, 0, 0);
+        Assert.False(enemy.IsVisibleFrom(Camera.main));
+    }
+
+    [Fact]
+    public void ExplodedMapBorderTileBecomesOpenGround()
+    {
+        NewWorld();
+        Sprite exploded = SpriteOf("MSExplosionHole");
+        Sprite explodedBorder = SpriteOf("MSExplosion");
+        MapGeneratorCave cave = Add<MapGeneratorCave>("MapGeneratorCave");
+        MapBorder lower = AddTile(cave, 0, 0, exploded, explodedBorder);
+        MapBorder upper = AddTile(cave, 0, 1, exploded, explodedBorder);
+
+        lower.DestroyMapBorder();
+
+        Assert.False(lower.GetComponent<BoxCollider2D>().enabled);
+        Assert.False(lower.canBeDestroyed);
+        Assert.Same(explodedBorder, lower.GetComponent<SpriteRenderer>().sprite);
+        Assert.True(upper.GetComponent<BoxCollider2D>().enabled);
+
+        upper.DestroyMapBorder();
+
+        Assert.Same(exploded, upper.GetComponent<SpriteRenderer>().sprite);
+        Assert.Same(exploded, lower.GetComponent<SpriteRenderer>().sprite);
+    }
+
+    private static MapBorder AddTile(MapGenerator generator, int x, int y, Sprite exploded, Sprite explodedBorder)
+    {
+        GameObject tileGO = new GameObject("Tile" + x + "_" + y);
+        tileGO.transform.parent = generator.transform;
+        tileGO.transform.position = new Vector3(x, y, 0);
+        tileGO.AddComponent<SpriteRenderer>();
+        tileGO.AddComponent<BoxCollider2D>();
+        MapBorder tile = tileGO.AddComponent<MapBorder>();
+        tile.indexX = x;
+        tile.indexY = y;
+        tile.canBeDestroyed = true;
+        tile.spriteGroundExploded = exploded;
+        tile.spriteGroundExplodedBorder = explodedBorder;
+        return tile;
+    }
+
+    [Fact]
+    public void FlashedSpriteBlinksAndIsLeftVisible()
+    {
+        NewWorld();
+        Add<FlashingObject>("FlashingObject");
+        SpriteRenderer sprite = Add<SpriteRenderer>("Enemy");
+
+        FlashingObject.Instance.MakeObjectFlashSprite(sprite, 6, 0.025f, 0);
+        Engine.Frame();
+        Assert.False(sprite.enabled);
+
+        Engine.Run(1f);
+        Assert.True(sprite.enabled);
+    }
+
+    [Fact]
+    public void PlayTimeAddsUpAcrossRunsAndThreeHoursUnlockTheMods()
+    {
+        NewWorld();
+        string saves = Application.persistentDataPath;
+        PlayerStatistics statistics = Add<PlayerStatistics>("PlayerStatistics");
+        statistics.IncreaseNumberDeaths();
+        statistics.IncreaseTotalTimePlayed(2 * 3600);
+
+        // The next run of the game reads what the last one saved.
+        Engine.Reset();
+        Application.persistentDataPath = saves;
+        Add<Timer>("Timer");
+        statistics = Add<PlayerStatistics>("PlayerStatistics");
+        statistics.IncreaseTotalTimePlayed(3600);
+        ModManager mods = Add<ModManager>("ModManager");
+        Engine.Frame();
+
+        Assert.Equal(1, statistics.GetNumberDeaths());
+        Assert.Equal(3 * 3600f, statistics.GetTotalTimePlayed());
+        Assert.Equal(1, mods.ModEnabled);
+    }
+
+    [Fact]
+    public void ZoomIsSavedAndIgnoredOutsideItsRange()
+    {
+        NewWorld();
+        SettingsManager settings = Add<SettingsManager>("SettingsManager");
+        Assert.Equal(10f, settings.OrthographicSizeAdventurePC);
+
+        settings.OrthographicSizeAdventurePC = settings.OrthographicSizeAdventurePC - 0.5f;
+        settings.OrthographicSizeAdventurePC = 0.5f;
+
+        Assert.Equal(9.5f, settings.OrthographicSizeAdventurePC);
+        Assert.Equal(9.5f, PlayerPrefs.GetFloat("OrthographicSizeAdventurePC"));
+    }
+
+    [Fact]
+    public void EscapeOpensThePauseMenuOnlyWhilePausingIsAllowedAndArrowsMoveTheFocus()
+    {
+        NewWorld();
+        PauseMenuManager menu = Add<PauseMenuManager>("PauseMenuManager");
+        MenuManagerButton resume = Add<MenuManagerButton>("Resume");
+        MenuManagerButton quit = Add<MenuManagerButton>("Quit");
+        resume.down = quit;
+        quit.up = resume;
+        menu.focusedButton = resume;
+
+        Press(KeyCode.Escape);
+        Press(KeyCode.DownArrow);
+        Assert.True(menu.isPaused);
+        Assert.True(quit.hasFocus);
+        Assert.False(resume.hasFocus);
+
+        Press(KeyCode.Escape);
+        Assert.False(menu.isPaused);
+
+        menu.canPause = false;
+        Press(KeyCode.Escape);
+        Assert.False(menu.isPaused);
+    }
+
+    // Key down for one frame, then up for one.
+    private static void Press(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        Engine.Frame();
+        Input.SetKey(key, false);
+        Engine.Frame();
+    }
+}
