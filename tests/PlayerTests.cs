@@ -1,0 +1,149 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player (PlayerControllerTopDown on PlayerController, PlayerWeapon, Bullet, PlayerActions),
+/// driven through the input stand-in as the game joins them.
+/// </summary>
+public class PlayerTests
+{
+    // A level with the managers a player needs, and the local MS player spawned as the game spawns
+    // it: the revolver with 40 rounds, keyboard and mouse input.
+    private static PlayerController Level()
+    {
+        Engine.Reset();
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "PlayerTests-" + System.Guid.NewGuid().ToString("N"));
+        PhotonNetwork.offlineMode = true;
+        ServerOptions.CreateRoom("Room", "Level1:Adventure");
+        Object.Instantiate(Resources.Load("AudioManager"));
+        Object.Instantiate(Resources.Load("GameManager"));
+        Object.Instantiate(Resources.Load("TrashMan"));
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<SettingsManager>();
+        managers.AddComponent<PickupItemManager>();
+        managers.AddComponent<FlashingObject>();
+        managers.AddComponent<Timer>();
+        managers.AddComponent<PlayerStatistics>();
+        managers.AddComponent<KilledByManager>();
+        managers.AddComponent<ModManager>();
+        new GameObject("PauseMenuManager").AddComponent<PauseMenuManager>();
+        new GameObject("LevelManager").AddComponent<LevelManager>().currentLevelName = "Level1";
+        CameraFollow cameraFollow = new GameObject("CameraFollow").AddComponent<CameraFollow>();
+        cameraFollow.gameCamera = new GameObject("Main Camera").AddComponent<Camera>();
+        cameraFollow.gameCamera.tag = "MainCamera";
+        cameraFollow.liquidCamera = new GameObject("LiquidCamera").AddComponent<Camera>();
+        new GameObject("PlayerSpawner").AddComponent<PlayerSpawner>().CreateLocalPlayer(Team.Red);
+        Engine.Frame();
+        return GameManager.Instance.currentPlayerGO.GetComponent<PlayerController>();
+    }
+
+    // Holds the left button aimed at the target for that long.
+    private static void ShootAt(Vector3 target, float seconds)
+    {
+        Input.SetMouseButton(0, true);
+        for (float time = 0; time < seconds; time += 0.02f)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(target);
+            Engine.Frame();
+        }
+        Input.SetMouseButton(0, false);
+    }
+
+    [Fact]
+    public void PlayersShotHitsAnEnemyAndLowersItsHealth()
+    {
+        PlayerController player = Level();
+        GameObject enemy = (GameObject)Object.Instantiate(Resources.Load("MSEnemyWorm"), new Vector3(3, 0, 0), Quaternion.identity);
+        EnemyHealth enemyHealth = enemy.GetComponent<EnemyHealth>();
+
+        ShootAt(enemy.transform.position, 0.4f);
+
+        Assert.Equal(1, enemyHealth.currentHP);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PlayerDiesAtZeroHealthAndTheGameOverCanvasAppears()
+    {
+        PlayerController player = Level();
+
+        player.DealDamage(4, KilledByManager.KilledBy.MSWorm);
+        // Hits right after a hit are ignored.
+        player.DealDamage(4, KilledByManager.KilledBy.MSWorm);
+        Assert.Equal(6, player.Health);
+        Assert.False(player.isDead);
+
+        Engine.Run(player.hitTimeReset + 0.1f);
+        player.DealDamage(6, KilledByManager.KilledBy.MSWorm);
+        Engine.Frame();
+
+        Assert.True(player.isDead);
+        Assert.Equal("Dead", player.tag);
+        Assert.NotNull(GameObject.Find("MSCanvasGameOverPC(Clone)"));
+        Assert.Equal(KilledByManager.KilledBy.MSWorm, KilledByManager.Instance.killedBy);
+        // The weapon is dropped as its pickup.
+        Assert.NotNull(GameObject.Find("PickupWeaponRevolver(Clone)"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void FirstAidHealsNoFurtherThanMaxHealth()
+    {
+        PlayerController player = Level();
+        player.health = player.maxHealth - 1;
+
+        Object.Instantiate(Resources.Load("MSPickupFirstAid"), player.transform.position, Quaternion.identity);
+        Engine.Run(0.1f);
+
+        Assert.Equal(player.maxHealth, player.health);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ChangeWeaponStepsBetweenTheHeldWeapons()
+    {
+        PlayerController player = Level();
+        PlayerWeapon playerWeapon = player.playerWeapon;
+        Object.Instantiate(Resources.Load("PickupWeaponMachineGun"), player.transform.position, Quaternion.identity);
+        Engine.Run(0.1f);
+        Assert.Equal(WeaponType.DEFAULT, playerWeapon.listWeapons[0].weaponType);
+        Assert.Equal(WeaponType.MACHINEGUN, playerWeapon.listWeapons[1].weaponType);
+        Assert.Equal(1, playerWeapon.currentWeaponIndex);
+
+        Input.SetKey(KeyCode.Q, true);
+        Engine.Frame();
+        Engine.Frame();
+
+        // Once per press, however long the key is held.
+        Assert.Equal(0, playerWeapon.currentWeaponIndex);
+        Assert.Equal(PlayerWeapon.WeaponType.MSPickupWeaponRevolver, playerWeapon.weaponType);
+        Assert.Equal(40, playerWeapon.CurrentAmmo);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void FiringUsesOneRoundPerShotAtTheWeaponsRate()
+    {
+        PlayerController player = Level();
+
+        // The revolver fires every 0.3 s: at 0, 0.3, 0.6 and 0.9 s.
+        ShootAt(new Vector3(0, 3, 0), 1f);
+
+        Assert.Equal(36, player.playerWeapon.CurrentAmmo);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void InfiniteAmmoModFiresWithoutUsingRounds()
+    {
+        PlayerController player = Level();
+        ModManager.Instance.IsInfiniteAmmo = 1;
+
+        ShootAt(new Vector3(0, 3, 0), 1f);
+
+        Assert.Equal(40, player.playerWeapon.CurrentAmmo);
+        Assert.Equal(4, Object.FindObjectsOfType<Bullet>().Length);
+        Assert.Empty(Engine.Errors);
+    }
+}
