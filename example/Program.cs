@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -152,8 +151,8 @@ static class Program
         GameObject trigger = new GameObject("SpawnEnemy");
         trigger.transform.position = new Vector3(0, 1, 0);
         BoxCollider2D box = trigger.AddComponent<BoxCollider2D>();
-        SetSerialized(box, "isTrigger", true);
-        SetSerialized(box, "size", new Vector2(4, 4));
+        box.isTrigger = true;
+        box.size = new Vector2(4, 4);
         trigger.AddComponent<SpawnEnemy>().enemyGO = Prefab("MSEnemyWorm");
     }
 
@@ -244,12 +243,6 @@ static class Program
     static GameObject Prefab(string name)
     {
         return (GameObject)Resources.Load(name);
-    }
-
-    // What Unity's scene loader does for a serialized field the script API does not expose.
-    static void SetSerialized(Component component, string field, object value)
-    {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
     }
 
     static GameObject Child(GameObject parent, string name, string tag)

@@ -1,13 +1,13 @@
 // Stand-in for Unity's Collider2D, BoxCollider2D and CircleCollider2D (UnityEngine); plain C#, no engine.
-// The shape is set from the data files (isTrigger, offset, size, radius); Physics2D tests the overlaps.
+// The shape (isTrigger, offset, size, radius) is set by the data files or the host; Physics2D tests the overlaps.
 using System;
 
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        [SerializeField] internal bool isTrigger;
-        [SerializeField] internal Vector2 offset;
+        public bool isTrigger;
+        public Vector2 offset;
 
         // World centre: the offset carried through the transform.
         internal Vector2 Center { get { return transform.TransformPoint(new Vector3(offset.x, offset.y, 0f)); } }
@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        [SerializeField] internal Vector2 size = new Vector2(1f, 1f);
+        public Vector2 size = new Vector2(1f, 1f);
 
         // Half extents of the world box around the (scaled, turned about z) box.
         internal Vector2 HalfExtents
@@ -36,7 +36,7 @@ namespace UnityEngine
 
     public class CircleCollider2D : Collider2D
     {
-        [SerializeField] internal float radius = 0.5f;
+        public float radius = 0.5f;
 
         internal float WorldRadius
         {

@@ -59,11 +59,6 @@ namespace UnityEngine
             return best;
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
-        {
-            return Linecast(origin, origin + direction.normalized * distance, layerMask);
-        }
-
         internal static void Reset()
         {
             Array.Clear(ignored, 0, ignored.Length);

@@ -1,0 +1,155 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// EnemyMain under its subclasses and the movement scripts, and EnemyRobot's gun, against the local
+/// player as the game spawns it.
+/// </summary>
+public class EnemyMainTests
+{
+    // A level with the managers a player needs, and the local MS player (revolver, keyboard and
+    // mouse) spawned at the origin by PlayerSpawner.
+    private static PlayerController Level()
+    {
+        Engine.Reset();
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "EnemyMainTests-" + System.Guid.NewGuid().ToString("N"));
+        PhotonNetwork.offlineMode = true;
+        ServerOptions.CreateRoom("Room", "Level1:Adventure");
+        Object.Instantiate(Resources.Load("AudioManager"));
+        Object.Instantiate(Resources.Load("GameManager"));
+        Object.Instantiate(Resources.Load("TrashMan"));
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<SettingsManager>();
+        managers.AddComponent<PickupItemManager>();
+        managers.AddComponent<FlashingObject>();
+        managers.AddComponent<Timer>();
+        managers.AddComponent<PlayerStatistics>();
+        managers.AddComponent<KilledByManager>();
+        managers.AddComponent<ModManager>();
+        new GameObject("PauseMenuManager").AddComponent<PauseMenuManager>();
+        CameraFollow cameraFollow = new GameObject("CameraFollow").AddComponent<CameraFollow>();
+        cameraFollow.gameCamera = new GameObject("Main Camera").AddComponent<Camera>();
+        cameraFollow.gameCamera.tag = "MainCamera";
+        cameraFollow.liquidCamera = new GameObject("LiquidCamera").AddComponent<Camera>();
+        new GameObject("PlayerSpawner").AddComponent<PlayerSpawner>().CreateLocalPlayer(Team.Red);
+        Engine.Frame();
+        return GameManager.Instance.currentPlayerGO.GetComponent<PlayerController>();
+    }
+
+    private static GameObject Spawn(string prefab, Vector3 position)
+    {
+        return (GameObject)Object.Instantiate(Resources.Load(prefab), position, Quaternion.identity);
+    }
+
+    [Fact]
+    public void PlayersShotKillsAChickenThatDropsOnTheOneInNineRollAndCreditsTheShooter()
+    {
+        // The drop roll depends on the random state, so seeds are tried until both outcomes are seen.
+        bool dropped = false;
+        bool notDropped = false;
+        for (int seed = 0; seed < 100 && !(dropped && notDropped); seed++)
+        {
+            PlayerController player = Level();
+            Random.InitState(seed);
+            EnemyChicken chicken = Spawn("HSEnemyChicken", new Vector3(3, 0, 0)).GetComponent<EnemyChicken>();
+
+            // Two revolver shots (damage 1, every 0.3 s) for its 2 health.
+            Input.SetMouseButton(0, true);
+            Input.mousePosition = Camera.main.WorldToScreenPoint(chicken.transform.position);
+            Engine.Run(1f);
+
+            Assert.True(chicken.isDead);
+            Assert.Equal("EnemyDead", chicken.tag);
+            Assert.Equal(chicken.levelPoint, player.currentLevelPoint);
+            Assert.NotNull(GameObject.Find("MSBloodGreen(Clone)"));
+            if (GameObject.Find("HSPickupFirstAid(Clone)") != null)
+            {
+                dropped = true;
+            }
+            else
+            {
+                notDropped = true;
+            }
+            Assert.Empty(Engine.Errors);
+        }
+        Assert.True(dropped && notDropped);
+    }
+
+    [Fact]
+    public void TouchingThePlayerDealsTheEnemysDamage()
+    {
+        PlayerController player = Level();
+        int health = player.Health;
+
+        EnemyChicken chicken = Spawn("HSEnemyChicken", player.transform.position).GetComponent<EnemyChicken>();
+        Engine.Run(0.2f);
+
+        // Once: the player ignores further hits for its hitTimeReset.
+        Assert.Equal(health - chicken.damage, player.Health);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void FollowPlayerSpottedSteersTowardTheNearestPlayerInSight()
+    {
+        Level();
+        // A second player farther off (its controller idle, as a copy driven from elsewhere).
+        GameObject farPlayer = Spawn("MSPlayerTopDown", new Vector3(10, 3, 0));
+        farPlayer.GetComponent<PlayerController>().enabled = false;
+        GameObject chicken = Spawn("HSEnemyChicken", new Vector3(4, 3, 0));
+        chicken.AddComponent<EnemyMovementFollowPlayerSpotted>();
+        EnemyMovement enemyMovement = chicken.GetComponent<EnemyMovement>();
+
+        // The first look comes after 2 s, before the enemy starts walking (4 to 6 s).
+        Engine.Run(2.1f);
+
+        Assert.Equal(-4f, enemyMovement.inputX, 3);
+        Assert.Equal(-3f, enemyMovement.inputY, 3);
+        Assert.Equal(180f, chicken.transform.eulerAngles.y);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ZigZagSteersTheEnemyBySetDirectionInput()
+    {
+        Level();
+        GameObject chicken = Spawn("HSEnemyChicken", new Vector3(0, 4, 0));
+        // Walking has begun (4 to 6 s); walk-and-stop picks its next direction at 9 s.
+        Engine.Run(6.1f);
+        Vector3 start = chicken.transform.position;
+
+        chicken.GetComponent<EnemyMovementZigZag>().SetDirectionInput(0);
+        Engine.Run(1f);
+
+        Assert.True(chicken.transform.position.x < start.x - 1f);
+        Assert.Equal(180f, chicken.transform.eulerAngles.y);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void RobotFiresItsBurstThroughItsMachineGun()
+    {
+        Level();
+        GameManager.Instance.enemiesLive = 1;
+        Limits limits = new GameObject("Limits").AddComponent<Limits>();
+        limits.clampEnemyMinPosX = -20;
+        limits.clampEnemyMaxPosX = 20;
+        limits.clampEnemyMinPosY = -20;
+        limits.clampEnemyMaxPosY = 20;
+        // Its walk is random; a fixed seed keeps the run the same.
+        Random.InitState(1);
+        GameObject robot = Spawn("MSEnemyRobot", new Vector3(4, 0, 0));
+
+        // The first burst may come after 10 s, when the player is within 8 and in sight.
+        bool fired = false;
+        for (float time = 0f; time < 11f && !fired; time += 0.02f)
+        {
+            Engine.Frame();
+            fired = GameObject.Find("MSEnemyRobotBullet(Clone)") != null;
+        }
+
+        Assert.True(fired);
+        Assert.Empty(Engine.Errors);
+    }
+}
