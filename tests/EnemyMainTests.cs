@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,40 +7,6 @@ using Xunit;
 /// </summary>
 public class EnemyMainTests
 {
-    // A level with the managers a player needs, and the local MS player (revolver, keyboard and
-    // mouse) spawned at the origin by PlayerSpawner.
-    private static PlayerController Level()
-    {
-        Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "EnemyMainTests-" + System.Guid.NewGuid().ToString("N"));
-        PhotonNetwork.offlineMode = true;
-        ServerOptions.CreateRoom("Room", "Level1:Adventure");
-        Object.Instantiate(Resources.Load("AudioManager"));
-        Object.Instantiate(Resources.Load("GameManager"));
-        Object.Instantiate(Resources.Load("TrashMan"));
-        GameObject managers = new GameObject("Managers");
-        managers.AddComponent<SettingsManager>();
-        managers.AddComponent<PickupItemManager>();
-        managers.AddComponent<FlashingObject>();
-        managers.AddComponent<Timer>();
-        managers.AddComponent<PlayerStatistics>();
-        managers.AddComponent<KilledByManager>();
-        managers.AddComponent<ModManager>();
-        new GameObject("PauseMenuManager").AddComponent<PauseMenuManager>();
-        CameraFollow cameraFollow = new GameObject("CameraFollow").AddComponent<CameraFollow>();
-        cameraFollow.gameCamera = new GameObject("Main Camera").AddComponent<Camera>();
-        cameraFollow.gameCamera.tag = "MainCamera";
-        cameraFollow.liquidCamera = new GameObject("LiquidCamera").AddComponent<Camera>();
-        new GameObject("PlayerSpawner").AddComponent<PlayerSpawner>().CreateLocalPlayer(Team.Red);
-        Engine.Frame();
-        return GameManager.Instance.currentPlayerGO.GetComponent<PlayerController>();
-    }
-
-    private static GameObject Spawn(string prefab, Vector3 position)
-    {
-        return (GameObject)Object.Instantiate(Resources.Load(prefab), position, Quaternion.identity);
-    }
-
     [Fact]
     public void PlayersShotKillsAChickenThatDropsOnTheOneInNineRollAndCreditsTheShooter()
     {
@@ -50,9 +15,9 @@ public class EnemyMainTests
         bool notDropped = false;
         for (int seed = 0; seed < 100 && !(dropped && notDropped); seed++)
         {
-            PlayerController player = Level();
+            PlayerController player = TestLevel.WithPlayer();
             Random.InitState(seed);
-            EnemyChicken chicken = Spawn("HSEnemyChicken", new Vector3(3, 0, 0)).GetComponent<EnemyChicken>();
+            EnemyChicken chicken = TestLevel.Spawn("HSEnemyChicken", new Vector3(3, 0, 0)).GetComponent<EnemyChicken>();
 
             // Two revolver shots (damage 1, every 0.3 s) for its 2 health.
             Input.SetMouseButton(0, true);
@@ -79,10 +44,10 @@ public class EnemyMainTests
     [Fact]
     public void TouchingThePlayerDealsTheEnemysDamage()
     {
-        PlayerController player = Level();
+        PlayerController player = TestLevel.WithPlayer();
         int health = player.Health;
 
-        EnemyChicken chicken = Spawn("HSEnemyChicken", player.transform.position).GetComponent<EnemyChicken>();
+        EnemyChicken chicken = TestLevel.Spawn("HSEnemyChicken", player.transform.position).GetComponent<EnemyChicken>();
         Engine.Run(0.2f);
 
         // Once: the player ignores further hits for its hitTimeReset.
@@ -93,11 +58,11 @@ public class EnemyMainTests
     [Fact]
     public void FollowPlayerSpottedSteersTowardTheNearestPlayerInSight()
     {
-        Level();
+        TestLevel.WithPlayer();
         // A second player farther off (its controller idle, as a copy driven from elsewhere).
-        GameObject farPlayer = Spawn("MSPlayerTopDown", new Vector3(10, 3, 0));
+        GameObject farPlayer = TestLevel.Spawn("MSPlayerTopDown", new Vector3(10, 3, 0));
         farPlayer.GetComponent<PlayerController>().enabled = false;
-        GameObject chicken = Spawn("HSEnemyChicken", new Vector3(4, 3, 0));
+        GameObject chicken = TestLevel.Spawn("HSEnemyChicken", new Vector3(4, 3, 0));
         chicken.AddComponent<EnemyMovementFollowPlayerSpotted>();
         EnemyMovement enemyMovement = chicken.GetComponent<EnemyMovement>();
 
@@ -113,8 +78,8 @@ public class EnemyMainTests
     [Fact]
     public void ZigZagSteersTheEnemyBySetDirectionInput()
     {
-        Level();
-        GameObject chicken = Spawn("HSEnemyChicken", new Vector3(0, 4, 0));
+        TestLevel.WithPlayer();
+        GameObject chicken = TestLevel.Spawn("HSEnemyChicken", new Vector3(0, 4, 0));
         // Walking has begun (4 to 6 s); walk-and-stop picks its next direction at 9 s.
         Engine.Run(6.1f);
         Vector3 start = chicken.transform.position;
@@ -130,21 +95,15 @@ public class EnemyMainTests
     [Fact]
     public void RobotFiresItsBurstThroughItsMachineGun()
     {
-        Level();
-        GameManager.Instance.enemiesLive = 1;
-        Limits limits = new GameObject("Limits").AddComponent<Limits>();
-        limits.clampEnemyMinPosX = -20;
-        limits.clampEnemyMaxPosX = 20;
-        limits.clampEnemyMinPosY = -20;
-        limits.clampEnemyMaxPosY = 20;
-        // Its walk is random; a fixed seed keeps the run the same.
-        Random.InitState(1);
-        GameObject robot = Spawn("MSEnemyRobot", new Vector3(4, 0, 0));
+        PlayerController player = TestLevel.WithPlayer();
+        GameObject robot = TestLevel.Spawn("MSEnemyRobot", new Vector3(4, 0, 0));
 
-        // The first burst may come after 10 s, when the player is within 8 and in sight.
+        // The first burst may come after 10 s, when the player is within 8 and in sight: the player
+        // keeps 3 units from the robot's random walk.
         bool fired = false;
         for (float time = 0f; time < 11f && !fired; time += 0.02f)
         {
+            player.transform.position = robot.transform.position + new Vector3(-3, 0, 0);
             Engine.Frame();
             fired = GameObject.Find("MSEnemyRobotBullet(Clone)") != null;
         }

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,58 +6,18 @@ using Xunit;
 /// </summary>
 public class ManagersTests
 {
-    // A fresh world whose PlayerPrefs file lives in a folder of its own.
-    private static void NewWorld()
-    {
-        Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ManagersTests-" + System.Guid.NewGuid().ToString("N"));
-    }
-
-    private static T Add<T>(string name) where T : Component
-    {
-        return new GameObject(name).AddComponent<T>();
-    }
-
     private static Sprite SpriteOf(string prefab)
     {
         return ((GameObject)Resources.Load(prefab)).GetComponent<SpriteRenderer>().sprite;
     }
 
-    private static GameObject Spawn(string prefab, Vector3 position)
-    {
-        return (GameObject)Object.Instantiate(Resources.Load(prefab), position, Quaternion.identity);
-    }
-
-    // The persistent managers, the camera rig and the limits of an MS adventure level.
-    private static void AdventureLevel()
-    {
-        PhotonNetwork.offlineMode = true;
-        ServerOptions.CreateRoom("Room", "MSSceneLevelAdventure1_1:Adventure");
-        Spawn("GameManager", Vector3.zero);
-        Spawn("AudioManager", Vector3.zero);
-        Spawn("TrashMan", Vector3.zero);
-        Add<SettingsManager>("SettingsManager");
-        Add<PickupItemManager>("PickupItemManager");
-        Camera camera = Add<Camera>("Main Camera");
-        camera.tag = "MainCamera";
-        CameraFollow follow = Add<CameraFollow>("CameraFollow");
-        follow.gameCamera = camera;
-        follow.liquidCamera = Add<Camera>("LiquidCamera");
-        Limits limits = Add<Limits>("Limits");
-        limits.clampEnemyMinPosX = -50;
-        limits.clampEnemyMaxPosX = 50;
-        limits.clampEnemyMinPosY = -50;
-        limits.clampEnemyMaxPosY = 50;
-    }
-
     [Fact]
     public void AdventureRoundEndsWhenTheLastEnemyDiesAndTheNextLevelPickupAppearsWhereItDied()
     {
-        NewWorld();
-        AdventureLevel();
-        Add<GameModeAdventure>("GameModeAdventure");
-        GameObject first = Spawn("MSEnemyMachineOfDeath", new Vector3(3, 2, 0));
-        GameObject last = Spawn("MSEnemyMachineOfDeath", new Vector3(-4, 5, 0));
+        TestLevel.Adventure();
+        TestLevel.Add<GameModeAdventure>("GameModeAdventure");
+        GameObject first = TestLevel.Spawn("MSEnemyMachineOfDeath", new Vector3(3, 2, 0));
+        GameObject last = TestLevel.Spawn("MSEnemyMachineOfDeath", new Vector3(-4, 5, 0));
         Engine.Run(1f);
         Assert.Equal(2, GameManager.Instance.enemiesLive);
 
@@ -80,9 +39,8 @@ public class ManagersTests
     [Fact]
     public void MachineOfDeathPlaysItsOwnDeathSound()
     {
-        NewWorld();
-        AdventureLevel();
-        EnemyMachineOfDeath enemy = Spawn("MSEnemyMachineOfDeath", Vector3.zero).GetComponent<EnemyMachineOfDeath>();
+        TestLevel.Adventure();
+        EnemyMachineOfDeath enemy = TestLevel.Spawn("MSEnemyMachineOfDeath", Vector3.zero).GetComponent<EnemyMachineOfDeath>();
         Engine.Frame();
 
         enemy.Dead();
@@ -94,12 +52,12 @@ public class ManagersTests
     [Fact]
     public void OnlyTheGameModeOfTheRoomRuns()
     {
-        NewWorld();
+        TestLevel.NewWorld();
         PhotonNetwork.offlineMode = true;
         ServerOptions.CreateRoom("Room", "LevelSurvival1_1:Survival;MSSceneLevelAdventure1_1:Adventure");
-        Add<GameManager>("GameManager");
-        GameModeAdventure adventure = Add<GameModeAdventure>("GameModeAdventure");
-        GameModeSurvival survival = Add<GameModeSurvival>("GameModeSurvival");
+        TestLevel.Add<GameManager>("GameManager");
+        GameModeAdventure adventure = TestLevel.Add<GameModeAdventure>("GameModeAdventure");
+        GameModeSurvival survival = TestLevel.Add<GameModeSurvival>("GameModeSurvival");
 
         Engine.Run(2f);
 
@@ -113,8 +71,8 @@ public class ManagersTests
     [Fact]
     public void TimerCountsOnlyWhileNotPaused()
     {
-        NewWorld();
-        Timer timer = Add<Timer>("Timer");
+        TestLevel.NewWorld();
+        Timer timer = TestLevel.Add<Timer>("Timer");
         Engine.Run(1f);
         Assert.Equal(0f, timer.GetPlayedTime());
 
@@ -132,7 +90,7 @@ public class ManagersTests
     [Fact]
     public void MapQueueOfTheRoomGivesTheNextMapAndWraps()
     {
-        NewWorld();
+        TestLevel.NewWorld();
         PhotonNetwork.offlineMode = true;
         ServerOptions.CreateRoom("Room", "MSSceneLevelAdventure1_1:Adventure;LevelSurvival1_1:Survival;LevelModeUpWell1_1:UpWell");
         ExitGames.Client.Photon.Hashtable room = PhotonNetwork.room.customProperties;
@@ -151,11 +109,11 @@ public class ManagersTests
     [Fact]
     public void EnemyIsVisibleWhileItsRendererIsInTheMainCamerasView()
     {
-        NewWorld();
-        Camera camera = Add<Camera>("Main Camera");
+        TestLevel.NewWorld();
+        Camera camera = TestLevel.Add<Camera>("Main Camera");
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 0, -10);
-        SpriteRenderer enemy = Add<SpriteRenderer>("Enemy");
+        SpriteRenderer enemy = TestLevel.Add<SpriteRenderer>("Enemy");
 
         enemy.transform.position = new Vector3(8, 4, 0);
         Assert.True(enemy.IsVisibleFrom(Camera.main));
@@ -167,10 +125,10 @@ public class ManagersTests
     [Fact]
     public void ExplodedMapBorderTileBecomesOpenGround()
     {
-        NewWorld();
+        TestLevel.NewWorld();
         Sprite exploded = SpriteOf("MSExplosionHole");
         Sprite explodedBorder = SpriteOf("MSExplosion");
-        MapGeneratorCave cave = Add<MapGeneratorCave>("MapGeneratorCave");
+        MapGeneratorCave cave = TestLevel.Add<MapGeneratorCave>("MapGeneratorCave");
         MapBorder lower = AddTile(cave, 0, 0, exploded, explodedBorder);
         MapBorder upper = AddTile(cave, 0, 1, exploded, explodedBorder);
 
@@ -206,9 +164,9 @@ public class ManagersTests
     [Fact]
     public void FlashedSpriteBlinksAndIsLeftVisible()
     {
-        NewWorld();
-        Add<FlashingObject>("FlashingObject");
-        SpriteRenderer sprite = Add<SpriteRenderer>("Enemy");
+        TestLevel.NewWorld();
+        TestLevel.Add<FlashingObject>("FlashingObject");
+        SpriteRenderer sprite = TestLevel.Add<SpriteRenderer>("Enemy");
 
         FlashingObject.Instance.MakeObjectFlashSprite(sprite, 6, 0.025f, 0);
         Engine.Frame();
@@ -221,19 +179,19 @@ public class ManagersTests
     [Fact]
     public void PlayTimeAddsUpAcrossRunsAndThreeHoursUnlockTheMods()
     {
-        NewWorld();
+        TestLevel.NewWorld();
         string saves = Application.persistentDataPath;
-        PlayerStatistics statistics = Add<PlayerStatistics>("PlayerStatistics");
+        PlayerStatistics statistics = TestLevel.Add<PlayerStatistics>("PlayerStatistics");
         statistics.IncreaseNumberDeaths();
         statistics.IncreaseTotalTimePlayed(2 * 3600);
 
         // The next run of the game reads what the last one saved.
         Engine.Reset();
         Application.persistentDataPath = saves;
-        Add<Timer>("Timer");
-        statistics = Add<PlayerStatistics>("PlayerStatistics");
+        TestLevel.Add<Timer>("Timer");
+        statistics = TestLevel.Add<PlayerStatistics>("PlayerStatistics");
         statistics.IncreaseTotalTimePlayed(3600);
-        ModManager mods = Add<ModManager>("ModManager");
+        ModManager mods = TestLevel.Add<ModManager>("ModManager");
         Engine.Frame();
 
         Assert.Equal(1, statistics.GetNumberDeaths());
@@ -244,8 +202,8 @@ public class ManagersTests
     [Fact]
     public void ZoomIsSavedAndIgnoredOutsideItsRange()
     {
-        NewWorld();
-        SettingsManager settings = Add<SettingsManager>("SettingsManager");
+        TestLevel.NewWorld();
+        SettingsManager settings = TestLevel.Add<SettingsManager>("SettingsManager");
         Assert.Equal(10f, settings.OrthographicSizeAdventurePC);
 
         settings.OrthographicSizeAdventurePC = settings.OrthographicSizeAdventurePC - 0.5f;
@@ -258,10 +216,10 @@ public class ManagersTests
     [Fact]
     public void EscapeOpensThePauseMenuOnlyWhilePausingIsAllowedAndArrowsMoveTheFocus()
     {
-        NewWorld();
-        PauseMenuManager menu = Add<PauseMenuManager>("PauseMenuManager");
-        MenuManagerButton resume = Add<MenuManagerButton>("Resume");
-        MenuManagerButton quit = Add<MenuManagerButton>("Quit");
+        TestLevel.NewWorld();
+        PauseMenuManager menu = TestLevel.Add<PauseMenuManager>("PauseMenuManager");
+        MenuManagerButton resume = TestLevel.Add<MenuManagerButton>("Resume");
+        MenuManagerButton quit = TestLevel.Add<MenuManagerButton>("Quit");
         resume.down = quit;
         quit.up = resume;
         menu.focusedButton = resume;

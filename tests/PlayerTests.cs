@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,36 +7,6 @@ using Xunit;
 /// </summary>
 public class PlayerTests
 {
-    // A level with the managers a player needs, and the local MS player spawned as the game spawns
-    // it: the revolver with 40 rounds, keyboard and mouse input.
-    private static PlayerController Level()
-    {
-        Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "PlayerTests-" + System.Guid.NewGuid().ToString("N"));
-        PhotonNetwork.offlineMode = true;
-        ServerOptions.CreateRoom("Room", "Level1:Adventure");
-        Object.Instantiate(Resources.Load("AudioManager"));
-        Object.Instantiate(Resources.Load("GameManager"));
-        Object.Instantiate(Resources.Load("TrashMan"));
-        GameObject managers = new GameObject("Managers");
-        managers.AddComponent<SettingsManager>();
-        managers.AddComponent<PickupItemManager>();
-        managers.AddComponent<FlashingObject>();
-        managers.AddComponent<Timer>();
-        managers.AddComponent<PlayerStatistics>();
-        managers.AddComponent<KilledByManager>();
-        managers.AddComponent<ModManager>();
-        new GameObject("PauseMenuManager").AddComponent<PauseMenuManager>();
-        new GameObject("LevelManager").AddComponent<LevelManager>().currentLevelName = "Level1";
-        CameraFollow cameraFollow = new GameObject("CameraFollow").AddComponent<CameraFollow>();
-        cameraFollow.gameCamera = new GameObject("Main Camera").AddComponent<Camera>();
-        cameraFollow.gameCamera.tag = "MainCamera";
-        cameraFollow.liquidCamera = new GameObject("LiquidCamera").AddComponent<Camera>();
-        new GameObject("PlayerSpawner").AddComponent<PlayerSpawner>().CreateLocalPlayer(Team.Red);
-        Engine.Frame();
-        return GameManager.Instance.currentPlayerGO.GetComponent<PlayerController>();
-    }
-
     // Holds the left button aimed at the target for that long.
     private static void ShootAt(Vector3 target, float seconds)
     {
@@ -53,20 +22,20 @@ public class PlayerTests
     [Fact]
     public void PlayersShotHitsAnEnemyAndLowersItsHealth()
     {
-        PlayerController player = Level();
-        GameObject enemy = (GameObject)Object.Instantiate(Resources.Load("MSEnemyWorm"), new Vector3(3, 0, 0), Quaternion.identity);
+        PlayerController player = TestLevel.WithPlayer();
+        GameObject enemy = TestLevel.Spawn("MSEnemyOctopus", new Vector3(3, 0, 0));
         EnemyHealth enemyHealth = enemy.GetComponent<EnemyHealth>();
 
         ShootAt(enemy.transform.position, 0.4f);
 
-        Assert.Equal(1, enemyHealth.currentHP);
+        Assert.Equal(3, enemyHealth.currentHP);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void PlayerDiesAtZeroHealthAndTheGameOverCanvasAppears()
     {
-        PlayerController player = Level();
+        PlayerController player = TestLevel.WithPlayer();
 
         player.DealDamage(4, KilledByManager.KilledBy.MSWorm);
         // Hits right after a hit are ignored.
@@ -90,7 +59,7 @@ public class PlayerTests
     [Fact]
     public void FirstAidHealsNoFurtherThanMaxHealth()
     {
-        PlayerController player = Level();
+        PlayerController player = TestLevel.WithPlayer();
         player.health = player.maxHealth - 1;
 
         Object.Instantiate(Resources.Load("MSPickupFirstAid"), player.transform.position, Quaternion.identity);
@@ -103,7 +72,7 @@ public class PlayerTests
     [Fact]
     public void ChangeWeaponStepsBetweenTheHeldWeapons()
     {
-        PlayerController player = Level();
+        PlayerController player = TestLevel.WithPlayer();
         PlayerWeapon playerWeapon = player.playerWeapon;
         Object.Instantiate(Resources.Load("PickupWeaponMachineGun"), player.transform.position, Quaternion.identity);
         Engine.Run(0.1f);
@@ -125,7 +94,7 @@ public class PlayerTests
     [Fact]
     public void FiringUsesOneRoundPerShotAtTheWeaponsRate()
     {
-        PlayerController player = Level();
+        PlayerController player = TestLevel.WithPlayer();
 
         // The revolver fires every 0.3 s: at 0, 0.3, 0.6 and 0.9 s.
         ShootAt(new Vector3(0, 3, 0), 1f);
@@ -137,7 +106,7 @@ public class PlayerTests
     [Fact]
     public void InfiniteAmmoModFiresWithoutUsingRounds()
     {
-        PlayerController player = Level();
+        PlayerController player = TestLevel.WithPlayer();
         ModManager.Instance.IsInfiniteAmmo = 1;
 
         ShootAt(new Vector3(0, 3, 0), 1f);

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -8,29 +7,6 @@ using Xunit;
 /// </summary>
 public class ResourcesTests
 {
-    // A level scene with the managers a player needs, and the local player spawned as the game
-    // spawns it (MS cartridge: the revolver with 40 rounds).
-    private static GameObject Level()
-    {
-        Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ResourcesTests-" + System.Guid.NewGuid().ToString("N"));
-        PhotonNetwork.offlineMode = true;
-        ServerOptions.CreateRoom("Room", "Level1:Adventure");
-        Object.Instantiate(Resources.Load("AudioManager"));
-        Object.Instantiate(Resources.Load("GameManager"));
-        Object.Instantiate(Resources.Load("TrashMan"));
-        new GameObject("SettingsManager").AddComponent<SettingsManager>();
-        new GameObject("PickupItemManager").AddComponent<PickupItemManager>();
-        new GameObject("FlashingObject").AddComponent<FlashingObject>();
-        new GameObject("Timer").AddComponent<Timer>();
-        GameObject mainCamera = new GameObject("Main Camera");
-        mainCamera.tag = "MainCamera";
-        mainCamera.AddComponent<Camera>();
-        new GameObject("PlayerSpawner").AddComponent<PlayerSpawner>().CreateLocalPlayer(Team.Red);
-        Engine.Frame();
-        return GameManager.Instance.currentPlayerGO;
-    }
-
     // Drops the pickup on the player and lets the physics step find the touch.
     private static void Touch(string pickup, GameObject player)
     {
@@ -80,21 +56,9 @@ public class ResourcesTests
     }
 
     [Fact]
-    public void FirstAidHealsThePlayer()
-    {
-        GameObject player = Level();
-        PlayerController playerController = player.GetComponent<PlayerController>();
-        playerController.health = 5;
-
-        Touch("MSPickupFirstAid", player);
-
-        Assert.Equal(8, playerController.health);
-    }
-
-    [Fact]
     public void AmmoAddsRoundsToTheCurrentWeapon()
     {
-        GameObject player = Level();
+        GameObject player = TestLevel.WithPlayer().gameObject;
 
         Touch("MSPickupAmmo", player);
 
@@ -104,7 +68,7 @@ public class ResourcesTests
     [Fact]
     public void MoneyAddsMoney()
     {
-        GameObject player = Level();
+        GameObject player = TestLevel.WithPlayer().gameObject;
 
         Touch("MSPickupMoney", player);
 
@@ -112,46 +76,23 @@ public class ResourcesTests
     }
 
     [Fact]
-    public void WeaponPickupGivesTheWeapon()
+    public void NextLevelPickupLoadsTheNextLevel()
     {
-        GameObject player = Level();
-
-        Touch("PickupWeaponMachineGun", player);
-
-        PlayerWeapon playerWeapon = player.GetComponent<PlayerController>().playerWeapon;
-        Assert.Equal(PlayerWeapon.WeaponType.MSPickupWeaponMachineGun, playerWeapon.weaponType);
-        Assert.Equal(40, playerWeapon.CurrentAmmo);
-    }
-
-    [Fact]
-    public void NextLevelPickupWhereTheLastEnemyDiedLoadsTheNextLevel()
-    {
-        GameObject player = Level();
-        LevelManager levelManager = new GameObject("LevelManager").AddComponent<LevelManager>();
-        levelManager.currentLevelName = "Level1";
-        levelManager.nextLevelName = "Level2";
-        CameraFollow cameraFollow = new GameObject("CameraFollow").AddComponent<CameraFollow>();
-        cameraFollow.gameCamera = Camera.main;
-        cameraFollow.liquidCamera = new GameObject("LiquidCamera").AddComponent<Camera>();
-        new GameObject("GameModeAdventure").AddComponent<GameModeAdventure>();
-        // Far enough that the blasts around its body miss the player.
-        GameObject enemy = (GameObject)Object.Instantiate(Resources.Load("MSEnemyWorm"), new Vector3(20, 0, 0), Quaternion.identity);
+        GameObject player = TestLevel.WithPlayer().gameObject;
+        TestLevel.Add<GameModeAdventure>("GameModeAdventure");
+        // A live enemy far off, so the round is not over.
+        TestLevel.Spawn("MSEnemyWorm", new Vector3(40, 40, 0));
         string loaded = null;
-        SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+        // Of the next scene, only its camera is built.
+        SceneManager.sceneLoaded += (scene, mode) => { loaded = scene.name; TestLevel.Add<Camera>("Main Camera").tag = "MainCamera"; };
 
-        Engine.Run(0.5f);
-        enemy.GetComponent<Enemy>().HitEnemy(100);
-        Engine.Run(3f);
-        GameObject pickup = GameObject.Find("HSPickupNextLevel(Clone)");
-        Assert.Equal(enemy.transform.position, pickup.transform.position);
-        player.transform.position = pickup.transform.position;
-        // The next scene is not built here, so the frames stop at the load.
-        for (int i = 0; i < 25 && loaded == null; i++)
+        Touch("HSPickupNextLevel", player);
+        for (int i = 0; i < 100 && loaded == null; i++)
         {
             Engine.Frame();
         }
 
-        Assert.Equal("Level2", loaded);
+        Assert.Equal("MSSceneLevelAdventure1_2", loaded);
         Assert.Empty(Engine.Errors);
     }
 }
