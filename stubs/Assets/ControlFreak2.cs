@@ -5,7 +5,7 @@ namespace ControlFreak2
     /// <summary>
     /// Placeholder so that `using ControlFreak2;` compiles; nothing of the asset is called.
     /// </summary>
-    public static class CF2Input
+    internal static class CF2Input
     {
     }
 }

@@ -11,20 +11,19 @@ namespace InControl
     /// </summary>
     public enum Key
     {
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A, D, Q, R, S, W,
+        Alpha1, Alpha4,
         UpArrow, DownArrow, LeftArrow, RightArrow,
-        Space, Return, Escape, LeftShift, Tab, KeypadPlus, KeypadMinus
+        Space, KeypadPlus, KeypadMinus
     }
 
     /// <summary>
-    /// Mouse buttons, read as Unity mouse buttons 0, 1 and 2.
+    /// Mouse buttons, read as Unity mouse buttons 0 and 1.
     /// </summary>
     public enum Mouse
     {
         LeftButton,
-        RightButton,
-        MiddleButton
+        RightButton
     }
 
     /// <summary>
@@ -50,7 +49,7 @@ namespace InControl
     /// </summary>
     public abstract class OneAxisInputControl
     {
-        public abstract float Value { get; }
+        internal abstract float Value { get; }
 
         public bool IsPressed
         {
@@ -94,7 +93,7 @@ namespace InControl
             Add(new Binding { control = control });
         }
 
-        public override float Value
+        internal override float Value
         {
             get { return bindings.Exists(b => b.IsHeld()) ? 1f : 0f; }
         }
@@ -181,7 +180,7 @@ namespace InControl
     /// </summary>
     public class PlayerActionSet
     {
-        public InputDevice Device { get; set; }
+        public InputDevice Device { get; }
 
         protected PlayerAction CreatePlayerAction(string name)
         {

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class InRoomChatGUI : Photon.MonoBehaviour
 {
-    public List<string> messages = new List<string>();
+    internal List<string> messages = new List<string>();
 
     public void AddLine(string newLine)
     {

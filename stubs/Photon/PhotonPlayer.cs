@@ -7,16 +7,10 @@ public class PhotonPlayer
 {
     private readonly bool local;
 
-    public PhotonPlayer(bool isLocal, string name)
-    {
-        local = isLocal;
-        this.name = name;
-    }
-
     public bool isLocal
     {
         get { return local; }
     }
 
-    public string name { get; set; }
+    public string name { get; }
 }

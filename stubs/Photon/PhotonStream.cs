@@ -10,11 +10,6 @@ public class PhotonStream
     private readonly bool writing;
     private readonly Queue<object> values = new Queue<object>();
 
-    public PhotonStream(bool isWriting)
-    {
-        writing = isWriting;
-    }
-
     public bool isWriting
     {
         get { return writing; }

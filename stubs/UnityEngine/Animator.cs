@@ -1,5 +1,5 @@
 // Stand-in for Unity's Animator (UnityEngine); plain C#, no engine. No animations: the parameters set are
-// kept and can be read back (a trigger reads as a bool that is true once set).
+// kept (a trigger as a bool that is true once set).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,17 +14,5 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
 
         public void SetFloat(string name, float value) { parameters[name] = value; }
-
-        public bool GetBool(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && value is bool && (bool)value;
-        }
-
-        public float GetFloat(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && value is float ? (float)value : 0f;
-        }
     }
 }

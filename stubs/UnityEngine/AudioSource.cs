@@ -1,5 +1,5 @@
 // Stand-in for Unity's AudioSource (UnityEngine); plain C#, no engine. Nothing is heard: the clip and
-// settings are kept, Play/Stop switch isPlaying, and the one-shots played are listed.
+// settings are kept, Play/Stop have nothing to do, and the one-shots played are listed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,17 +14,13 @@ namespace UnityEngine
 
         public float volume { get; set; } = 1f;
 
-        // Placeholder clips have no length, so a clip plays until Stop.
-        [field: System.NonSerialized]
-        public bool isPlaying { get; private set; }
-
         // Every clip given to PlayOneShot, in order (stand-in only, for the host to read).
         [System.NonSerialized]
         public readonly List<AudioClip> oneShotsPlayed = new List<AudioClip>();
 
-        public void Play() { isPlaying = clip != null; }
+        public void Play() { }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {

@@ -6,7 +6,7 @@ namespace UnityEngine
         private Vector3 center;
         private Vector3 extents;
 
-        public Bounds(Vector3 center, Vector3 size)
+        internal Bounds(Vector3 center, Vector3 size)
         {
             this.center = center;
             extents = size * 0.5f;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Collider2D, BoxCollider2D and CircleCollider2D (UnityEngine); plain C#, no engine.
-// The shape (isTrigger, offset, size, radius) is set by the data files or the host; Physics2D tests the overlaps.
+// The shape (isTrigger, size, radius) is set by the data files or the host; Physics2D tests the overlaps.
 using System;
 
 namespace UnityEngine
@@ -7,10 +7,9 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
-        // World centre: the offset carried through the transform.
-        internal Vector2 Center { get { return transform.TransformPoint(new Vector3(offset.x, offset.y, 0f)); } }
+        // World centre: the object's position.
+        internal Vector2 Center { get { return transform.position; } }
 
         // The rigidbody the collider moves with: on its object or the nearest parent.
         internal Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }

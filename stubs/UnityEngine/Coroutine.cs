@@ -1,4 +1,4 @@
-// Stand-in for Unity's YieldInstruction, Coroutine and WaitForSeconds (UnityEngine); plain C#, no engine.
+// Stand-in for Unity's Coroutine and WaitForSeconds (UnityEngine); plain C#, no engine.
 // A coroutine resumes in the coroutine step of Engine.Frame: after one frame for null (or anything
 // unknown), after the game time for WaitForSeconds, when a yielded Coroutine has finished, and at once
 // into a yielded IEnumerator.
@@ -8,18 +8,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal bool finished;

@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public enum CursorLockMode
     {
-        None,
-        Locked,
-        Confined
+        None
     }
 
     public static class Cursor

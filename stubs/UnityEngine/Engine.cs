@@ -103,7 +103,7 @@ namespace UnityEngine
         }
 
         // Calls that message (Unity message rules) on every enabled script of every active scene object.
-        public static void Broadcast(string message, params object[] args)
+        internal static void Broadcast(string message, params object[] args)
         {
             foreach (MonoBehaviour script in Scripts(false))
                 if (IsRunning(script)) Send(script, message, args);

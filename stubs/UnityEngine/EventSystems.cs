@@ -2,7 +2,7 @@
 // it used; plain C#, no engine. Unity's EventSystem (routes pointer and key events to UI) stands for it.
 namespace UnityEngine.EventSystems
 {
-    public class EventSystem : MonoBehaviour
+    internal class EventSystem : MonoBehaviour
     {
     }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) { return this.tag == tag; }
 
-        public bool activeSelf { get { return active; } }
+        internal bool activeSelf { get { return active; } }
 
         internal bool activeInHierarchy
         {

@@ -6,11 +6,10 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A, D, Q, R, S, W,
+        Alpha1, Alpha4,
         UpArrow, DownArrow, LeftArrow, RightArrow,
-        Space, Return, Escape, LeftShift, Tab, KeypadPlus, KeypadMinus
+        Space, Escape, KeypadPlus, KeypadMinus
     }
 
     public static class Input
@@ -23,13 +22,13 @@ namespace UnityEngine
         // Screen pixels, (0, 0) at the bottom left.
         public static Vector3 mousePosition { get; set; }
 
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+        internal static bool GetKey(KeyCode key) { return keys.Contains(key); }
 
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
 
-        public static bool GetMouseButton(int button) { return buttons.Contains(button); }
+        internal static bool GetMouseButton(int button) { return buttons.Contains(button); }
 
-        public static bool GetMouseButtonDown(int button) { return buttons.Contains(button) && !buttonsBefore.Contains(button); }
+        internal static bool GetMouseButtonDown(int button) { return buttons.Contains(button) && !buttonsBefore.Contains(button); }
 
         // Host side (Unity reads the devices instead).
         public static void SetKey(KeyCode key, bool down)

@@ -54,7 +54,7 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        // The object (its root, for a child) survives SceneManager.LoadScene.
+        // The object survives SceneManager.LoadScene.
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;

@@ -8,8 +8,8 @@ namespace UnityEngine
     {
         public float x;
         public float y;
-        public float z;
-        public float w;
+        internal float z;
+        internal float w;
 
         private Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
@@ -32,7 +32,7 @@ namespace UnityEngine
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
         // The angles (each in [0, 360)) that Euler turns back into this rotation.
-        public Vector3 eulerAngles
+        internal Vector3 eulerAngles
         {
             get
             {
@@ -97,7 +97,7 @@ namespace UnityEngine
         }
 
         // The inverse rotation (for the transform hierarchy).
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             if (n < 1e-12f) return identity;

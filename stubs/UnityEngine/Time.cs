@@ -7,13 +7,13 @@ namespace UnityEngine
         internal static double now;
         private static double unscaled;
 
-        public static float timeScale { get; set; } = 1f;
+        internal static float timeScale { get; set; } = 1f;
 
         public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
 
-        public static float fixedDeltaTime { get { return 0.02f; } }
+        internal static float fixedDeltaTime { get { return 0.02f; } }
 
-        public static float time { get { return (float)now; } }
+        internal static float time { get { return (float)now; } }
 
         // Real time here is the frames' own clock: 0.02 s a frame whatever the time scale, so runs repeat.
         public static float realtimeSinceStartup { get { return (float)unscaled; } }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI components Graphic, MaskableGraphic, Text, Image, Selectable and Slider
+// Stand-in for Unity's UI components Graphic, Text, Image and Slider
 // (UnityEngine.UI); plain C#, no engine. Nothing is drawn; what was set is kept.
 namespace UnityEngine.UI
 {
@@ -7,26 +7,18 @@ namespace UnityEngine.UI
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
     }
 
-    public class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text { get; set; } = "";
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite { get; set; }
     }
 
-    public class Selectable : MonoBehaviour
-    {
-    }
-
     // value stays between 0 and maxValue, as Unity's slider keeps it in its range.
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         private float current;
         private float maximum = 1f;
