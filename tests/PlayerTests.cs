@@ -62,8 +62,7 @@ public class PlayerTests
         PlayerController player = TestLevel.WithPlayer();
         player.health = player.maxHealth - 1;
 
-        Object.Instantiate(Resources.Load("MSPickupFirstAid"), player.transform.position, Quaternion.identity);
-        Engine.Run(0.1f);
+        TestLevel.Touch("MSPickupFirstAid", player.gameObject);
 
         Assert.Equal(player.maxHealth, player.health);
         Assert.Empty(Engine.Errors);
@@ -74,8 +73,7 @@ public class PlayerTests
     {
         PlayerController player = TestLevel.WithPlayer();
         PlayerWeapon playerWeapon = player.playerWeapon;
-        Object.Instantiate(Resources.Load("PickupWeaponMachineGun"), player.transform.position, Quaternion.identity);
-        Engine.Run(0.1f);
+        TestLevel.Touch("PickupWeaponMachineGun", player.gameObject);
         Assert.Equal(WeaponType.DEFAULT, playerWeapon.listWeapons[0].weaponType);
         Assert.Equal(WeaponType.MACHINEGUN, playerWeapon.listWeapons[1].weaponType);
         Assert.Equal(1, playerWeapon.currentWeaponIndex);

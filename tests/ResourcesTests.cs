@@ -7,15 +7,6 @@ using Xunit;
 /// </summary>
 public class ResourcesTests
 {
-    // Drops the pickup on the player and lets the physics step find the touch.
-    private static void Touch(string pickup, GameObject player)
-    {
-        Object.Instantiate(Resources.Load(pickup), player.transform.position, Quaternion.identity);
-        Engine.Run(0.1f);
-        Assert.Null(GameObject.Find(pickup + "(Clone)"));
-        Assert.Empty(Engine.Errors);
-    }
-
     [Fact]
     public void EveryNameTheCodeLoadsBuilds()
     {
@@ -60,7 +51,7 @@ public class ResourcesTests
     {
         GameObject player = TestLevel.WithPlayer().gameObject;
 
-        Touch("MSPickupAmmo", player);
+        TestLevel.Touch("MSPickupAmmo", player);
 
         Assert.Equal(50, player.GetComponent<PlayerController>().playerWeapon.CurrentAmmo);
     }
@@ -70,7 +61,7 @@ public class ResourcesTests
     {
         GameObject player = TestLevel.WithPlayer().gameObject;
 
-        Touch("MSPickupMoney", player);
+        TestLevel.Touch("MSPickupMoney", player);
 
         Assert.Equal(10, player.GetComponent<PlayerController>().Money);
     }
@@ -86,7 +77,7 @@ public class ResourcesTests
         // Of the next scene, only its camera is built.
         SceneManager.sceneLoaded += (scene, mode) => { loaded = scene.name; TestLevel.Add<Camera>("Main Camera").tag = "MainCamera"; };
 
-        Touch("HSPickupNextLevel", player);
+        TestLevel.Touch("HSPickupNextLevel", player);
         for (int i = 0; i < 100 && loaded == null; i++)
         {
             Engine.Frame();

@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// What a level scene holds, built as the scene and the engine would for the tests.
@@ -52,6 +53,15 @@ public static class TestLevel
         Add<PlayerSpawner>("PlayerSpawner").CreateLocalPlayer(Team.Red);
         Engine.Frame();
         return GameManager.Instance.currentPlayerGO.GetComponent<PlayerController>();
+    }
+
+    // Drops the pickup on the player and lets the physics step find the touch; the pickup is gone.
+    public static void Touch(string pickup, GameObject player)
+    {
+        Spawn(pickup, player.transform.position);
+        Engine.Run(0.1f);
+        Assert.Null(GameObject.Find(pickup + "(Clone)"));
+        Assert.Empty(Engine.Errors);
     }
 
     public static T Add<T>(string name) where T : Component
