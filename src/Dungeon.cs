@@ -40,12 +40,28 @@ public class Dungeon : MonoBehaviour {
                 MaxHeight = System.Math.Max(MaxHeight, wing.SetHeight) + wing.AddHeight;
             }
         }
+        // Every wing takes its first step before any wing grows further: row 0 is closed to steps, so
+        // an earlier wing's path could otherwise take a later wing's only way out of its first room.
+        DungeonRoom[] starts = new DungeonRoom[wings.Length];
         for (int i = 0; i < wings.Length; i++) {
             if (wings[i].Active) {
                 DungeonRoom firstRoom = Instantiate(BaseRoom);
                 firstRoom.Initialize(this, 0, wings[i], i, 0);
                 Extents.Update(i, 0);
-                GeneratePath(firstRoom, wings[i]);
+                starts[i] = Step(firstRoom, wings[i].Direction, wings[i]);
+                if (starts[i] != null) {
+                    starts[i].type = RoomType.Start;
+                    Extents.Update(starts[i].X, starts[i].Y);
+                    firstRoom.ConnectTo(starts[i], ExitType.Open);
+                }
+            }
+        }
+        // The first step counts in the wing's path length.
+        for (int i = 0; i < wings.Length; i++) {
+            if (starts[i] != null) {
+                wings[i].PathLength--;
+                GeneratePath(starts[i], wings[i]);
+                wings[i].PathLength++;
             }
         }
     }

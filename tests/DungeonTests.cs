@@ -43,6 +43,24 @@ public class DungeonTests
         return rooms;
     }
 
+    // The rooms that the room's exits lead to, each exit linked both ways to a neighbouring room.
+    private static List<DungeonRoom> LinkedRooms(DungeonRoom room)
+    {
+        List<DungeonRoom> linked = new List<DungeonRoom>();
+        foreach (DungeonExit exit in new[] { room.ExitToNorth, room.ExitToSouth, room.ExitToEast, room.ExitToWest })
+        {
+            if (exit.ConnectedToExit != null)
+            {
+                DungeonRoom other = exit.ConnectedToRoom;
+                Assert.Same(exit, exit.ConnectedToExit.ConnectedToExit);
+                Assert.Same(other, exit.ConnectedToExit.Room);
+                Assert.Equal(1, System.Math.Abs(other.X - room.X) + System.Math.Abs(other.Y - room.Y));
+                linked.Add(other);
+            }
+        }
+        return linked;
+    }
+
     [Fact]
     public void GenerateOnStartGrowsTheWingIntoLinkedRoomsRepeatablyBySeed()
     {
@@ -56,19 +74,7 @@ public class DungeonTests
         foreach (DungeonRoom room in rooms)
         {
             layout.Add(room.X + "," + room.Y);
-            bool linked = false;
-            foreach (DungeonExit exit in new[] { room.ExitToNorth, room.ExitToSouth, room.ExitToEast, room.ExitToWest })
-            {
-                if (exit.ConnectedToExit != null)
-                {
-                    DungeonRoom other = exit.ConnectedToRoom;
-                    Assert.Same(exit, exit.ConnectedToExit.ConnectedToExit);
-                    Assert.Same(other, exit.ConnectedToExit.Room);
-                    Assert.Equal(1, System.Math.Abs(other.X - room.X) + System.Math.Abs(other.Y - room.Y));
-                    linked = true;
-                }
-            }
-            Assert.True(linked, "room " + room.name + " has no linked exit");
+            Assert.NotEmpty(LinkedRooms(room));
         }
         Assert.Equal(rooms.Count, new HashSet<string>(layout).Count);
 
@@ -81,5 +87,32 @@ public class DungeonTests
             layoutAgain.Add(room.X + "," + room.Y);
         }
         Assert.Equal(layout, layoutAgain);
+    }
+
+    [Fact]
+    public void EachOfTwoWingsGrowsFromItsOwnFirstRoom()
+    {
+        // Seeds with which the first wing's path took the second wing's only way out of row 0.
+        foreach (int seed in new[] { 1, 2, 6, 9, 12 })
+        {
+            Engine.Reset();
+            Dungeon dungeon = BuildDungeon(seed, 8);
+            DungeonWing first = dungeon.GetComponent<DungeonWing>();
+            first.Direction = MapWaveDirection.North;
+            DungeonWing second = dungeon.gameObject.AddComponent<DungeonWing>();
+            second.Active = true;
+            second.PathLength = 5;
+            Engine.Frame();
+
+            foreach (DungeonWing wing in new[] { first, second })
+            {
+                List<DungeonRoom> rooms = Rooms(dungeon).FindAll(room => room.Wing == wing);
+                Assert.True(rooms.Count > 1, wing.name + " stayed one room with seed " + seed);
+                foreach (DungeonRoom room in rooms)
+                {
+                    Assert.Contains(LinkedRooms(room), other => other.Wing == wing);
+                }
+            }
+        }
     }
 }
