@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// EnemyMain under its subclasses and the movement scripts, and EnemyRobot's gun, against the local
-/// player as the game spawns it.
+/// EnemyMain under its subclasses and the movement scripts, and the guns of EnemyRobot, the ghost and
+/// the cube, against the local player as the game spawns it.
 /// </summary>
 public class EnemyMainTests
 {
@@ -110,5 +110,28 @@ public class EnemyMainTests
 
         Assert.True(fired);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void GhostAndCubeInSightFireAndTheirBulletsHurtThePlayerWhereEnemyShotsHurt()
+    {
+        // Enemy shots hurt in the mode the menu never set (Null) and in the GB adventure.
+        foreach (var (enemy, mode) in new[] { ("MSEnemyGhostHuman", GameManager.GameModeType.Null), ("GBEnemyYellowCube", GameManager.GameModeType.GBAdventure) })
+        {
+            PlayerController player = TestLevel.WithPlayer();
+            GameManager.Instance.gameModeType = mode;
+            Random.InitState(0);
+            TestLevel.Spawn(enemy, new Vector3(4, 0, 0));
+
+            // It looks every 1 to 3 s and stands until it starts walking (4 to 6 s).
+            for (float time = 0f; time < 4f && player.Health == player.maxHealth; time += 0.02f)
+            {
+                Engine.Frame();
+            }
+
+            // One bullet's damage.
+            Assert.Equal(player.maxHealth - 1, player.Health);
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

@@ -30,6 +30,9 @@ namespace UnityEngine
         // Coordinates outside the texture wrap round, as with a new texture's wrap mode (Repeat) in Unity.
         public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
 
+        // Not called by the game; the host reads what was drawn.
+        public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
+
         // Unity uploads the pixels to the graphics card here; without one, the pixels in memory are all.
         public void Apply() { }
 
