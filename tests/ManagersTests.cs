@@ -246,4 +246,40 @@ public class ManagersTests
         Input.SetKey(key, false);
         Engine.Frame();
     }
+
+    [Fact]
+    public void CameraFollowsTheWalkingPlayerAndAnExplosionShakeMovesItUntilItComesBack()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        // As in the level scenes, the camera is a child of CameraFollow; with the mouse at the middle
+        // of the screen the crosshair is where the camera is, so the camera comes to the player.
+        Transform follow = CameraFollow.Instance.transform;
+        follow.position = new Vector3(0, 0, -10);
+        Camera.main.transform.SetParent(follow);
+        Camera.main.transform.localPosition = Vector3.zero;
+        Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+
+        Input.SetKey(KeyCode.D, true);
+        Input.SetKey(KeyCode.W, true);
+        Engine.Run(1f);
+        Input.SetKey(KeyCode.D, false);
+        Input.SetKey(KeyCode.W, false);
+        Engine.Run(2f);
+        // Snapped to the 1/32-unit pixel grid, it slows to a stop a few pixels short of him.
+        Vector3 rest = follow.position;
+        Assert.True(Vector2.Distance(player.transform.position, rest) < 0.5f, rest.ToString());
+
+        Random.InitState(1);
+        CameraFollow.Instance.ShakeCameraExplosion();
+        Engine.Frame();
+        Assert.NotEqual(rest, follow.position);
+
+        // The shake lasts 0.2 s; then the camera settles by the player again.
+        Engine.Run(1f);
+        Vector3 after = follow.position;
+        Engine.Frame();
+        Assert.Equal(after, follow.position);
+        Assert.True(Vector2.Distance(player.transform.position, after) < 0.5f, after.ToString());
+        Assert.Empty(Engine.Errors);
+    }
 }

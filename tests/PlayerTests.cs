@@ -113,4 +113,79 @@ public class PlayerTests
         Assert.Equal(4, Object.FindObjectsOfType<Bullet>().Length);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void MovementKeysWalkAtTheSpeedAndSpaceDashesFartherButNotAgainWithinASecond()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        Input.SetKey(KeyCode.D, true);
+        Engine.Run(1f);
+        Assert.Equal(player.speed, player.transform.position.x, 3);
+
+        // Up and left at once: the diagonal is held to the speed as well.
+        Input.SetKey(KeyCode.D, false);
+        Input.SetKey(KeyCode.W, true);
+        Input.SetKey(KeyCode.A, true);
+        Engine.Run(1f);
+        Assert.Equal(player.speed, Vector2.Distance(new Vector2(player.speed, 0), player.transform.position), 3);
+
+        Input.SetKey(KeyCode.W, false);
+        Input.SetKey(KeyCode.A, false);
+        Input.SetKey(KeyCode.D, true);
+        // The first press dashes for 0.3 s of the half second at 1.8 times the speed, 1.2 units
+        // farther than a walk; a second press half a second later only walks.
+        foreach (float farther in new[] { 1.2f, 0f })
+        {
+            float x = player.transform.position.x;
+            Input.SetKey(KeyCode.Space, true);
+            Engine.Frame();
+            Input.SetKey(KeyCode.Space, false);
+            Engine.Run(0.48f);
+            Assert.Equal(x + player.speed * 0.5f + farther, player.transform.position.x, 1);
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void MousesWorldPointPlacesTheCrosshairAndSetsThePlayersAndTheWeaponsAimAngle()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        // The camera zooms from 20 to the setting's 10 at the start; the mouse is read once it has.
+        Engine.Run(3f);
+
+        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(-3, 3, 0));
+        Engine.Frame();
+
+        Assert.Equal(-3f, player.playerCrosshair.transform.position.x, 3);
+        Assert.Equal(3f, player.playerCrosshair.transform.position.y, 3);
+        // Up and to the left: 135 degrees, the player turned to the left and showing its back.
+        Assert.Equal(135f, player.angleToShoot, 2);
+        Assert.Equal(135f, player.playerWeapon.angleToShoot, 2);
+        Assert.Equal(180f, player.transform.eulerAngles.y);
+        Assert.False(player.facingFront);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void CartridgePicksThePlayerPrefabAndItsRevolver()
+    {
+        var cartridges = new[] {
+            (GameManager.GameModeCartridge.MS, "MSPlayerTopDown", PlayerWeapon.WeaponType.MSPickupWeaponRevolver),
+            (GameManager.GameModeCartridge.GB, "GBPlayerTopDown", PlayerWeapon.WeaponType.GBPickupWeaponRevolverTwo) };
+        foreach (var (cartridge, prefab, revolver) in cartridges)
+        {
+            TestLevel.Adventure();
+            GameManager.Instance.gameModeCartridge = cartridge;
+            TestLevel.Add<PlayerSpawner>("PlayerSpawner").CreateLocalPlayer(Team.Blue);
+            Engine.Frame();
+
+            PlayerController player = GameManager.Instance.currentPlayerGO.GetComponent<PlayerController>();
+            Assert.Equal(prefab + "(Clone)", player.name);
+            Assert.Equal(Team.Blue, player.m_Team);
+            Assert.Same(GameManager.Instance.playerActions[0], player.playerActions);
+            Assert.Equal(revolver, player.playerWeapon.weaponType);
+            Assert.Equal(40, player.playerWeapon.CurrentAmmo);
+            Assert.Empty(Engine.Errors);
+        }
+    }
 }
