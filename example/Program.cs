@@ -62,12 +62,12 @@ static class Program
         PhotonNetwork.offlineMode = true;
         ServerOptions.CreateRoom("Example", string.Join(";", setup.Maps.Select(map => map + ":" + mode)));
 
-        foreach (string prefab in new[] { "AudioManager", "GameManager", "TrashMan" })
+        foreach (string prefab in new[] { "AudioManager", "GameManager", "KilledByManager", "TrashMan" })
             Object.DontDestroyOnLoad(Object.Instantiate(Resources.Load(prefab)));
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<SettingsManager>(); managers.AddComponent<Timer>(); managers.AddComponent<PlayerStatistics>();
         managers.AddComponent<PickupItemManager>(); managers.AddComponent<PlayerWeaponManager>(); managers.AddComponent<FlashingObject>();
-        managers.AddComponent<KilledByManager>(); managers.AddComponent<EnemyManager>(); managers.AddComponent<ModManager>();
+        managers.AddComponent<EnemyManager>(); managers.AddComponent<ModManager>();
         GameManager.Instance.gameModeType = setup.Type;
 
         SceneManager.sceneLoaded += (scene, loadMode) => BuildScene(scene.name);

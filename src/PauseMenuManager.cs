@@ -4,6 +4,7 @@ using UnityEngine;
 /// Per-scene pause menu, on the object named "PauseMenuManager". Escape opens and closes it while
 /// pausing is allowed (a dead player cannot pause); while it is open the up and down arrows move
 /// the focus along the buttons' up and down links. Players ignore their input while it is open.
+/// Opening it stops time (Time.timeScale 0); closing it sets it back to 1.
 /// </summary>
 public class PauseMenuManager : MonoBehaviour
 {
@@ -29,6 +30,7 @@ public class PauseMenuManager : MonoBehaviour
         if (canPause && Input.GetKeyDown(KeyCode.Escape))
         {
             isPaused = !isPaused;
+            Time.timeScale = isPaused ? 0f : 1f;
         }
 
         if (isPaused && focusedButton != null)

@@ -214,10 +214,10 @@ public class ManagersTests
     }
 
     [Fact]
-    public void EscapeOpensThePauseMenuOnlyWhilePausingIsAllowedAndArrowsMoveTheFocus()
+    public void EscapeOpensThePauseMenuOnlyWhilePausingIsAllowedArrowsMoveTheFocusAndTimeStandsStillUntilItCloses()
     {
-        TestLevel.NewWorld();
-        PauseMenuManager menu = TestLevel.Add<PauseMenuManager>("PauseMenuManager");
+        PlayerController player = TestLevel.WithPlayer();
+        PauseMenuManager menu = PauseMenuManager.Instance;
         MenuManagerButton resume = TestLevel.Add<MenuManagerButton>("Resume");
         MenuManagerButton quit = TestLevel.Add<MenuManagerButton>("Quit");
         resume.down = quit;
@@ -230,12 +230,31 @@ public class ManagersTests
         Assert.True(quit.hasFocus);
         Assert.False(resume.hasFocus);
 
+        // While the menu is open, holding D walks nowhere and the timer stands still.
+        Vector3 start = player.transform.position;
+        float played = Timer.Instance.GetPlayedTime();
+        Hold(KeyCode.D, 0.5f);
+        Assert.Equal(start, player.transform.position);
+        Assert.Equal(played, Timer.Instance.GetPlayedTime());
+
         Press(KeyCode.Escape);
         Assert.False(menu.isPaused);
+        // At speed 5 the player walks 2.5 units in 0.5 s.
+        Hold(KeyCode.D, 0.5f);
+        Assert.True(player.transform.position.x > start.x + 1);
+        Assert.True(Timer.Instance.GetPlayedTime() >= played + 0.5f);
 
         menu.canPause = false;
         Press(KeyCode.Escape);
         Assert.False(menu.isPaused);
+        Assert.Empty(Engine.Errors);
+    }
+
+    private static void Hold(KeyCode key, float seconds)
+    {
+        Input.SetKey(key, true);
+        Engine.Run(seconds);
+        Input.SetKey(key, false);
     }
 
     // Key down for one frame, then up for one.

@@ -51,6 +51,9 @@ public class PlayerTests
         Assert.Equal("Dead", player.tag);
         Assert.NotNull(GameObject.Find("MSCanvasGameOverPC(Clone)"));
         Assert.Equal(KilledByManager.KilledBy.MSWorm, KilledByManager.Instance.killedBy);
+        // The screen shows the worm's own sprite as what killed the player.
+        Sprite worm = ((GameObject)Resources.Load("MSEnemyWorm")).GetComponent<SpriteRenderer>().sprite;
+        Assert.Same(worm, GameObject.Find("ImageKilledBy").GetComponent<UnityEngine.UI.Image>().sprite);
         // The weapon is dropped as its pickup.
         Assert.NotNull(GameObject.Find("PickupWeaponRevolver(Clone)"));
         Assert.Empty(Engine.Errors);
@@ -111,6 +114,39 @@ public class PlayerTests
 
         Assert.Equal(40, player.playerWeapon.CurrentAmmo);
         Assert.Equal(4, Object.FindObjectsOfType<Bullet>().Length);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PlayerStandingOnAPlatformThatPlayersCanBreakBreaksIt()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        GameObject tile = new GameObject("TilePlatform");
+        tile.transform.position = player.transform.position;
+        tile.AddComponent<SpriteRenderer>();
+        tile.AddComponent<BoxCollider2D>();
+        tile.AddComponent<EnemyHealth>().currentHP = 2;
+        tile.AddComponent<TilePlatform>().canBeDestroyedByPlayer = true;
+
+        // One hit each 0.5 s, the first 0.5 s after the tile appears: two hits in 1.5 s.
+        Engine.Run(1.5f);
+
+        Assert.Null(GameObject.Find("TilePlatform"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AtTheLevelsStartThePlayersSpriteShapeTakesTheSpriteOfTheLevelsLightEffectStyle()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        LevelManager.Instance.lightEffectStyle = 5;
+
+        // The level sets the shapes 0.5 s after it starts.
+        Engine.Run(0.5f);
+
+        Sprite shape = player.gameObject.GetComponentInChildren<GeneralSpriteShape>().GetComponent<SpriteRenderer>().sprite;
+        Assert.Equal("spriteShapeElipseThreeColors", shape.name);
+        Assert.Same(GameManager.Instance.spriteShapeElipseThreeColors, shape);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -39,6 +39,7 @@ public class ResourcesTests
             "PickupWeaponSwordOne",
             // views found by object name, and what a scene holds
             "MSGameModeAdventureHUD", "CanvasTextMessage", "PlayerCrosshair", "PlatformPiece", "TrashMan", "AudioManager", "GameManager",
+            "KilledByManager",
         };
         foreach (string name in names)
         {

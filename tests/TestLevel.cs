@@ -22,6 +22,7 @@ public static class TestLevel
         ServerOptions.CreateRoom("Room", "MSSceneLevelAdventure1_1:Adventure");
         Spawn("AudioManager", Vector3.zero);
         Spawn("GameManager", Vector3.zero);
+        Spawn("KilledByManager", Vector3.zero);
         Spawn("TrashMan", Vector3.zero);
         GameObject managers = new GameObject("Managers");
         managers.AddComponent<SettingsManager>();
@@ -29,7 +30,6 @@ public static class TestLevel
         managers.AddComponent<FlashingObject>();
         managers.AddComponent<Timer>();
         managers.AddComponent<PlayerStatistics>();
-        managers.AddComponent<KilledByManager>();
         managers.AddComponent<ModManager>();
         Add<PauseMenuManager>("PauseMenuManager");
         LevelManager levelManager = Add<LevelManager>("LevelManager");

@@ -126,10 +126,11 @@ namespace UnityEngine
         }
 
         // The message goes to the scripts of the collider's object and of its rigidbody's object (Unity
-        // sends trigger messages to disabled scripts too).
+        // sends trigger messages to disabled scripts too). A collider disabled by an earlier message of
+        // the step gets no more, as in Unity.
         private static void Tell(string message, Collider2D self, Collider2D other)
         {
-            if (self.destroyed || other.destroyed) return;
+            if (self.destroyed || other.destroyed || !self.enabled || !other.enabled) return;
             GameObject go = self.gameObject;
             Send(go, message, other);
             Rigidbody2D body = self.attachedRigidbody;

@@ -7,7 +7,7 @@ namespace UnityEngine
         internal static double now;
         private static double unscaled;
 
-        internal static float timeScale { get; set; } = 1f;
+        public static float timeScale { get; set; } = 1f;
 
         public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
 
