@@ -4,7 +4,8 @@ using UnityEngine;
 /// Base for the enemies steered by the EnemyMovement, EnemyTriggers and *Shoot helper scripts.
 /// Player shots, explosions and contact with a player are handled by Enemy; a player's shot reaches
 /// Hit with the bullet's angle and its shooter, who gets levelPoint for the kill. Each frame the
-/// nearest player becomes the target. Facing, hits and death are left to the subclasses.
+/// nearest player becomes the target and the master keeps the enemy inside Limits. Facing, hits and
+/// death are left to the subclasses.
 /// </summary>
 public abstract class EnemyMain : Enemy
 {
@@ -69,6 +70,19 @@ public abstract class EnemyMain : Enemy
 		{
 			this.hited = false;
 		}
+		// Kept inside the level's limits on the master, as the other enemies are; the boss inside
+		// the boss rectangle.
+		if (PhotonNetwork.isMasterClient)
+		{
+			if (this is GBEnemyBossOne)
+			{
+				base.transform.position = new Vector2(Mathf.Clamp(base.transform.position.x, Limits.Instance.clampEnemyBossMinPosX, Limits.Instance.clampEnemyBossMaxPosX), Mathf.Clamp(base.transform.position.y, Limits.Instance.clampEnemyBossMinPosY, Limits.Instance.clampEnemyBossMaxPosY));
+			}
+			else
+			{
+				base.transform.position = new Vector2(Mathf.Clamp(base.transform.position.x, Limits.Instance.clampEnemyMinPosX, Limits.Instance.clampEnemyMaxPosX), Mathf.Clamp(base.transform.position.y, Limits.Instance.clampEnemyMinPosY, Limits.Instance.clampEnemyMaxPosY));
+			}
+		}
 	}
 
 	protected override void OnTriggerEnter2D(Collider2D coll)
@@ -116,11 +130,11 @@ public abstract class EnemyMain : Enemy
 
 	/// <summary>
 	/// True when the first collider on the line to the target (both ends raised 0.4, layers 0 and
-	/// 3) is a player, so a wall in between blocks it.
+	/// 3) is a player, so a wall in between blocks it. A dead enemy sees no player.
 	/// </summary>
 	public bool RaycastingNearestPlayer()
 	{
-		if (this.player == null)
+		if (this.player == null || this.isDead)
 		{
 			return false;
 		}

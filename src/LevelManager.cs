@@ -31,6 +31,11 @@ public class LevelManager : Photon.MonoBehaviour
         // Turns off collisions between layers 8 and 10 for this level; survival mode turns them
         // back on.
         Physics2D.IgnoreLayerCollision(8, 10, true);
+        // The enemies' edge triggers (layer 12) meet walls and obstacles, not players and bullets
+        // (layers 0 and 8) or enemies (10, 11 and the triggers themselves).
+        foreach (int layer in new[] { 0, 8, 10, 11, 12 }) {
+            Physics2D.IgnoreLayerCollision(12, layer, true);
+        }
         AudioManager.Instance.PlayLoopMusic(soundTrack, soundTrackVolume);
         AudioManager.Instance.PlayLoopAnbientMusic(ambientSoundTrack, ambientSoundTrackVolume);
         Timer.Instance.UnPause();

@@ -62,16 +62,16 @@ public class EnemyMainTests
         // A second player farther off (its controller idle, as a copy driven from elsewhere).
         GameObject farPlayer = TestLevel.Spawn("MSPlayerTopDown", new Vector3(10, 3, 0));
         farPlayer.GetComponent<PlayerController>().enabled = false;
-        GameObject chicken = TestLevel.Spawn("HSEnemyChicken", new Vector3(4, 3, 0));
-        chicken.AddComponent<EnemyMovementFollowPlayerSpotted>();
-        EnemyMovement enemyMovement = chicken.GetComponent<EnemyMovement>();
+        // The pig chases: its prefab carries EnemyMovementFollowPlayerSpotted.
+        GameObject pig = TestLevel.Spawn("HSEnemyPig", new Vector3(4, 3, 0));
+        EnemyMovement enemyMovement = pig.GetComponent<EnemyMovement>();
 
         // The first look comes after 2 s, before the enemy starts walking (4 to 6 s).
         Engine.Run(2.1f);
 
         Assert.Equal(-4f, enemyMovement.inputX, 3);
         Assert.Equal(-3f, enemyMovement.inputY, 3);
-        Assert.Equal(180f, chicken.transform.eulerAngles.y);
+        Assert.Equal(180f, pig.transform.eulerAngles.y);
         Assert.Empty(Engine.Errors);
     }
 
@@ -109,6 +109,127 @@ public class EnemyMainTests
         }
 
         Assert.True(fired);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SpiderFlyFiresAtAPlayerInRangeAndNoMoreOnceKilled()
+    {
+        TestLevel.WithPlayer();
+        Random.InitState(0);
+        GameObject fly = TestLevel.Spawn("GBEnemySpiderFly", new Vector3(3, 0, 0));
+        EnemyMain enemyMain = fly.GetComponent<EnemyMain>();
+
+        // It looks for the player every 1 to 3 s.
+        bool fired = false;
+        for (float time = 0f; time < 3f && !fired; time += 0.02f)
+        {
+            Engine.Frame();
+            fired = GameObject.Find("GBEnemySpiderFlyBullet(Clone)") != null;
+        }
+        Assert.True(fired);
+
+        // Revolver shots (damage 1, every 0.3 s) for its 4 health.
+        Input.SetMouseButton(0, true);
+        for (float time = 0f; time < 3f && !enemyMain.isDead; time += 0.02f)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(fly.transform.position);
+            Engine.Frame();
+        }
+        Input.SetMouseButton(0, false);
+        Assert.True(enemyMain.isDead);
+
+        // A volley begun before its death runs out and its bullets go (3 s); then none comes.
+        Engine.Run(6f);
+        for (float time = 0f; time < 6f; time += 0.02f)
+        {
+            Engine.Frame();
+            Assert.Null(GameObject.Find("GBEnemySpiderFlyBullet(Clone)"));
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EnemyMainEnemiesOutsideLimitsAreBroughtInsideAndTheBossInsideItsOwn()
+    {
+        TestLevel.WithPlayer();
+        Limits.Instance.clampEnemyMinPosX = Limits.Instance.clampEnemyMinPosY = -5;
+        Limits.Instance.clampEnemyMaxPosX = Limits.Instance.clampEnemyMaxPosY = 5;
+        Limits.Instance.clampEnemyBossMinPosX = Limits.Instance.clampEnemyBossMinPosY = -3;
+        Limits.Instance.clampEnemyBossMaxPosX = Limits.Instance.clampEnemyBossMaxPosY = 3;
+        GameObject chicken = TestLevel.Spawn("HSEnemyChicken", new Vector3(7, 2, 0));
+        GameObject worm = TestLevel.Spawn("MSEnemyWorm", new Vector3(-2, -12.5f, 0));
+        GameObject boss = TestLevel.Spawn("GBEnemyBossOne", new Vector3(7, 2, 0));
+
+        Engine.Frame();
+
+        Assert.Equal(new Vector3(5, 2, 0), chicken.transform.position);
+        Assert.Equal(new Vector3(-2, -5, 0), worm.transform.position);
+        Assert.Equal(new Vector3(3, 2, 0), boss.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void KilledEnemiesComeToRestNearWhereTheyDied()
+    {
+        // The worm dies walking (2 units/s); the octopus's death knocks it back (force 500 for one
+        // step: 10 units/s). Without drag both keep that speed.
+        foreach (string prefab in new[] { "MSEnemyWorm", "MSEnemyOctopus" })
+        {
+            TestLevel.WithPlayer();
+            Random.InitState(0);
+            Enemy enemy = TestLevel.Spawn(prefab, new Vector3(3, 0, 0)).GetComponent<Enemy>();
+            // Walking has begun (4 to 6 s).
+            Engine.Run(6f);
+
+            Input.SetMouseButton(0, true);
+            for (float time = 0f; time < 5f && !enemy.isDead; time += 0.02f)
+            {
+                Input.mousePosition = Camera.main.WorldToScreenPoint(enemy.transform.position);
+                Engine.Frame();
+            }
+            Input.SetMouseButton(0, false);
+            Assert.True(enemy.isDead, prefab);
+            Vector3 died = enemy.transform.position;
+            Engine.Run(3f);
+
+            Assert.True(Vector2.Distance(died, enemy.transform.position) < 2.5f, prefab);
+            Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.magnitude < 0.01f, prefab);
+            Assert.Empty(Engine.Errors);
+        }
+    }
+
+    [Fact]
+    public void ZigZagEnemyTurnsWhenItsEdgeTriggerMeetsAWallNotThePlayer()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        Random.InitState(0);
+        GameObject chicken = TestLevel.Spawn("HSEnemyChicken", new Vector3(0, 4, 0));
+        // Walking has begun (4 to 6 s); walk-and-stop picks its next direction at 9 s.
+        Engine.Run(6.1f);
+        // In its way to the right: the player, then a wall on layer 3 (what blocks the enemies' sight)
+        // whose face is 2 away.
+        player.transform.position = chicken.transform.position + new Vector3(0.8f, 0, 0);
+        GameObject wall = new GameObject("Wall");
+        wall.layer = 3;
+        wall.transform.position = chicken.transform.position + new Vector3(2.25f, 0, 0);
+        wall.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 10);
+        float face = wall.transform.position.x - 0.25f;
+
+        chicken.GetComponent<EnemyMovementZigZag>().SetDirectionInput(1);
+        float farthest = chicken.transform.position.x;
+        for (float time = 0f; time < 2f; time += 0.02f)
+        {
+            Engine.Frame();
+            farthest = Mathf.Max(farthest, chicken.transform.position.x);
+        }
+
+        // Its right edge trigger (position 0) sent it left when its body (half width 0.35) reached the
+        // wall.
+        Assert.True(farthest > face - 0.4f && farthest < face - 0.3f);
+        Assert.Equal(-1f, chicken.GetComponent<EnemyMovement>().inputX);
+        Assert.Equal(180f, chicken.transform.eulerAngles.y);
+        Assert.True(chicken.transform.position.x < face - 1f);
         Assert.Empty(Engine.Errors);
     }
 }

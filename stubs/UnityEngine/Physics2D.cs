@@ -2,8 +2,9 @@
 // each step the rigidbodies move by their velocity, then every pair of overlapping colliders of which one
 // is a trigger raises OnTriggerEnter2D / OnTriggerStay2D / OnTriggerExit2D on the scripts of both objects
 // (and of the rigidbody's object, when that is a parent), with the other collider as argument. Only
-// enabled colliders on active objects; pairs of layers set by IgnoreLayerCollision are skipped. Boxes are
-// tested as the axis-aligned boxes around them. No collision response.
+// enabled colliders on active objects; two colliders of one object or of one rigidbody are never paired,
+// and pairs of layers set by IgnoreLayerCollision are skipped. Boxes are tested as the axis-aligned boxes
+// around them. No collision response.
 using System;
 using System.Collections.Generic;
 
@@ -104,6 +105,7 @@ namespace UnityEngine
                     if (left[j] > right[i]) break;
                     if (!a.isTrigger && !b.isTrigger) continue;
                     if (a.gameObject == b.gameObject) continue;
+                    if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
                     if (ignored[a.gameObject.layer, b.gameObject.layer]) continue;
                     if (!Overlap(a, b)) continue;
                     Collider2D first = a.id < b.id ? a : b, second = a.id < b.id ? b : a;

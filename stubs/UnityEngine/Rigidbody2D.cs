@@ -1,6 +1,6 @@
 // Stand-in for Unity's Rigidbody2D (UnityEngine); plain C#, no engine. Each physics step (Physics2D)
-// the accumulated force changes the velocity (mass 1, no gravity, no drag) and the velocity moves the
-// transform. No collision response.
+// the accumulated force changes the velocity (mass 1, no gravity), the linear drag slows it as Unity's
+// does (velocity *= 1 / (1 + dt * drag)) and the velocity moves the transform. No collision response.
 namespace UnityEngine
 {
     public class Rigidbody2D : Component
@@ -11,6 +11,9 @@ namespace UnityEngine
 
         public Vector2 velocity { get; set; }
 
+        // Linear drag, set in the prefab (0: none).
+        public float drag;
+
         // Applied over the next physics step.
         public void AddForce(Vector2 force) { this.force = this.force + force; }
 
@@ -19,7 +22,7 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            velocity = velocity + force * (dt / mass);
+            velocity = (velocity + force * (dt / mass)) * (1f / (1f + dt * drag));
             force = Vector2.zero;
             if (targetAngle.HasValue)
             {
