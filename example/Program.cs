@@ -166,8 +166,9 @@ static class Program
     }
 
     // The player's hands: walk toward the nearest enemy and shoot at it; with no enemy left, walk to the
-    // next-level pickup, else to the next platform piece not yet passed. In the platform modes the player
-    // leaves the room (Photon destroys its object) after passing some pieces.
+    // next-level pickup (stepping back from it while the blasts around it go off), else to the next
+    // platform piece not yet passed. In the platform modes the player leaves the room (Photon destroys its
+    // object) after passing some pieces.
     static void SetInput()
     {
         GameObject player = Player();
@@ -179,10 +180,12 @@ static class Program
             playerLeft = true;
         }
         GameObject enemy = Nearest(player, GameObject.FindGameObjectsWithTag("EnemyLive").Concat(GameObject.FindGameObjectsWithTag("EnemyLiveBoss")));
+        GameObject pickup = enemy == null ? NextLevelPickup(player) : null;
         GameObject target = enemy
-            ?? NextLevelPickup(player)
+            ?? pickup
             ?? Nearest(player, Object.FindObjectsOfType<Piece>().Where(p => p.GetComponent<BoxCollider2D>().enabled).Select(p => p.gameObject));
         Vector2 toTarget = target == null || playerLeft ? Vector2.zero : (Vector2)(target.transform.position - player.transform.position);
+        if (pickup != null && Object.FindObjectsOfType<Explosion>().Length > 0) toTarget = -toTarget;
         bool walk = enemy == null || toTarget.magnitude > 4;
         Input.SetKey(KeyCode.D, walk && toTarget.x > 0.2f);
         Input.SetKey(KeyCode.A, walk && toTarget.x < -0.2f);
