@@ -7,15 +7,6 @@ using Xunit;
 /// </summary>
 public class LevelTests
 {
-    // Holds the left button aimed at the target for that long.
-    private static void ShootAt(Vector3 target, float seconds)
-    {
-        Input.SetMouseButton(0, true);
-        Input.mousePosition = Camera.main.WorldToScreenPoint(target);
-        Engine.Run(seconds);
-        Input.SetMouseButton(0, false);
-    }
-
     [Fact]
     public void GrenadeExplodesOnAnEnemyAndTheBlastHurtsItAndThePlayerBesideIt()
     {
@@ -24,7 +15,7 @@ public class LevelTests
         GameObject octopus = TestLevel.Spawn("MSEnemyOctopus", new Vector3(2, 0, 0));
 
         // One grenade (every 0.8 s); it meets the octopus about 1.5 from the player.
-        ShootAt(octopus.transform.position, 0.5f);
+        TestLevel.ShootAt(octopus.transform.position, 0.5f);
 
         // The blast (3, radius 1.5) and the explosion (6, 0.2 s later) both hit its 4 health. The
         // player is hurt by the blast alone, in the mode the menu never set (Null); the
@@ -84,8 +75,8 @@ public class LevelTests
 
         // Revolver shots (damage 1, every 0.3 s): two for the breakable one's 2 health, then more
         // at the other, and time for the last to arrive.
-        ShootAt(breakable.transform.position, 0.5f);
-        ShootAt(unbreakable.transform.position, 1f);
+        TestLevel.ShootAt(breakable.transform.position, 0.5f);
+        TestLevel.ShootAt(unbreakable.transform.position, 1f);
         Engine.Run(0.3f);
 
         Assert.True(breakable == null);

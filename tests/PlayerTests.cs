@@ -7,18 +7,6 @@ using Xunit;
 /// </summary>
 public class PlayerTests
 {
-    // Holds the left button aimed at the target for that long.
-    private static void ShootAt(Vector3 target, float seconds)
-    {
-        Input.SetMouseButton(0, true);
-        for (float time = 0; time < seconds; time += 0.02f)
-        {
-            Input.mousePosition = Camera.main.WorldToScreenPoint(target);
-            Engine.Frame();
-        }
-        Input.SetMouseButton(0, false);
-    }
-
     [Fact]
     public void PlayersShotHitsAnEnemyAndLowersItsHealth()
     {
@@ -26,7 +14,7 @@ public class PlayerTests
         GameObject enemy = TestLevel.Spawn("MSEnemyOctopus", new Vector3(3, 0, 0));
         EnemyHealth enemyHealth = enemy.GetComponent<EnemyHealth>();
 
-        ShootAt(enemy.transform.position, 0.4f);
+        TestLevel.ShootAt(enemy.transform.position, 0.4f);
 
         Assert.Equal(3, enemyHealth.currentHP);
         Assert.Empty(Engine.Errors);
@@ -98,7 +86,7 @@ public class PlayerTests
         PlayerController player = TestLevel.WithPlayer();
 
         // The revolver fires every 0.3 s: at 0, 0.3, 0.6 and 0.9 s.
-        ShootAt(new Vector3(0, 3, 0), 1f);
+        TestLevel.ShootAt(new Vector3(0, 3, 0), 1f);
 
         Assert.Equal(36, player.playerWeapon.CurrentAmmo);
         Assert.Empty(Engine.Errors);
@@ -110,7 +98,7 @@ public class PlayerTests
         PlayerController player = TestLevel.WithPlayer();
         ModManager.Instance.IsInfiniteAmmo = 1;
 
-        ShootAt(new Vector3(0, 3, 0), 1f);
+        TestLevel.ShootAt(new Vector3(0, 3, 0), 1f);
 
         Assert.Equal(40, player.playerWeapon.CurrentAmmo);
         Assert.Equal(4, Object.FindObjectsOfType<Bullet>().Length);

@@ -64,6 +64,18 @@ public static class TestLevel
         Assert.Empty(Engine.Errors);
     }
 
+    // Holds the left button aimed at the target for that long.
+    public static void ShootAt(Vector3 target, float seconds)
+    {
+        Input.SetMouseButton(0, true);
+        for (float time = 0; time < seconds; time += 0.02f)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(target);
+            Engine.Frame();
+        }
+        Input.SetMouseButton(0, false);
+    }
+
     public static T Add<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();
