@@ -7,6 +7,18 @@ using Xunit;
 /// </summary>
 public class EnemyMainTests
 {
+    // Holds the left button aimed at the moving enemy until it dies, for that long at the most.
+    private static void ShootUntilDead(Enemy enemy, float seconds)
+    {
+        Input.SetMouseButton(0, true);
+        for (float time = 0f; time < seconds && !enemy.isDead; time += 0.02f)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(enemy.transform.position);
+            Engine.Frame();
+        }
+        Input.SetMouseButton(0, false);
+    }
+
     [Fact]
     public void PlayersShotKillsAChickenThatDropsOnTheOneInNineRollAndCreditsTheShooter()
     {
@@ -153,13 +165,7 @@ public class EnemyMainTests
         Assert.True(fired);
 
         // Revolver shots (damage 1, every 0.3 s) for its 4 health.
-        Input.SetMouseButton(0, true);
-        for (float time = 0f; time < 3f && !enemyMain.isDead; time += 0.02f)
-        {
-            Input.mousePosition = Camera.main.WorldToScreenPoint(fly.transform.position);
-            Engine.Frame();
-        }
-        Input.SetMouseButton(0, false);
+        ShootUntilDead(enemyMain, 3f);
         Assert.True(enemyMain.isDead);
 
         // A volley begun before its death runs out and its bullets go (3 s); then none comes.
@@ -205,13 +211,7 @@ public class EnemyMainTests
             // Walking has begun (4 to 6 s).
             Engine.Run(6f);
 
-            Input.SetMouseButton(0, true);
-            for (float time = 0f; time < 5f && !enemy.isDead; time += 0.02f)
-            {
-                Input.mousePosition = Camera.main.WorldToScreenPoint(enemy.transform.position);
-                Engine.Frame();
-            }
-            Input.SetMouseButton(0, false);
+            ShootUntilDead(enemy, 5f);
             Assert.True(enemy.isDead, prefab);
             Vector3 died = enemy.transform.position;
             Engine.Run(3f);
