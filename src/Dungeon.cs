@@ -48,7 +48,9 @@ public class Dungeon : MonoBehaviour {
                 DungeonRoom firstRoom = Instantiate(BaseRoom);
                 firstRoom.Initialize(this, 0, wings[i], i, 0);
                 Extents.Update(i, 0);
-                starts[i] = Step(firstRoom, wings[i].Direction, wings[i]);
+                if (wings[i].PathLength > 0) {
+                    starts[i] = Step(firstRoom, wings[i].Direction, wings[i]);
+                }
                 if (starts[i] != null) {
                     starts[i].type = RoomType.Start;
                     Extents.Update(starts[i].X, starts[i].Y);
@@ -56,12 +58,9 @@ public class Dungeon : MonoBehaviour {
                 }
             }
         }
-        // The first step counts in the wing's path length.
         for (int i = 0; i < wings.Length; i++) {
             if (starts[i] != null) {
-                wings[i].PathLength--;
                 GeneratePath(starts[i], wings[i]);
-                wings[i].PathLength++;
             }
         }
     }
@@ -200,7 +199,7 @@ public class Dungeon : MonoBehaviour {
     public void GeneratePath(DungeonRoom start, DungeonWing wing) {
         DungeonRoom currentRoom = start;
         Debug.Log(wing.Name + " starts at " + start.X + " : " + start.Y);
-        int i = 0;
+        int i = start.Index;
         int j = 0;
         // j caps the loop at 1000 tries so a wing boxed in by other rooms cannot loop forever.
         while (i < wing.PathLength && j < 1000) {

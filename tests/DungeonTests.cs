@@ -102,12 +102,18 @@ public class DungeonTests
             DungeonWing second = dungeon.gameObject.AddComponent<DungeonWing>();
             second.Active = true;
             second.PathLength = 5;
+            DungeonWing third = dungeon.gameObject.AddComponent<DungeonWing>();
+            third.Active = true;
+            third.PathLength = 0;
             Engine.Frame();
+
+            Assert.Single(Rooms(dungeon).FindAll(room => room.Wing == third));
 
             foreach (DungeonWing wing in new[] { first, second })
             {
                 List<DungeonRoom> rooms = Rooms(dungeon).FindAll(room => room.Wing == wing);
                 Assert.True(rooms.Count > 1, wing.name + " stayed one room with seed " + seed);
+                Assert.Single(rooms.FindAll(room => room.type == RoomType.Start));
                 foreach (DungeonRoom room in rooms)
                 {
                     Assert.Contains(LinkedRooms(room), other => other.Wing == wing);
