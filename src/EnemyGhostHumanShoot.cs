@@ -122,9 +122,7 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        // Subtracting a negative range adds 2 to 5 degrees, mirroring the upper bullet; with angle
-        // 30 it lands between 32 and 35.
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
         // Offsets here are 6 to 10 degrees, so this bullet sits beside, not on top of, the 2 to 5
@@ -135,9 +133,9 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-6f, -10f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
         InstantiateBullet(angleToShoot + Random.Range(11f, 15f), transform.position, 2);
@@ -148,11 +146,11 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-6f, -10f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-11f, -15f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-11f, -15f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 
         //Yellow
@@ -210,13 +208,11 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        // Minus a range of -4 to -5 adds 4 to 5 degrees, matching the upper bullet instead of
-        // mirroring it below the aim.
-        InstantiateBullet(angleToShoot - Random.Range(-4f, -5f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-4f, -5f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-9f, -10f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-9f, -10f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-14f, -15f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-14f, -15f), transform.position, 0);
     }
 
     /// <summary>
@@ -229,7 +225,7 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
         InstantiateBullet(angleToShoot + Random.Range(6f, 10f), transform.position, 0);
@@ -238,9 +234,9 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-6f, -10f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
         InstantiateBullet(angleToShoot + Random.Range(11f, 15f), transform.position, 0);
@@ -251,11 +247,11 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-6f, -10f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-11f, -15f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-11f, -15f), transform.position, 0);
     }
 
     /// <summary>

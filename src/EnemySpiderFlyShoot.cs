@@ -126,9 +126,7 @@ public class EnemySpiderFlyShoot : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        // Subtracting a negative range mirrors the offset above: Random.Range(-2f, -5f) gives
-        // -2..-5, so this adds 2..5 degrees rather than subtracting.
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
       
         InstantiateBullet(angleToShoot + Random.Range(6f, 10f), transform.position, 2);
@@ -137,9 +135,9 @@ public class EnemySpiderFlyShoot : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-6f, -10f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
       
         InstantiateBullet(angleToShoot + Random.Range(11f, 15f), transform.position, 2);
@@ -150,11 +148,11 @@ public class EnemySpiderFlyShoot : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-6f, -10f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-11f, -15f), transform.position, 2);
+        InstantiateBullet(angleToShoot + Random.Range(-11f, -15f), transform.position, 2);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 
         // The closing volleys switch speed increase from 2 to 0, so they travel slower than the
@@ -217,13 +215,11 @@ public class EnemySpiderFlyShoot : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        // Minus a negative range: angleToShoot - (-4..-5) puts this bullet at +4..+5, the same
-        // side as the one above, not mirrored below centre.
-        InstantiateBullet(angleToShoot - Random.Range(-4f, -5f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-4f, -5f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-9f, -10f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-9f, -10f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-14f, -15f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-14f, -15f), transform.position, 0);
     }
 
     /// <summary>
@@ -236,7 +232,7 @@ public class EnemySpiderFlyShoot : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
         InstantiateBullet(angleToShoot + Random.Range(6f, 10f), transform.position, 0);
@@ -245,9 +241,9 @@ public class EnemySpiderFlyShoot : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-6f, -10f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0.1f, 0.2f));
 
         InstantiateBullet(angleToShoot + Random.Range(11f, 15f), transform.position, 0);
@@ -258,11 +254,11 @@ public class EnemySpiderFlyShoot : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
         InstantiateBullet(angleToShoot, transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-2f, -5f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-2f, -5f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-6f, -10f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-6f, -10f), transform.position, 0);
         yield return new WaitForSeconds(Random.Range(0f, 0.1f));
-        InstantiateBullet(angleToShoot - Random.Range(-11f, -15f), transform.position, 0);
+        InstantiateBullet(angleToShoot + Random.Range(-11f, -15f), transform.position, 0);
     }
 
     /// <summary>

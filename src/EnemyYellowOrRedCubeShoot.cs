@@ -114,9 +114,7 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 		InstantiateBullet (angleToShoot - 15f, transform.position, 2f);
 	}
 	/// <summary>
-	/// Widening sweeps of single bullets, then three full fans at base speed. Subtracting a
-	/// negative range adds it back, so "- Random.Range(-2f, -5f)" aims 2 to 5 degrees above the
-	/// angle, not below.
+	/// Widening sweeps of single bullets, then three full fans at base speed.
 	/// </summary>
 	IEnumerator AttackRedCubeAngleAssimetricFollowedByAngleSimetric(float angleToShoot) {
 		InstantiateBullet (angleToShoot + Random.Range(2f, 5f) , transform.position, 2f);
@@ -127,7 +125,7 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 
-		InstantiateBullet (angleToShoot - Random.Range(-2f, -5f) , transform.position, 2f);
+		InstantiateBullet (angleToShoot + Random.Range(-2f, -5f) , transform.position, 2f);
 
 		yield return new WaitForSeconds (Random.Range(0.1f, 0.2f));
 
@@ -143,11 +141,11 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 
-		InstantiateBullet (angleToShoot - Random.Range(-2f, -5f) , transform.position, 2f);
+		InstantiateBullet (angleToShoot + Random.Range(-2f, -5f) , transform.position, 2f);
 
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 
-		InstantiateBullet (angleToShoot - Random.Range(-6f, -10f) , transform.position, 2f);
+		InstantiateBullet (angleToShoot + Random.Range(-6f, -10f) , transform.position, 2f);
 
 		yield return new WaitForSeconds (Random.Range(0.1f, 0.2f));
 		
@@ -167,15 +165,15 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-2f, -5f) , transform.position, 2f);
+		InstantiateBullet (angleToShoot + Random.Range(-2f, -5f) , transform.position, 2f);
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-6f, -10f) , transform.position, 2f);
+		InstantiateBullet (angleToShoot + Random.Range(-6f, -10f) , transform.position, 2f);
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-11f, -15f) , transform.position, 2f);
+		InstantiateBullet (angleToShoot + Random.Range(-11f, -15f) , transform.position, 2f);
 
 		yield return new WaitForSeconds (Random.Range(0.1f, 0.3f));
 
@@ -224,8 +222,7 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// One bullet per step from +15 toward the center; because of the double negative the last
-	/// three also land on the + side, roughly +4 to +15.
+	/// One bullet per step from +15 down to -15, each jittered by up to 1 degree.
 	/// </summary>
 	IEnumerator AttackYellowCubeAngleAssimetric (float angleToShoot) {
 		InstantiateBullet (angleToShoot + Random.Range(14f, 15f) , transform.position, 0f);
@@ -244,15 +241,15 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-4f, -5f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-4f, -5f) , transform.position, 0f);
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-9f, -10f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-9f, -10f) , transform.position, 0f);
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-14f, -15f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-14f, -15f) , transform.position, 0f);
 	}
 	/// <summary>
 	/// Three widening sweeps of 3, 5 and 7 bullets with longer pauses of 0.1 to 0.2 s between
@@ -267,7 +264,7 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-2f, -5f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-2f, -5f) , transform.position, 0f);
 		
 		yield return new WaitForSeconds (Random.Range(0.1f, 0.2f));
 		
@@ -283,11 +280,11 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-2f, -5f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-2f, -5f) , transform.position, 0f);
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-6f, -10f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-6f, -10f) , transform.position, 0f);
 		
 		yield return new WaitForSeconds (Random.Range(0.1f, 0.2f));
 		
@@ -307,15 +304,15 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-2f, -5f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-2f, -5f) , transform.position, 0f);
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-6f, -10f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-6f, -10f) , transform.position, 0f);
 		
 		yield return new WaitForSeconds (Random.Range(0f, 0.1f));
 		
-		InstantiateBullet (angleToShoot - Random.Range(-11f, -15f) , transform.position, 0f);
+		InstantiateBullet (angleToShoot + Random.Range(-11f, -15f) , transform.position, 0f);
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -176,6 +177,51 @@ public class EnemyMainTests
             Assert.Null(GameObject.Find("GBEnemySpiderFlyBullet(Clone)"));
         }
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void GhostAndSpiderFlyStaggeredFansSpreadToBothSidesOfTheAim()
+    {
+        // Seeds are tried until each staggered attack has opened: with one bullet 14 to 15 degrees off
+        // the aim (the plain fan) or 2 to 5 off (the sparse fan; the special ghost's red fans).
+        foreach (var (prefab, killedBy, attacks) in new[] { ("MSEnemyGhostHuman", KilledByManager.KilledBy.MSGhostHuman, 2), ("MSEnemyGhostHuman", KilledByManager.KilledBy.MSGhostHumanSpecial, 1), ("GBEnemySpiderFly", KilledByManager.KilledBy.GBSpiderFly, 2) })
+        {
+            HashSet<bool> opened = new HashSet<bool>();
+            for (int seed = 0; seed < 50 && opened.Count < attacks; seed++)
+            {
+                TestLevel.WithPlayer();
+                Random.InitState(seed);
+                // Right of the player, so it aims straight left and a bullet's vertical speed tells its side.
+                TestLevel.Spawn(prefab, new Vector3(3, 0, 0)).GetComponent<EnemyMain>().killedBy = killedBy;
+                Bullet[] shots = new Bullet[0];
+                for (float time = 0f; time < 3f && shots.Length == 0; time += 0.02f)
+                {
+                    Engine.Frame();
+                    shots = Object.FindObjectsOfType<Bullet>();
+                }
+                if (shots.Length != 1)
+                {
+                    continue;
+                }
+                opened.Add(Mathf.Abs(shots[0].GetComponent<Rigidbody2D>().velocity.y) > 1f);
+
+                // Its first fan is out in 0.7 s, before the next look (1 s at the least).
+                bool above = false;
+                bool below = false;
+                for (float time = 0f; time < 0.7f; time += 0.02f)
+                {
+                    Engine.Frame();
+                    foreach (Bullet shot in Object.FindObjectsOfType<Bullet>())
+                    {
+                        above |= shot.GetComponent<Rigidbody2D>().velocity.y > 0.1f;
+                        below |= shot.GetComponent<Rigidbody2D>().velocity.y < -0.1f;
+                    }
+                }
+                Assert.True(above && below, killedBy + ", seed " + seed);
+                Assert.Empty(Engine.Errors);
+            }
+            Assert.Equal(attacks, opened.Count);
+        }
     }
 
     [Fact]
