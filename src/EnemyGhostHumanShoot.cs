@@ -14,13 +14,9 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
     private EnemyMovement enemyMovement;
     // Use this for initialization
     void Start () {
-        // Only the master caches these, so Update must stay master-gated or enemyMain would be
-        // null.
-        if(PhotonNetwork.isMasterClient)
-        {
-            enemyMain = GetComponent<EnemyMain>();
-            enemyMovement = GetComponent<EnemyMovement>();
-        }
+        // Every client caches these, so a client that becomes master later can attack too.
+        enemyMain = GetComponent<EnemyMain>();
+        enemyMovement = GetComponent<EnemyMovement>();
 	}
 
     // Update is called once per frame

@@ -18,13 +18,10 @@ public class EnemySpiderFlyShoot : MonoBehaviour
 
     {
      
-        // Components are fetched only on the master, so Update must stay master-gated too; on
-        // other clients enemyMain and enemyMovement remain null.
-        if (PhotonNetwork.isMasterClient)
-        {
-            enemyMain = GetComponent<EnemyMain>();
-            enemyMovement = GetComponent<EnemyMovement>();
-        }
+        // Components are fetched on every client, so a client that becomes master later can
+        // shoot too.
+        enemyMain = GetComponent<EnemyMain>();
+        enemyMovement = GetComponent<EnemyMovement>();
     }
 
     void Update()

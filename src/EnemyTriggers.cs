@@ -13,10 +13,8 @@ public class EnemyTriggers : Photon.MonoBehaviour {
 	private float elapsedTime = 0f;
 
 		void Start () {
-		if (PhotonNetwork.isMasterClient) {		
-			enemyMain = GetComponentInParent<EnemyMain> ();
-			enemyMovementZigZag = GetComponentInParent<EnemyMovementZigZag> ();
-		}
+		enemyMain = GetComponentInParent<EnemyMain> ();
+		enemyMovementZigZag = GetComponentInParent<EnemyMovementZigZag> ();
 	}
 	
 	void Update () {

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Host-side shooting logic for yellow and red cube enemies; every field is only assigned on the
-/// master client, so other clients never run any of the attacks.
+/// Host-side shooting logic for yellow and red cube enemies; only the master client runs the
+/// attacks.
 /// </summary>
 public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 
@@ -19,12 +19,9 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 
 	void Start () {
 
-		if (PhotonNetwork.isMasterClient) {
-			// These references stay null on non-master clients, which is safe only because Update
-			// checks isMasterClient before touching them.
-			enemyMain = GetComponent <EnemyMain> ();
-			enemyMovement = GetComponent <EnemyMovement> ();
-		}
+		// Fetched on every client, so a client that becomes master later can attack too.
+		enemyMain = GetComponent <EnemyMain> ();
+		enemyMovement = GetComponent <EnemyMovement> ();
 	}
 
 	void Update () {
@@ -316,8 +313,7 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every spawn needs enemyMain, so this works only on the master client where Start assigned
-	/// it.
+	/// Every spawn needs enemyMain, which Start assigned.
 	/// </summary>
 	public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease) {
 		GameObject BASpawn = TrashMan.spawn(TrashMan.instance.GBEnemyAngelBullet, weaponHead, Quaternion.Euler(0f, 0f, angleToShoot));
