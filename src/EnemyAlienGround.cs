@@ -160,6 +160,7 @@ public class EnemyAlienGround : Enemy
                 if (currentState == 2)
                 {
                     ChasePlayer();
+                    movement = Vector2.zero;
                 }
                 else if (isDashing)
                 {

@@ -188,11 +188,11 @@ public class EnemyBossAlien : Enemy
             vectorToTarget = player.transform.position - transform.position;
             angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 
-            // Chase moves the transform directly; movement keeps its last value and is still
-            // written to the rigidbody velocity below, so both can act together.
+            // Chase moves the transform directly, with no rigidbody velocity.
             if (currentState == 1)
             {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else
             {

@@ -184,11 +184,11 @@ public class EnemyBossOne : Enemy
             vectorToTarget = player.transform.position - transform.position;
             angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 
-            // In state 1 ChasePlayer moves the transform directly and movement keeps its last
-            // value, so the rigidbody velocity from the previous state still applies on top.
+            // In state 1 ChasePlayer moves the transform directly, with no rigidbody velocity.
             if (currentState == 1)
             {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else
             {

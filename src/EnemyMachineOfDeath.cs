@@ -143,11 +143,11 @@ public class EnemyMachineOfDeath : Enemy
 
             FaceRight();
 
-            // State 2 moves the transform directly toward the player, so movement keeps its last
-            // value and is still written to the rigidbody below.
+            // State 2 moves the transform directly toward the player, with no rigidbody velocity.
             if (currentState == 2)
             {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else
             {

@@ -136,11 +136,11 @@ public class EnemyOctopus : Enemy
 
             FaceRight();
 
-            // During a chase the transform is moved directly, and movement keeps the last value
-            // from idle or wander.
+            // During a chase the transform is moved directly, with no rigidbody velocity.
             if (currentState == 2)
             {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else
             {

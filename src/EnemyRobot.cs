@@ -158,6 +158,7 @@ public class EnemyRobot : Enemy
             if (currentState == 2)
             {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else
             {

@@ -134,6 +134,7 @@ public class EnemyVertebralSkull : Enemy {
 
 			if (currentState == 2) {
 				ChasePlayer();
+				movement = Vector2.zero;
 			}
 			else {
 				movement = new Vector2(velocity.x * inputX, velocity.y * inputY);

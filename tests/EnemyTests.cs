@@ -39,4 +39,40 @@ public class EnemyTests
         Assert.Equal(bossPosition, pickup.transform.position);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void ChasingEnemiesMoveStraightAtThePlayerWithoutTheirWanderVelocity()
+    {
+        // With seed 1 each of them chases straight after wandering or dashing in the first 25 s.
+        foreach (string prefab in new[] { "MSEnemyAlienGround", "MSEnemyMachineOfDeath", "MSEnemyVertebralSkull", "MSEnemyOctopus", "MSEnemyRobot", "MSEnemyBossOne", "MSEnemyBossAlien" })
+        {
+            PlayerController player = TestLevel.WithPlayer();
+            GameManager.Instance.gameModeType = GameManager.GameModeType.MSAdventure;
+            Limits.Instance.clampEnemyBossMinPosX = Limits.Instance.clampEnemyBossMinPosY = -50;
+            Limits.Instance.clampEnemyBossMaxPosX = Limits.Instance.clampEnemyBossMaxPosY = 50;
+            Random.InitState(1);
+            GameObject enemy = TestLevel.Spawn(prefab, new Vector3(3, 0, 0));
+            Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
+
+            int chaseSteps = 0;
+            for (float time = 0f; time < 25f; time += 0.02f)
+            {
+                player.transform.position = enemy.transform.position + new Vector3(-3, 0, 0);
+                Vector3 start = enemy.transform.position;
+                Vector2 velocity = body.velocity;
+                Engine.Frame();
+                // What the body's own step (its velocity under the prefab's drag 5) does not explain
+                // is a chase step, taken with no velocity left on the body.
+                Vector2 chaseStep = (Vector2)(enemy.transform.position - start) - velocity * (0.02f / 1.1f);
+                if (chaseStep.magnitude > 0.001f)
+                {
+                    chaseSteps++;
+                    Assert.True(body.velocity == Vector2.zero, prefab + " at " + time);
+                }
+            }
+
+            Assert.True(chaseSteps > 0, prefab);
+            Assert.Empty(Engine.Errors);
+        }
+    }
 }
