@@ -11,7 +11,10 @@ public class BulletRocket : MonoBehaviour {
         rocketRigidbody2D = GetComponent<Rigidbody2D>();
     }
 
-    private void Start() {
+    // A pooled rocket is enabled again for each shot, so each gets its fuse and a fresh turn rate.
+    private void OnEnable() {
+        lastTurn = 0f;
+        turn = 2.5f;
         Invoke("Explode", 5f);
     }
 

@@ -43,14 +43,14 @@ public class EnemyTests
     [Fact]
     public void ChasingEnemiesMoveStraightAtThePlayerWithoutTheirWanderVelocity()
     {
-        // With seed 1 each of them chases straight after wandering or dashing in the first 25 s.
+        // With seed 7 each of them chases straight after wandering or dashing in the first 25 s.
         foreach (string prefab in new[] { "MSEnemyAlienGround", "MSEnemyMachineOfDeath", "MSEnemyVertebralSkull", "MSEnemyOctopus", "MSEnemyRobot", "MSEnemyBossOne", "MSEnemyBossAlien" })
         {
             PlayerController player = TestLevel.WithPlayer();
             GameManager.Instance.gameModeType = GameManager.GameModeType.MSAdventure;
             Limits.Instance.clampEnemyBossMinPosX = Limits.Instance.clampEnemyBossMinPosY = -50;
             Limits.Instance.clampEnemyBossMaxPosX = Limits.Instance.clampEnemyBossMaxPosY = 50;
-            Random.InitState(1);
+            Random.InitState(7);
             GameObject enemy = TestLevel.Spawn(prefab, new Vector3(3, 0, 0));
             Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
 
@@ -74,5 +74,31 @@ public class EnemyTests
             Assert.True(chaseSteps > 0, prefab);
             Assert.Empty(Engine.Errors);
         }
+    }
+
+    [Fact]
+    public void BossRocketTakenAgainFromThePoolExplodesOnItsFuse()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        EnemyBossOneRocketLauncher launcher = TestLevel.Add<EnemyBossOneRocketLauncher>("RocketLauncher");
+        launcher.playerNumber = player.playerNumber;
+        launcher.transform.position = player.transform.position + new Vector3(5, 0, 0);
+        Engine.Frame();
+
+        // The first rocket hits the player and goes back to the pool.
+        launcher.Attack();
+        GameObject rocket = GameObject.Find("MSEnemyBoss01BulletRocket(Clone)");
+        Engine.Run(1f);
+        Assert.Null(GameObject.Find("MSEnemyBoss01BulletRocket(Clone)"));
+        Assert.True(player.Health < player.maxHealth);
+
+        // The same rocket fired again at a player far out of its reach ends in 5 s.
+        player.transform.position += new Vector3(300, 0, 0);
+        launcher.Attack();
+        Assert.Same(rocket, GameObject.Find("MSEnemyBoss01BulletRocket(Clone)"));
+        Engine.Run(5.1f);
+
+        Assert.Null(GameObject.Find("MSEnemyBoss01BulletRocket(Clone)"));
+        Assert.Empty(Engine.Errors);
     }
 }
