@@ -177,7 +177,7 @@ public abstract class Enemy : Photon.MonoBehaviour
 	/// <summary>
 	/// Runs every physics step while the overlap lasts, so contact damage to the player repeats for
 	/// as long as the two touch. Melee weapons here are destroyed, unlike on entry, which keeps
-	/// them from hitting again every frame.
+	/// them from hitting again every frame; bouncing balls and arrows fly on and hit only on entry.
 	/// </summary>
 	protected virtual void OnTriggerStay2D(Collider2D coll)
 	{
@@ -201,7 +201,6 @@ public abstract class Enemy : Photon.MonoBehaviour
 					this.HitEnemy(component.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponBouncingBall:
-					this.HitEnemy(component.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponMachineGunTwo:
 					component.Destroy();
@@ -230,7 +229,6 @@ public abstract class Enemy : Photon.MonoBehaviour
 					this.HitEnemy(component.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponArrowBow:
-					this.HitEnemy(component.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponAxe:
 					component.Destroy();

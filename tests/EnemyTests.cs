@@ -101,4 +101,21 @@ public class EnemyTests
         Assert.Null(GameObject.Find("MSEnemyBoss01BulletRocket(Clone)"));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void AnArrowFlyingThroughTheBossHitsItOnce()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        TestLevel.Touch("PickupWeaponArrowBow", player.gameObject);
+        EnemyHealth boss = TestLevel.Spawn("MSEnemyBossOne", player.transform.position + new Vector3(4, 0, 0)).GetComponent<EnemyHealth>();
+        Engine.Frame();
+        int health = boss.currentHP;
+
+        // One arrow (damage 2, one every 0.5 s) passes through the boss's 2 by 2 body in about 0.2 s.
+        TestLevel.ShootAt(boss.transform.position, 0.1f);
+        Engine.Run(1f);
+
+        Assert.Equal(health - 2, boss.currentHP);
+        Assert.Empty(Engine.Errors);
+    }
 }
