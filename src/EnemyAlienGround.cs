@@ -602,7 +602,7 @@ public class EnemyAlienGround : Enemy
             }
 
             //4th Quad
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

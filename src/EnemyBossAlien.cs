@@ -702,8 +702,7 @@ public class EnemyBossAlien : Enemy
     {
         if (player != null)
         {
-            // At exactly 0, 90 or 180 degrees, or between -1 and 0, no branch matches and the last
-            // facing is kept.
+            // At exactly 90 or 180 degrees no branch matches and the last facing is kept.
             if (angle > 0 && angle < 90)
             {
                 facingRight = true;
@@ -716,7 +715,7 @@ public class EnemyBossAlien : Enemy
             {
                 facingRight = false;
             }
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

@@ -685,7 +685,7 @@ public class EnemyBossOne : Enemy
     }
 
     /// <summary>
-    /// Exact 90, 180, 0 and angles in [-1, 0] leave facingRight unchanged.
+    /// Exact 90 and 180 leave facingRight unchanged.
     /// </summary>
     public void FaceRight()
     {
@@ -706,7 +706,7 @@ public class EnemyBossOne : Enemy
                 facingRight = false;
             }
 
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

@@ -16,7 +16,7 @@ public class EnemyChicken : EnemyMain {
 			if (angle < -90 && angle > -180) {
 				facingRight = false;
 			}
-			if (angle < -1 && angle > -90) {
+			if (angle <= 0 && angle > -90) {
 				facingRight = true;
 			}
 			

@@ -34,7 +34,7 @@ public class EnemyDungeoneer : EnemyMain
             }
 
             //4th Quad
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

@@ -7,8 +7,8 @@ public class EnemyFish : EnemyMain {
 	
 	public override void FaceRight(){		
 		if (player != null && !isDead) {		
-			// Right half of the circle faces right, left half faces left; angles of exactly 0,
-			// ±90, 180 and -1 to 0 leave the facing unchanged.
+			// Right half of the circle faces right, left half faces left; angles of exactly ±90
+			// and 180 leave the facing unchanged.
 			if(angle > 0 && angle < 90){
 				facingRight = true;				
 			}
@@ -21,7 +21,7 @@ public class EnemyFish : EnemyMain {
 				facingRight = false;			
 			}
 
-			if(angle < -1 && angle > -90){
+			if(angle <= 0 && angle > -90){
 				facingRight = true;				
 			}
 

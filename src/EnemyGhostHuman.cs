@@ -8,8 +8,8 @@ public class EnemyGhostHuman : EnemyMain
 {
     public override void FaceRight()
     {
-        // Angles of exactly 0, 90, 180, -90 and between -1 and 0 match no band, so facingRight
-        // keeps its previous value there.
+        // Angles of exactly 90, 180 and -90 match no band, so facingRight keeps its previous
+        // value there.
         if (player != null && !isDead)
         {
             if (angle > 0 && angle < 90)
@@ -26,7 +26,7 @@ public class EnemyGhostHuman : EnemyMain
                 facingRight = false;
             }
 
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

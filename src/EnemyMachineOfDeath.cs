@@ -452,8 +452,7 @@ public class EnemyMachineOfDeath : Enemy
     {
         if (player != null)
         {
-            // Exact angles 0, 90, 180 and -90, and values between -1 and 0, change nothing, so the
-            // enemy keeps its previous facing.
+            // Exact angles 90, 180 and -90 change nothing, so the enemy keeps its previous facing.
             if (angle > 0 && angle < 90)
             {
                 facingRight = true;
@@ -468,7 +467,7 @@ public class EnemyMachineOfDeath : Enemy
                 facingRight = false;
             }
 
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

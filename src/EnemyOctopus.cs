@@ -476,7 +476,7 @@ public class EnemyOctopus : Enemy
     {
         if (player != null)
         {
-            // On the axes and between -1 and 0 the previous facing is kept.
+            // Straight up, down or left the previous facing is kept.
             if (angle > 0 && angle < 90)
             {
                 facingRight = true;
@@ -491,7 +491,7 @@ public class EnemyOctopus : Enemy
                 facingRight = false;
             }
 
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

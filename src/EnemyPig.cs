@@ -30,7 +30,7 @@ public class EnemyPig : EnemyMain
             }
 
             //4th Quad
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

@@ -538,8 +538,7 @@ public class EnemyRobot : Enemy
             // reset.
             bool facingRightTmp = facingRight;
 
-            // Angles of exactly 0, ±90 or 180, and values between -1 and 0, leave the facing
-            // unchanged.
+            // Angles of exactly ±90 or 180 leave the facing unchanged.
             if (angle > 0 && angle < 90)
             {
                 facingRight = true;
@@ -554,7 +553,7 @@ public class EnemyRobot : Enemy
                 facingRight = false;
             }
 
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

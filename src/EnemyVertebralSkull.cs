@@ -440,12 +440,11 @@ public class EnemyVertebralSkull : Enemy {
 	public void FaceRight() {
 		if (player != null){
 			bool oldVal = facingRight;
-			// Exact angles of 0, 90, 180 and -90, and angles between -1 and 0, match no range, so
-			// the previous facing is kept.
+			// Exact angles of 90, 180 and -90 match no range, so the previous facing is kept.
 			if (angle > 0f && angle <90.0f) {facingRight = true;}
 			if (angle > 90.0f && angle <180.0f) {facingRight = false;}
 			if (angle < -90.0f && angle >-180.0f) {facingRight = false;}
-			if (angle < -1.0f && angle >-90.0f) {facingRight = true;}
+			if (angle <= 0.0f && angle >-90.0f) {facingRight = true;}
 			if (facingRight) {
 				transform.eulerAngles = new Vector2 (0,0);
 			} else {

@@ -4,12 +4,11 @@ using System;
 public class EnemyWorm : EnemyMain {
 	public override void FaceRight() {
 		if (player != null && !isDead) {
-			// Exact angles of 0, 90, 180 and -90, and angles between -1 and 0, leave facingRight
-			// unchanged.
+			// Exact angles of 90, 180 and -90 leave facingRight unchanged.
 			if (angle > 0f && angle <90.0f) {facingRight = true;}
 			if (angle > 90.0f && angle <180.0f) {facingRight = false;}
 			if (angle < -90.0f && angle >-180.0f) {facingRight = false;}
-			if (angle < -1.0f && angle >-90.0f) {facingRight = true;}
+			if (angle <= 0.0f && angle >-90.0f) {facingRight = true;}
 			if (facingRight) {
 				transform.eulerAngles = new Vector2 (0,0);
 			} else {

@@ -10,8 +10,8 @@ public class EnemyYellowOrRedCube : EnemyMain
     {
         if (player != null && isDead == false)
         {
-            // Angles exactly 0, 90, 180, -90 and the range -1..0 match no branch, so facingRight
-            // keeps its previous value there.
+            // Angles exactly 90, 180 and -90 match no branch, so facingRight keeps its previous
+            // value there.
             if (angle > 0 && angle < 90)
             {
                 facingRight = true;
@@ -24,7 +24,7 @@ public class EnemyYellowOrRedCube : EnemyMain
             {
                 facingRight = false;
             }
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

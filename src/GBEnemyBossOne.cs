@@ -11,8 +11,7 @@ public class GBEnemyBossOne : EnemyMain {
 
 	public override void FaceRight() {
 		if (player != null && !isDead) {
-			// Exactly 0, 90, 180, -90 and the range -1 to 0 match no branch, so the previous
-			// facing is kept.
+			// Exactly 90, 180 and -90 match no branch, so the previous facing is kept.
 			if (angle > 0 && angle < 90) {
 				facingRight = true;
 			}
@@ -22,7 +21,7 @@ public class GBEnemyBossOne : EnemyMain {
 			if (angle < -90 && angle > -180) {
 				facingRight = false;
 			}
-			if (angle < -1 && angle > -90) {
+			if (angle <= 0 && angle > -90) {
 				facingRight = true;
 			}
 
