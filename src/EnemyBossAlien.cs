@@ -626,8 +626,10 @@ public class EnemyBossAlien : Enemy
             yield return new WaitForSeconds(UnityEngine.Random.Range(0.08f, 0.10f));
         }
 
-        // Reached on every peer that runs the coroutine.
-        PhotonNetwork.Destroy(gameObject);
+        if (PhotonNetwork.isMasterClient)
+        {
+            PhotonNetwork.Destroy(gameObject);
+        }
     }
 
     IEnumerator DropItem(int typeOfItem, Vector2 position)

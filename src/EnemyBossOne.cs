@@ -606,7 +606,10 @@ public class EnemyBossOne : Enemy
             yield return new WaitForSeconds(Random.Range(.08f, .1f));
         }
 
-        PhotonNetwork.Destroy(gameObject);
+        if (PhotonNetwork.isMasterClient)
+        {
+            PhotonNetwork.Destroy(gameObject);
+        }
     }
 
     /// <summary>

@@ -186,9 +186,10 @@ public class GBEnemyBossOne : EnemyMain {
 			yield return new WaitForSeconds(Random.Range(0.08f, 0.1f));
 		}
 		
-		// PhotonNetwork.Destroy is allowed only for the owner or master, so non-master copies of
-		// this RPC may fail here.
-		PhotonNetwork.Destroy(gameObject);
+		// PhotonNetwork.Destroy is allowed only for the owner or master, so the master removes it.
+		if (PhotonNetwork.isMasterClient) {
+			PhotonNetwork.Destroy(gameObject);
+		}
 	}
 
 	/// <summary>
