@@ -188,11 +188,11 @@ public class EnemyBossAlien : Enemy
             vectorToTarget = player.transform.position - transform.position;
             angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 
-            // Chase moves the transform directly; movement keeps its last value and is still
-            // written to the rigidbody velocity below, so both can act together.
+            // Chase moves the transform directly, with no rigidbody velocity.
             if (currentState == 1)
             {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else
             {
@@ -626,8 +626,10 @@ public class EnemyBossAlien : Enemy
             yield return new WaitForSeconds(UnityEngine.Random.Range(0.08f, 0.10f));
         }
 
-        // Reached on every peer that runs the coroutine.
-        PhotonNetwork.Destroy(gameObject);
+        if (PhotonNetwork.isMasterClient)
+        {
+            PhotonNetwork.Destroy(gameObject);
+        }
     }
 
     IEnumerator DropItem(int typeOfItem, Vector2 position)
@@ -702,8 +704,7 @@ public class EnemyBossAlien : Enemy
     {
         if (player != null)
         {
-            // At exactly 0, 90 or 180 degrees, or between -1 and 0, no branch matches and the last
-            // facing is kept.
+            // At exactly 90 or 180 degrees no branch matches and the last facing is kept.
             if (angle > 0 && angle < 90)
             {
                 facingRight = true;
@@ -716,7 +717,7 @@ public class EnemyBossAlien : Enemy
             {
                 facingRight = false;
             }
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

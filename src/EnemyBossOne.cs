@@ -184,11 +184,11 @@ public class EnemyBossOne : Enemy
             vectorToTarget = player.transform.position - transform.position;
             angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
 
-            // In state 1 ChasePlayer moves the transform directly and movement keeps its last
-            // value, so the rigidbody velocity from the previous state still applies on top.
+            // In state 1 ChasePlayer moves the transform directly, with no rigidbody velocity.
             if (currentState == 1)
             {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else
             {
@@ -606,7 +606,10 @@ public class EnemyBossOne : Enemy
             yield return new WaitForSeconds(Random.Range(.08f, .1f));
         }
 
-        PhotonNetwork.Destroy(gameObject);
+        if (PhotonNetwork.isMasterClient)
+        {
+            PhotonNetwork.Destroy(gameObject);
+        }
     }
 
     /// <summary>
@@ -685,7 +688,7 @@ public class EnemyBossOne : Enemy
     }
 
     /// <summary>
-    /// Exact 90, 180, 0 and angles in [-1, 0] leave facingRight unchanged.
+    /// Exact 90 and 180 leave facingRight unchanged.
     /// </summary>
     public void FaceRight()
     {
@@ -706,7 +709,7 @@ public class EnemyBossOne : Enemy
                 facingRight = false;
             }
 
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }

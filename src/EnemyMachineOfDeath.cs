@@ -143,11 +143,11 @@ public class EnemyMachineOfDeath : Enemy
 
             FaceRight();
 
-            // State 2 moves the transform directly toward the player, so movement keeps its last
-            // value and is still written to the rigidbody below.
+            // State 2 moves the transform directly toward the player, with no rigidbody velocity.
             if (currentState == 2)
             {
                 ChasePlayer();
+                movement = Vector2.zero;
             }
             else
             {
@@ -452,8 +452,7 @@ public class EnemyMachineOfDeath : Enemy
     {
         if (player != null)
         {
-            // Exact angles 0, 90, 180 and -90, and values between -1 and 0, change nothing, so the
-            // enemy keeps its previous facing.
+            // Exact angles 90, 180 and -90 change nothing, so the enemy keeps its previous facing.
             if (angle > 0 && angle < 90)
             {
                 facingRight = true;
@@ -468,7 +467,7 @@ public class EnemyMachineOfDeath : Enemy
                 facingRight = false;
             }
 
-            if (angle < -1 && angle > -90)
+            if (angle <= 0 && angle > -90)
             {
                 facingRight = true;
             }
