@@ -308,11 +308,12 @@ public class PlayerControllerTopDown : PlayerController
             playerRigidbody2D.velocity = Vector2.zero;
         }
 
-        // Caps normal movement at speed, e.g. a 0.7 by 0.7 diagonal at speed 5 gives about 4.95,
-        // under the cap. It also trims the moveFaster bonus back to speed; dashes are exempt.
-        if (playerRigidbody2D.velocity.magnitude > speed && !isDashing)
+        // Caps normal movement at speed, one unit more with the moveFaster pickup, e.g. a 0.7 by
+        // 0.7 diagonal at speed 5 gives about 4.95, under the cap; dashes are exempt.
+        float maxSpeed = PickupItemManager.Instance.moveFaster ? speed + 1f : speed;
+        if (playerRigidbody2D.velocity.magnitude > maxSpeed && !isDashing)
         {
-            playerRigidbody2D.velocity = playerRigidbody2D.velocity.normalized * speed;
+            playerRigidbody2D.velocity = playerRigidbody2D.velocity.normalized * maxSpeed;
         }
 
         if (isDrivingCar)
@@ -493,9 +494,9 @@ public class PlayerControllerTopDown : PlayerController
             
             if (ModManager.Instance.IsImmortal == 0)
             {
-                // Damage is skipped only when both lessDamage and semiImmortal are active and both
-                // rolls fail: a roll below 30 and a roll below 50.
-                if (!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                // Each pickup may spare the hit: lessDamage on a roll below 30, semiImmortal on a
+                // roll below 50.
+                if ((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     health -= damage;
                 }   
@@ -526,7 +527,7 @@ public class PlayerControllerTopDown : PlayerController
 
             if (ModManager.Instance.IsImmortal == 0)
             {
-                if (!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                if ((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     health -= damage;
                 }

@@ -48,6 +48,26 @@ public class PlayerTests
     }
 
     [Fact]
+    public void LessDamageAloneSparesAboutAThirdOfTheHitsAndSemiImmortalAloneHalf()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        Random.InitState(1);
+        foreach (var (lessDamage, spared) in new[] { (true, 15), (false, 25) })
+        {
+            PickupItemManager.Instance.lessDamage = lessDamage;
+            PickupItemManager.Instance.semiImmortal = !lessDamage;
+            player.health = player.maxHealth = 100;
+            for (int hit = 0; hit < 50; hit++)
+            {
+                player.DealDamage(1, KilledByManager.KilledBy.MSWorm);
+                Engine.Run(player.hitTimeReset);
+            }
+            Assert.InRange(player.health - 50, spared - 8, spared + 8);
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void FirstAidHealsNoFurtherThanMaxHealth()
     {
         PlayerController player = TestLevel.WithPlayer();
@@ -134,6 +154,12 @@ public class PlayerTests
             Engine.Run(0.48f);
             Assert.Equal(x + player.speed * 0.5f + farther, player.transform.position.x, 1);
         }
+
+        // The move-faster pickup walks one unit a second faster.
+        PickupItemManager.Instance.moveFaster = true;
+        float start = player.transform.position.x;
+        Engine.Run(1f);
+        Assert.Equal(start + player.speed + 1f, player.transform.position.x, 1);
         Assert.Empty(Engine.Errors);
     }
 
