@@ -328,23 +328,24 @@ public class PlayerControllerTopDown : PlayerController
             Vector3 vectorDirection = vector.normalized;
             Debug.Log("vectorDirection: " + vectorDirection);
 
-            // Get angle from previous vector to current
-            float angle = Vector3.Angle(vectorDirection, transform.forward);
+            // Get the angle of the direction, counterclockwise from the right, from 0 to 360
+            float angle = (AngleFromVector(vectorDirection) + 360f) % 360f;
             Debug.Log("angle: " + angle);
 
             // Rotate sprite as expected
             if (vectorDirection != Vector3.zero)
-                carSpriteGO.transform.rotation = Quaternion.Euler(vector);
+                carSpriteGO.transform.rotation = Quaternion.Euler(0, 0, angle);
 
-            // Flip sprite along y axis on condition
+            // Flip sprite along y axis on condition, keeping the angle, so a car heading left is
+            // not drawn upside down
             if (angle > 90 && angle < 270)
             {
-                carSpriteGO.transform.localRotation = Quaternion.Euler(new Vector3(180, 0, 0));
+                carSpriteGO.transform.localRotation = Quaternion.Euler(new Vector3(180, 0, -angle));
             }
 
             else
             {
-                carSpriteGO.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+                carSpriteGO.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, angle));
             }
         }
     }

@@ -164,6 +164,30 @@ public class PlayerTests
     }
 
     [Fact]
+    public void DrivenCarFacesTheWayItGoesAndStaysUprightGoingLeft()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        PickupCar car = TestLevel.Add<PickupCar>("Car");
+        car.transform.position = player.transform.position;
+        car.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        car.carSpriteGO = new GameObject("CarSprite");
+        car.carSpriteGO.transform.SetParent(car.transform);
+        Engine.Frame();
+        Assert.True(player.isDrivingCar);
+
+        foreach (var (key, heading) in new[] { (KeyCode.W, Vector3.up), (KeyCode.A, -Vector3.right) })
+        {
+            Input.SetKey(key, true);
+            Engine.Frame();
+            Input.SetKey(key, false);
+            Assert.Equal(0f, Vector3.Angle(heading, car.carSpriteGO.transform.rotation * Vector3.right), 1);
+        }
+        // The roof stays up.
+        Assert.Equal(0f, Vector3.Angle(Vector3.up, car.carSpriteGO.transform.up), 1);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void MousesWorldPointPlacesTheCrosshairAndSetsThePlayersAndTheWeaponsAimAngle()
     {
         PlayerController player = TestLevel.WithPlayer();
