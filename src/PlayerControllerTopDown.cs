@@ -9,6 +9,7 @@ using InControl;
 public class PlayerControllerTopDown : PlayerController
 {
     private bool isDashing;
+    private bool dashPressed;
     private float inputX;
     private float inputY;
     private GameObject carGO;
@@ -84,6 +85,8 @@ public class PlayerControllerTopDown : PlayerController
                 Move(playerActions.Move.X, playerActions.Move.Y);
             }
         }
+
+        dashPressed = false;
     }
 
     void Update()
@@ -191,6 +194,12 @@ public class PlayerControllerTopDown : PlayerController
                 playerWeapon.ChangeWeapon();
             }
 
+            // A dash press is kept for the next physics step, as a frame may have none.
+            if (!PauseMenuManager.Instance.isPaused && playerActions.Dash.WasPressed)
+            {
+                dashPressed = true;
+            }
+
             // Restart is only possible after death, and it is checked even while paused.
             if (isDead && (bool)playerActions.RestartGame)
             {
@@ -258,7 +267,7 @@ public class PlayerControllerTopDown : PlayerController
                 // A dash starts only if no dash is active and at least 1 second of the interval
                 // has passed since the last one. The input at that moment is stored for the whole
                 // dash.
-                if (dashTimeDuration <= 0 && playerActions.Dash.WasPressed && !isDashing && dashTimeInterval <= 0)
+                if (dashTimeDuration <= 0 && dashPressed && !isDashing && dashTimeInterval <= 0)
                 {
                     isDashing = true;
                     dashTimeDuration = 0.3f;
