@@ -816,12 +816,14 @@ public class PlayerControllerTopDown : PlayerController
 
     void SerializeState(PhotonStream stream, PhotonMessageInfo info)
     {
-        // Only health is synced; the owner writes it and the other copies overwrite theirs with
-        // the received value.
+        // Health, and the velocity and facing that the animator shows, are synced; the owner writes
+        // them and the other copies overwrite theirs with the received values.
         if (stream.isWriting)
         {
             //We own this player: send others our data
             stream.SendNext(this.health);
+            stream.SendNext(this.velocity);
+            stream.SendNext(this.facingFront);
         }
         else
         {
@@ -829,6 +831,8 @@ public class PlayerControllerTopDown : PlayerController
             float oldHealt = health;
 
             this.health = (int)stream.ReceiveNext();
+            this.velocity = (float)stream.ReceiveNext();
+            this.facingFront = (bool)stream.ReceiveNext();
         }
     }
 
