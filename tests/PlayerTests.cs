@@ -52,6 +52,8 @@ public class PlayerTests
     {
         PlayerController player = TestLevel.WithPlayer();
         Random.InitState(1);
+        // Fifty hits of 1 from 100 health: the health left above 50 counts the hits spared, about
+        // 30 % of them with lessDamage and 50 % with semiImmortal.
         foreach (var (lessDamage, spared) in new[] { (true, 15), (false, 25) })
         {
             PickupItemManager.Instance.lessDamage = lessDamage;
