@@ -9,6 +9,7 @@ using InControl;
 public class PlayerControllerTopDown : PlayerController
 {
     private bool isDashing;
+    private bool dashPressed;
     private float inputX;
     private float inputY;
     private GameObject carGO;
@@ -84,6 +85,8 @@ public class PlayerControllerTopDown : PlayerController
                 Move(playerActions.Move.X, playerActions.Move.Y);
             }
         }
+
+        dashPressed = false;
     }
 
     void Update()
@@ -191,6 +194,12 @@ public class PlayerControllerTopDown : PlayerController
                 playerWeapon.ChangeWeapon();
             }
 
+            // A dash press is kept for the next physics step, as a frame may have none.
+            if (!PauseMenuManager.Instance.isPaused && playerActions.Dash.WasPressed)
+            {
+                dashPressed = true;
+            }
+
             // Restart is only possible after death, and it is checked even while paused.
             if (isDead && (bool)playerActions.RestartGame)
             {
@@ -258,7 +267,7 @@ public class PlayerControllerTopDown : PlayerController
                 // A dash starts only if no dash is active and at least 1 second of the interval
                 // has passed since the last one. The input at that moment is stored for the whole
                 // dash.
-                if (dashTimeDuration <= 0 && playerActions.Dash.WasPressed && !isDashing && dashTimeInterval <= 0)
+                if (dashTimeDuration <= 0 && dashPressed && !isDashing && dashTimeInterval <= 0)
                 {
                     isDashing = true;
                     dashTimeDuration = 0.3f;
@@ -308,11 +317,12 @@ public class PlayerControllerTopDown : PlayerController
             playerRigidbody2D.velocity = Vector2.zero;
         }
 
-        // Caps normal movement at speed, e.g. a 0.7 by 0.7 diagonal at speed 5 gives about 4.95,
-        // under the cap. It also trims the moveFaster bonus back to speed; dashes are exempt.
-        if (playerRigidbody2D.velocity.magnitude > speed && !isDashing)
+        // Caps normal movement at speed, one unit more with the moveFaster pickup, e.g. a 0.7 by
+        // 0.7 diagonal at speed 5 gives about 4.95, under the cap; dashes are exempt.
+        float maxSpeed = PickupItemManager.Instance.moveFaster ? speed + 1f : speed;
+        if (playerRigidbody2D.velocity.magnitude > maxSpeed && !isDashing)
         {
-            playerRigidbody2D.velocity = playerRigidbody2D.velocity.normalized * speed;
+            playerRigidbody2D.velocity = playerRigidbody2D.velocity.normalized * maxSpeed;
         }
 
         if (isDrivingCar)
@@ -327,23 +337,24 @@ public class PlayerControllerTopDown : PlayerController
             Vector3 vectorDirection = vector.normalized;
             Debug.Log("vectorDirection: " + vectorDirection);
 
-            // Get angle from previous vector to current
-            float angle = Vector3.Angle(vectorDirection, transform.forward);
+            // Get the angle of the direction, counterclockwise from the right, from 0 to 360
+            float angle = (AngleFromVector(vectorDirection) + 360f) % 360f;
             Debug.Log("angle: " + angle);
 
             // Rotate sprite as expected
             if (vectorDirection != Vector3.zero)
-                carSpriteGO.transform.rotation = Quaternion.Euler(vector);
+                carSpriteGO.transform.rotation = Quaternion.Euler(0, 0, angle);
 
-            // Flip sprite along y axis on condition
+            // Flip sprite along y axis on condition, keeping the angle, so a car heading left is
+            // not drawn upside down
             if (angle > 90 && angle < 270)
             {
-                carSpriteGO.transform.localRotation = Quaternion.Euler(new Vector3(180, 0, 0));
+                carSpriteGO.transform.localRotation = Quaternion.Euler(new Vector3(180, 0, -angle));
             }
 
             else
             {
-                carSpriteGO.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+                carSpriteGO.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, angle));
             }
         }
     }
@@ -493,9 +504,9 @@ public class PlayerControllerTopDown : PlayerController
             
             if (ModManager.Instance.IsImmortal == 0)
             {
-                // Damage is skipped only when both lessDamage and semiImmortal are active and both
-                // rolls fail: a roll below 30 and a roll below 50.
-                if (!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                // Each pickup may spare the hit: lessDamage on a roll below 30, semiImmortal on a
+                // roll below 50.
+                if ((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     health -= damage;
                 }   
@@ -526,7 +537,7 @@ public class PlayerControllerTopDown : PlayerController
 
             if (ModManager.Instance.IsImmortal == 0)
             {
-                if (!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30 || !PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50)
+                if ((!PickupItemManager.Instance.lessDamage || Random.Range(0, 100) >= 30) && (!PickupItemManager.Instance.semiImmortal || Random.Range(0, 100) >= 50))
                 {
                     health -= damage;
                 }
@@ -805,12 +816,14 @@ public class PlayerControllerTopDown : PlayerController
 
     void SerializeState(PhotonStream stream, PhotonMessageInfo info)
     {
-        // Only health is synced; the owner writes it and the other copies overwrite theirs with
-        // the received value.
+        // Health, and the velocity and facing that the animator shows, are synced; the owner writes
+        // them and the other copies overwrite theirs with the received values.
         if (stream.isWriting)
         {
             //We own this player: send others our data
             stream.SendNext(this.health);
+            stream.SendNext(this.velocity);
+            stream.SendNext(this.facingFront);
         }
         else
         {
@@ -818,6 +831,8 @@ public class PlayerControllerTopDown : PlayerController
             float oldHealt = health;
 
             this.health = (int)stream.ReceiveNext();
+            this.velocity = (float)stream.ReceiveNext();
+            this.facingFront = (bool)stream.ReceiveNext();
         }
     }
 

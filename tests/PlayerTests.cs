@@ -48,6 +48,28 @@ public class PlayerTests
     }
 
     [Fact]
+    public void LessDamageAloneSparesAboutAThirdOfTheHitsAndSemiImmortalAloneHalf()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        Random.InitState(1);
+        // Fifty hits of 1 from 100 health: the health left above 50 counts the hits spared, about
+        // 30 % of them with lessDamage and 50 % with semiImmortal.
+        foreach (var (lessDamage, spared) in new[] { (true, 15), (false, 25) })
+        {
+            PickupItemManager.Instance.lessDamage = lessDamage;
+            PickupItemManager.Instance.semiImmortal = !lessDamage;
+            player.health = player.maxHealth = 100;
+            for (int hit = 0; hit < 50; hit++)
+            {
+                player.DealDamage(1, KilledByManager.KilledBy.MSWorm);
+                Engine.Run(player.hitTimeReset);
+            }
+            Assert.InRange(player.health - 50, spared - 8, spared + 8);
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void FirstAidHealsNoFurtherThanMaxHealth()
     {
         PlayerController player = TestLevel.WithPlayer();
@@ -134,6 +156,36 @@ public class PlayerTests
             Engine.Run(0.48f);
             Assert.Equal(x + player.speed * 0.5f + farther, player.transform.position.x, 1);
         }
+
+        // The move-faster pickup walks one unit a second faster.
+        PickupItemManager.Instance.moveFaster = true;
+        float start = player.transform.position.x;
+        Engine.Run(1f);
+        Assert.Equal(start + player.speed + 1f, player.transform.position.x, 1);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DrivenCarFacesTheWayItGoesAndStaysUprightGoingLeft()
+    {
+        PlayerController player = TestLevel.WithPlayer();
+        PickupCar car = TestLevel.Add<PickupCar>("Car");
+        car.transform.position = player.transform.position;
+        car.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        car.carSpriteGO = new GameObject("CarSprite");
+        car.carSpriteGO.transform.SetParent(car.transform);
+        Engine.Frame();
+        Assert.True(player.isDrivingCar);
+
+        foreach (var (key, heading) in new[] { (KeyCode.W, Vector3.up), (KeyCode.A, -Vector3.right) })
+        {
+            Input.SetKey(key, true);
+            Engine.Frame();
+            Input.SetKey(key, false);
+            Assert.Equal(0f, Vector3.Angle(heading, car.carSpriteGO.transform.rotation * Vector3.right), 1);
+        }
+        // The roof stays up.
+        Assert.Equal(0f, Vector3.Angle(Vector3.up, car.carSpriteGO.transform.up), 1);
         Assert.Empty(Engine.Errors);
     }
 
