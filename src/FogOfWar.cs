@@ -68,7 +68,8 @@ public class FogOfWar : MonoBehaviour
             // which is index 3 + 2 * 1050 = 2103.
             var gridX = (int)position.x;
             var gridY = (int)position.y;
-            _fog[gridX + gridY * _width] = FogState.Active;
+            if (gridX >= 0 && gridX < _width && gridY >= 0 && gridY < _height)
+                _fog[gridX + gridY * _width] = FogState.Active;
             // This is a disc test against 64. Offset (4, 6) gives 16 + 36 = 52 and is uncovered,
             // while (6, 6) gives 72 and stays as it was.
             var radius = 8;
@@ -78,7 +79,8 @@ public class FogOfWar : MonoBehaviour
             {
                 var distanceSquaredX = i * i;
                 for (var j = -radius; j <= radius; ++j)
-                    if (j * j + distanceSquaredX <= radiusSquared)
+                    // Cells past an edge of the grid are skipped, not wrapped into the next row.
+                    if (j * j + distanceSquaredX <= radiusSquared && gridX + j >= 0 && gridX + j < _width && gridY + i >= 0 && gridY + i < _height)
                         _fog[gridX + j + (gridY + i) * _width] = FogState.Active;
             }
         }
@@ -118,15 +120,15 @@ public class FogOfWar : MonoBehaviour
     }
     /// <summary>
     /// Instantiate the fog texture.
-    /// The lower-left corner of the fog is filled with black pixels.
+    /// The whole fog is filled with black pixels.
     /// </summary>
     private void CreateDefaultTexture()
     {
         FogTexture = new Texture2D(_width, _height, TextureFormat.ARGB32, false, false);
         var blackColor = new Color(0, 0, 0, 1);
-        // Only a 105 x 45 block at the lower-left corner is painted black here.
-        for (var i = 0; i < 105; ++i)
-            for (var j = 0; j < 45; ++j)
+        // A new texture's pixels are undefined, so every one is painted black here.
+        for (var i = 0; i < _width; ++i)
+            for (var j = 0; j < _height; ++j)
             {
                 FogTexture.SetPixel(i, j, blackColor);
             }

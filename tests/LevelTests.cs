@@ -30,7 +30,7 @@ public class LevelTests
     public void FogClearsAroundThePlayerAndDimsTheCellsItHasLeft()
     {
         PlayerController player = TestLevel.WithPlayer();
-        // The fog covers x and y from 0; the black corner it starts with is 105 by 45.
+        // The fog covers x from 0 to 1050 and y from 0 to 450, all black at first.
         player.transform.position = new Vector3(20.5f, 10.5f, 0);
         FogOfWar fogOfWar = TestLevel.Spawn("FogOfWar", Vector3.zero).GetComponent<FogOfWar>();
         Engine.Frame();
@@ -44,6 +44,7 @@ public class LevelTests
         Assert.Equal(clear, fog.GetPixel(28, 10));
         Assert.Equal(clear, fog.GetPixel(24, 16));
         Assert.Equal(black, fog.GetPixel(26, 16));
+        Assert.Equal(black, fog.GetPixel(1000, 400));
 
         player.transform.position = new Vector3(60.5f, 10.5f, 0);
         Engine.Frame();
@@ -51,6 +52,12 @@ public class LevelTests
         Assert.Equal(dimmed, fog.GetPixel(20, 10));
         Assert.Equal(clear, fog.GetPixel(60, 10));
         Assert.Equal(black, fog.GetPixel(26, 16));
+
+        // In the corner the cells past the edges are left out, not wrapped to the other side.
+        player.transform.position = new Vector3(1.5f, 0.5f, 0);
+        Engine.Frame();
+        Assert.Equal(clear, fog.GetPixel(0, 0));
+        Assert.Equal(black, fog.GetPixel(1049, 0));
         Assert.Empty(Engine.Errors);
     }
 
