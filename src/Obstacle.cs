@@ -168,8 +168,8 @@ public class Obstacle : MonoBehaviour
         hitTime = hitTimeReset;
 
         // Checked after Damage so a single hit that brings HP to zero or below triggers Dead
-        // immediately.
-        if (enemyHealth != null && enemyHealth.currentHP <= 0)
+        // immediately; later hits before the destroy takes effect do not run it again.
+        if (enemyHealth != null && enemyHealth.currentHP <= 0 && !isDead)
         {
             Dead();
         }

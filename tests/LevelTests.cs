@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -92,6 +93,14 @@ public class LevelTests
         Assert.Equal(2, unbreakable.GetComponent<EnemyHealth>().currentHP);
         // Each shot stopped at the obstacle it met.
         Assert.Empty(Object.FindObjectsOfType<Bullet>());
+
+        // Two explosions that reach one in the same step break it once: one crater more.
+        Obstacle struck = AddObstacle(new Vector3(0, 6, 0), true);
+        TestLevel.Spawn("MSExplosion", struck.transform.position);
+        TestLevel.Spawn("MSExplosion", struck.transform.position);
+        Engine.Run(0.3f);
+        Assert.True(struck == null);
+        Assert.Equal(2, Object.FindObjectsOfType<SpriteRenderer>().Count(renderer => renderer.name == "MSExplosionHole(Clone)"));
         Assert.Empty(Engine.Errors);
     }
 
