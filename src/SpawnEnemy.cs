@@ -32,15 +32,16 @@ public class SpawnEnemy : Photon.MonoBehaviour
     [PunRPC]
     public void OnSpawn()
     {
-        // Only the master client acts; the flag stops repeat triggers or buffered calls spawning
-        // twice.
-        if (!wasSpawned && PhotonNetwork.isMasterClient)
+        // Every client plays the effects and sets the flag, which stops repeat triggers or
+        // buffered calls spawning twice; only the master client spawns the enemy.
+        if (!wasSpawned)
         {
             wasSpawned = true;
             EffectSpawn();
 
             // Effects start first; the enemy appears 1.5 seconds later.
-            Invoke("InstantiateEnemy", 1.5f);
+            if (PhotonNetwork.isMasterClient)
+                Invoke("InstantiateEnemy", 1.5f);
         }
     }
 
