@@ -123,6 +123,8 @@ public class LevelManagerSurvival : Photon.MonoBehaviour {
 
     public void OnMasterClientSwitched(PhotonPlayer player)
     {
+        // The previous master client has spawned the initial enemies; the new one must not again.
+        enemiesInstantiated = true;
         InRoomChatGUI chatGUI = GetComponent<InRoomChatGUI>();
         if (chatGUI != null)
         {
