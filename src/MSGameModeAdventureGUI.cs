@@ -23,6 +23,7 @@ public class MSGameModeAdventureGUI : MonoBehaviour{
     /// is redrawn every frame.
     /// </summary>
     float elapsedTimeToShow = 0.0f;
+    GameObject rawImageMiniMap;
 
     /// <summary>
     /// Blanks the HUD before the first draw so no placeholder art from the scene shows during the
@@ -239,17 +240,18 @@ public class MSGameModeAdventureGUI : MonoBehaviour{
             GameObject.Find("HudEnemiesLiveText").GetComponent<Text>().text = enemiesLive.ToString();
         } 
 
-        // The minimap is optional per scene. Once it is deactivated, GameObject.Find no longer
-        // sees it, so it cannot be turned back on from here.
-        if(GameObject.Find("RawImageMiniMap")!=null)
+        // The minimap is optional per scene. It is kept once found, since GameObject.Find no
+        // longer sees it once it is deactivated.
+        if (rawImageMiniMap == null) rawImageMiniMap = GameObject.Find("RawImageMiniMap");
+        if(rawImageMiniMap!=null)
         { 
             if (SettingsManager.Instance.StatusMiniMap == 0)
             {
-                GameObject.Find("RawImageMiniMap").SetActive(false);
+                rawImageMiniMap.SetActive(false);
             }
             else
             {
-                GameObject.Find("RawImageMiniMap").SetActive(true);
+                rawImageMiniMap.SetActive(true);
             }
         }
 
@@ -302,9 +304,13 @@ public class MSGameModeAdventureGUI : MonoBehaviour{
         }
 
         // Clears the slots above the live player count, e.g. with 2 players, slots 2 and 3 are
-        // cleared. Weapon pads are not reset here and keep their last sprites.
+        // cleared, weapon pads and ammo texts included.
         for (int i = playersLive.Length; i < 4; i++)
         {
+            GameObject.Find(i + "HudWeaponPadImage0").GetComponent<Image>().sprite = weaponDisarmed;
+            GameObject.Find(i + "HudAmmoText0").GetComponent<Text>().text = string.Empty;
+            GameObject.Find(i + "HudWeaponPadImage1").GetComponent<Image>().sprite = weaponDisarmed;
+            GameObject.Find(i + "HudAmmoText1").GetComponent<Text>().text = string.Empty;
             GameObject.Find("HudMoneyImage" + i).GetComponent<Image>().sprite = statusPadTransparent;
             GameObject.Find("HudMoneyText" + i).GetComponent<Text>().text = string.Empty;
             GameObject.Find("HealthSlider" + i).transform.localScale = new Vector3(0, 0, 0);

@@ -79,6 +79,7 @@ public class ModesTests
         PlayerController player = TestLevel.WithPlayer();
         TestLevel.Add<PlayerWeaponManager>("PlayerWeaponManager");
         TestLevel.Spawn("MSGameModeAdventureHUD", Vector3.zero);
+        GameObject miniMap = new GameObject("RawImageMiniMap");
         // The HUD is first drawn 0.8 s after it starts.
         Engine.Run(1f);
         Assert.Equal("10/10", Text("HudHealthText0"));
@@ -96,6 +97,14 @@ public class ModesTests
         Assert.Equal("10", Text("HudMoneyText0"));
         // The slots of players not there stay blank.
         Assert.Equal("", Text("HudHealthText1"));
+
+        // The minimap turned off in the settings and on again shows again.
+        PlayerPrefs.SetInt("StatusMiniMap", 0);
+        Engine.Frame();
+        Assert.Null(GameObject.Find("RawImageMiniMap"));
+        PlayerPrefs.SetInt("StatusMiniMap", 1);
+        Engine.Frame();
+        Assert.Equal(miniMap, GameObject.Find("RawImageMiniMap"));
         Assert.Empty(Engine.Errors);
     }
 
