@@ -61,7 +61,7 @@ public class CameraFollow : MonoBehaviour {
         gameCamera.orthographicSize = Mathf.Lerp(gameCamera.orthographicSize, SettingsManager.Instance.OrthographicSizeAdventurePC, 5 * Time.deltaTime);
 
         if (liquidCamera != null)
-            liquidCamera.orthographicSize = Mathf.Lerp(gameCamera.orthographicSize, SettingsManager.Instance.OrthographicSizeAdventurePC, 5 * Time.deltaTime);        
+            liquidCamera.orthographicSize = Mathf.Lerp(liquidCamera.orthographicSize, SettingsManager.Instance.OrthographicSizeAdventurePC, 5 * Time.deltaTime);        
 
         if (playerController != null && playerController.playerCrosshair != null)
         {

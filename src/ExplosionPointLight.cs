@@ -4,7 +4,7 @@ using System.Collections;
 
 public class ExplosionPointLight : MonoBehaviour {
 
-	void Start () {
+	void OnEnable () {
 		// Range(0,256) on ints gives 0 to 255 for each channel, alpha included.
 		this.gameObject.GetComponent<Light> ().color = new Color32((byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256), (byte)UnityEngine.Random.Range(0, 256));
 		StartCoroutine (IncreasePositionZ());
