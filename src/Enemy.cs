@@ -176,8 +176,8 @@ public abstract class Enemy : Photon.MonoBehaviour
 
 	/// <summary>
 	/// Runs every physics step while the overlap lasts, so contact damage to the player repeats for
-	/// as long as the two touch. Melee weapons here are destroyed, unlike on entry, which keeps
-	/// them from hitting again every frame; bouncing balls and arrows fly on and hit only on entry.
+	/// as long as the two touch. Melee weapons, bouncing balls and arrows here are destroyed,
+	/// unlike on entry, which keeps them from hitting again every frame.
 	/// </summary>
 	protected virtual void OnTriggerStay2D(Collider2D coll)
 	{
@@ -201,6 +201,8 @@ public abstract class Enemy : Photon.MonoBehaviour
 					this.HitEnemy(component.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponBouncingBall:
+					component.Destroy();
+					this.HitEnemy(component.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponMachineGunTwo:
 					component.Destroy();
@@ -229,6 +231,8 @@ public abstract class Enemy : Photon.MonoBehaviour
 					this.HitEnemy(component.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponArrowBow:
+					component.Destroy();
+					this.HitEnemy(component.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponAxe:
 					component.Destroy();
