@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Host-only movement: state is set up only on the master client, so on other clients enemyMain and
-/// the rigidbody stay unassigned.
+/// Host-only movement: the random input and start delay are set up only on the master client.
 /// </summary>
 public class EnemyMovement : Photon.MonoBehaviour {
 
@@ -20,10 +19,9 @@ public class EnemyMovement : Photon.MonoBehaviour {
 
 
 	void Start () {
+		enemyMain = GetComponent<EnemyMain> ();
+		enemyRigidbody2D = GetComponent<Rigidbody2D> ();
 		if (PhotonNetwork.isMasterClient) {
-			enemyMain = GetComponent<EnemyMain> ();
-			enemyRigidbody2D = GetComponent<Rigidbody2D> ();
-			
 			inputX = Random.Range (-1f, 1f);
 			inputY = Random.Range (-1f, 1f);
 
@@ -39,6 +37,7 @@ public class EnemyMovement : Photon.MonoBehaviour {
 			if (elapsedTimeToStartMovement >= timeToStartMovement) {
 				if (enemyMain.isDead) {
 					movement = Vector2.zero;
+					enemyRigidbody2D.velocity = movement;
 				} else {
 					// Velocity is re-applied every frame from inputX and inputY, so changing those
 					// fields steers the enemy.

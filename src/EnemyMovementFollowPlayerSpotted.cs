@@ -12,10 +12,8 @@ public class EnemyMovementFollowPlayerSpotted : Photon.MonoBehaviour {
 	private EnemyMovement enemyMovement;
 
 	void Start () {
-		if (PhotonNetwork.isMasterClient) {
-			enemyMain = GetComponent<EnemyMain> ();
-			enemyMovement = GetComponent<EnemyMovement> ();
-		}
+		enemyMain = GetComponent<EnemyMain> ();
+		enemyMovement = GetComponent<EnemyMovement> ();
 	}
 		
 	void Update () {

@@ -17,10 +17,8 @@ public class EnemyMovementZigZag : Photon.MonoBehaviour {
 
 
 	void Start(){
-		if (PhotonNetwork.isMasterClient) {
-			enemyMain = GetComponent<EnemyMain> ();
-			enemyMovement = GetComponent<EnemyMovement> ();
-		}
+		enemyMain = GetComponent<EnemyMain> ();
+		enemyMovement = GetComponent<EnemyMovement> ();
 	}
 
 	void Update(){

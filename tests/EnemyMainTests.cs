@@ -247,8 +247,8 @@ public class EnemyMainTests
     [Fact]
     public void KilledEnemiesComeToRestNearWhereTheyDied()
     {
-        // The worm dies walking (2 units/s); the octopus's death knocks it back (force 500 for one
-        // step: 10 units/s). Without drag both keep that speed.
+        // The worm dies walking (2 units/s) and its EnemyMovement stops it at once; the octopus's
+        // death knocks it back (force 500 for one step: 10 units/s), which drag brings to rest.
         foreach (string prefab in new[] { "MSEnemyWorm", "MSEnemyOctopus" })
         {
             TestLevel.WithPlayer();
@@ -260,6 +260,8 @@ public class EnemyMainTests
             ShootUntilDead(enemy, 5f);
             Assert.True(enemy.isDead, prefab);
             Vector3 died = enemy.transform.position;
+            Engine.Frame();
+            Assert.True(prefab != "MSEnemyWorm" || enemy.GetComponent<Rigidbody2D>().velocity == Vector2.zero);
             Engine.Run(3f);
 
             Assert.True(Vector2.Distance(died, enemy.transform.position) < 2.5f, prefab);
