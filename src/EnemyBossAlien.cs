@@ -215,9 +215,9 @@ public class EnemyBossAlien : Enemy
 
         if (isDead)
         {
-            // Only clears the stored vector; velocity set in an earlier frame is left on the
-            // rigidbody.
+            // Clears the stored vector and the rigidbody's velocity, so the dead boss stops.
             movement = Vector2.zero;
+            enemyRigidbody2D.velocity = movement;
         }
         
     }

@@ -210,6 +210,7 @@ public class EnemyBossOne : Enemy
         if (isDead)
         {
             movement = Vector2.zero;
+            enemyRigidbody2D.velocity = movement;
         }
     }
 

@@ -92,8 +92,8 @@ public class EnemyBullet : Bullet
         hited = true;
         hitTime = hitTimeReset;
 
-        // Reads enemyHealth without the null check used above.
-        if (enemyHealth.currentHP <= 0)
+        // A projectile with no health dies at its first hit.
+        if (enemyHealth == null || enemyHealth.currentHP <= 0)
         {
             Dead();
         }
