@@ -228,21 +228,21 @@ public class EnemyBossAlien : Enemy
     /// </summary>
     public void ChoosePlayerTarget()
     {
-        float distance1 = 0;
-        float distance2 = 0;
+        float nearestDistance = 0;
+        float distance = 0;
 
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
         if (players.Length > 1)
         {
             player = players[0];
-            distance1 = GetDistance(gameObject, players[0]);
+            nearestDistance = GetDistance(gameObject, players[0]);
             for (int i = 1; i < players.Length; i++)
             {
-                distance2 = GetDistance(gameObject, players[i]);
-                if (distance2 < distance1)
+                distance = GetDistance(gameObject, players[i]);
+                if (distance < nearestDistance)
                 {
-                    distance1 = distance2;
+                    nearestDistance = distance;
                     player = players[i];
                 }
             }
@@ -284,13 +284,13 @@ public class EnemyBossAlien : Enemy
     /// <summary>
     /// Returns 0 when either object is null, so a missing target counts as in range.
     /// </summary>
-    float GetDistance(GameObject target, GameObject player)
+    float GetDistance(GameObject origin, GameObject target)
     {
-        if (target == null || player == null)
+        if (origin == null || target == null)
         {
             return 0f;
         }
-        return Vector2.Distance(target.transform.position, player.transform.position);
+        return Vector2.Distance(origin.transform.position, target.transform.position);
     }
 
     public void PlayCutScene()
