@@ -220,30 +220,30 @@ public class EnemyBossOne : Enemy
     /// </summary>
     public void ChoosePlayerTarget()
     {
-        float distanceToPlayer = 0;
-        float temp;
+        float nearestDistance = 0;
+        float distance;
 
-        GameObject[] playerPlayerArray = GameObject.FindGameObjectsWithTag("Player");
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
                 
-        if (playerPlayerArray.Length > 1)
+        if (players.Length > 1)
         {
-            player = playerPlayerArray[0];
-            distanceToPlayer = GetDistance(gameObject, playerPlayerArray[0]);
+            player = players[0];
+            nearestDistance = GetDistance(gameObject, players[0]);
 
-            for (int i = 1; i < playerPlayerArray.Length; i++)
+            for (int i = 1; i < players.Length; i++)
             {
-                temp = GetDistance(gameObject, playerPlayerArray[i]);
+                distance = GetDistance(gameObject, players[i]);
 
-                if (temp < distanceToPlayer)
+                if (distance < nearestDistance)
                 {
-                    distanceToPlayer = temp;
-                    player = playerPlayerArray[i];
+                    nearestDistance = distance;
+                    player = players[i];
                 }
             }
         }
-        else if (playerPlayerArray.Length == 1)
+        else if (players.Length == 1)
         {
-            player = playerPlayerArray[0];
+            player = players[0];
         }
     }
 
@@ -290,14 +290,14 @@ public class EnemyBossOne : Enemy
     /// <summary>
     /// Returns 0 when either object is missing, which makes the chase range check pass.
     /// </summary>
-    private float GetDistance(GameObject target, GameObject player)
+    private float GetDistance(GameObject origin, GameObject target)
     {
-        if (target == null || player == null)
+        if (origin == null || target == null)
         {
             return 0;
         }
 
-        return (Vector2.Distance(target.transform.position, player.transform.position));
+        return (Vector2.Distance(origin.transform.position, target.transform.position));
     }
 
     public void PlayCutScene()
@@ -415,14 +415,14 @@ public class EnemyBossOne : Enemy
 
     public bool playerIsDead()
     {
-        bool isDead = false;
+        bool isPlayerDead = false;
 
         if (player != null)
         {
-            isDead = player.GetComponent<PlayerController>().isDead;
+            isPlayerDead = player.GetComponent<PlayerController>().isDead;
         }                
 
-        return isDead;
+        return isPlayerDead;
     }
 
     /// <summary>
@@ -658,22 +658,22 @@ public class EnemyBossOne : Enemy
             weapon = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
 
-        PickupWeapon knockBackScript = weapon.GetComponent<PickupWeapon>();
+        PickupWeapon pickupWeapon = weapon.GetComponent<PickupWeapon>();
 
-        if (knockBackScript != null)
+        if (pickupWeapon != null)
         {
-            knockBackScript.KnockBackReversi(weapon, angle, 200);
+            pickupWeapon.KnockBackReversi(weapon, angle, 200);
         }
     }
 
     private void DropAmmo(Vector2 position)
     {
-        PhotonNetwork.Instantiate("MSPickupAmmo", (Vector3)position, Quaternion.identity, 0);
+        PhotonNetwork.Instantiate("MSPickupAmmo", position, Quaternion.identity, 0);
     }
 
     private void DropHealth(Vector2 position)
     {
-        PhotonNetwork.Instantiate("MSPickupFirstAid", (Vector3)position, Quaternion.identity, 0);
+        PhotonNetwork.Instantiate("MSPickupFirstAid", position, Quaternion.identity, 0);
     }
 
     public void KnockBack(float angle, int force)
@@ -735,7 +735,7 @@ public class EnemyBossOne : Enemy
     [PunRPC]
     public void InstantiateExplosionHole(Vector2 position)
     {
-        Instantiate(Resources.Load("MSExplosionHole"), (Vector3)position, Quaternion.identity);
+        Instantiate(Resources.Load("MSExplosionHole"), position, Quaternion.identity);
     }
 
     /// <summary>
