@@ -93,13 +93,13 @@ public class EnemyBossOneRocketLauncher : MonoBehaviour
     /// </summary>
     public void GetPlayer(byte playerNumber)
     {
-        GameObject[] playerPlayerArray = GameObject.FindGameObjectsWithTag("Player");
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
-        for (int i = 0; i < playerPlayerArray.Length; i++)
+        for (int i = 0; i < players.Length; i++)
         {
-            if (playerPlayerArray[i].GetComponent<PlayerController>().playerNumber == playerNumber)
+            if (players[i].GetComponent<PlayerController>().playerNumber == playerNumber)
             {
-                playerGo = playerPlayerArray[i];
+                playerGo = players[i];
             }
         }
     }
