@@ -105,12 +105,12 @@ public class GBEnemyBossOneWeapon : MonoBehaviour {
 	}
 
 	public void InstantiateBullet (string bulletName, float angleToShoot) {
-		GameObject BASpawn = TrashMan.spawn(TrashMan.instance.GBEnemyBoss01BulletWeapon, new Vector2(transform.position.x, transform.position.y), Quaternion.Euler(0f, 0f, angleToShoot));
+		GameObject bulletGameObject = TrashMan.spawn(TrashMan.instance.GBEnemyBoss01BulletWeapon, new Vector2(transform.position.x, transform.position.y), Quaternion.Euler(0f, 0f, angleToShoot));
 		
-		BASpawn.transform.position = new Vector2(transform.position.x, transform.position.y);
-		BASpawn.transform.eulerAngles = new Vector3 (0f, 0f, angleToShoot);
+		bulletGameObject.transform.position = new Vector2(transform.position.x, transform.position.y);
+		bulletGameObject.transform.eulerAngles = new Vector3 (0f, 0f, angleToShoot);
 		
-		Bullet bullet = BASpawn.transform.gameObject.GetComponent <Bullet> ();
+		Bullet bullet = bulletGameObject.transform.gameObject.GetComponent <Bullet> ();
 		bullet.isEnemyShot = true;
 		
 		bullet.SetVelocity(angleToShoot);
