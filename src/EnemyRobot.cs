@@ -179,17 +179,17 @@ public class EnemyRobot : Enemy
 
                 // The tick count is sent as the seed so every peer rolls the same bullet spread
                 // for this burst.
-                string uniqueID = System.Environment.TickCount.ToString();
+                string seed = System.Environment.TickCount.ToString();
                 if (PhotonNetwork.offlineMode)
                 {
                     // Integer range: a burst of 2 to 4 bullets.
-                    StartCoroutine(AttackAngleMachineGun(Random.Range(2, 5), uniqueID));
+                    StartCoroutine(AttackAngleMachineGun(Random.Range(2, 5), seed));
                 }
                 else
                 {
                     // The call goes to All, so every peer, the sender included, runs the burst
                     // locally with the same seed and count.
-                    photonView.RPC("AttackAngleMachineGun", PhotonTargets.All, Random.Range(2, 5), uniqueID);
+                    photonView.RPC("AttackAngleMachineGun", PhotonTargets.All, Random.Range(2, 5), seed);
                 }
             }
             else if (GetDistance(player, this.gameObject) > 8 && player.GetComponent<PlayerController>().isDead == false &&
@@ -211,12 +211,12 @@ public class EnemyRobot : Enemy
     /// An RPC that is a coroutine: PUN starts it as a coroutine on each receiver.
     /// </summary>
     [PunRPC]
-    IEnumerator AttackAngleMachineGun(int maxBulletsPerAttackTmp, string seed)
+    IEnumerator AttackAngleMachineGun(int bulletCount, string seed)
     {
         // A seeded System.Random gives the same spread sequence on every peer, as long as the
         // string hash matches across clients.
         System.Random pseudoRandom = new System.Random(seed.GetHashCode());
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < bulletCount; i++)
         {
             // After death the remaining iterations skip both the shot and the wait, so the loop
             // ends at once.
@@ -235,24 +235,24 @@ public class EnemyRobot : Enemy
     {
         float distance = 0;
         float newDistance = 0;
-        var objs = GameObject.FindGameObjectsWithTag("Player");
-        if (objs.Length > 1)
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        if (players.Length > 1)
         {
-            player = objs[0];
-            distance = GetDistance(this.gameObject, objs[0]);
-            for (int i = 1; i < objs.Length; i++)
+            player = players[0];
+            distance = GetDistance(this.gameObject, players[0]);
+            for (int i = 1; i < players.Length; i++)
             {
-                newDistance = GetDistance(this.gameObject, objs[i]);
+                newDistance = GetDistance(this.gameObject, players[i]);
                 if (newDistance < distance)
                 {
                     distance = newDistance;
-                    player = objs[i];
+                    player = players[i];
                 }
             }
         }
-        else if (objs.Length == 1)
+        else if (players.Length == 1)
         {
-            player = objs[0];
+            player = players[0];
         }
     }
 
@@ -286,16 +286,16 @@ public class EnemyRobot : Enemy
     #endregion
 
     /* Return distance between two valid object */
-    private float GetDistance(GameObject target, GameObject player)
+    private float GetDistance(GameObject first, GameObject second)
     {
         // A null object yields 0, which counts as in range for shooting and for chasing.
-        if (target == null || player == null)
+        if (first == null || second == null)
         {
             return 0;
         }
         else
         {
-            return Vector2.Distance(target.transform.position, player.transform.position);
+            return Vector2.Distance(first.transform.position, second.transform.position);
         }
     }
 
@@ -434,11 +434,11 @@ public class EnemyRobot : Enemy
         explosion.transform.position = transform.position;
         if (SettingsManager.Instance.ExplosionLight == 1)
         {
-            GameObject go = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, transform.position, Quaternion.identity);
-            go.transform.position = transform.position;
+            GameObject explosionPointLight = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, transform.position, Quaternion.identity);
+            explosionPointLight.transform.position = transform.position;
         }
-        GameObject go1 = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, transform.position, Quaternion.identity);
-        go1.transform.position = transform.position;
+        GameObject explosionParticleSystem = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, transform.position, Quaternion.identity);
+        explosionParticleSystem.transform.position = transform.position;
         CameraFollow.Instance.ShakeCameraExplosion();
         InstantiateExplosionHole();
     }
@@ -536,7 +536,7 @@ public class EnemyRobot : Enemy
         {
             // Facing is saved before the update so a flip can be detected and the gun's flip timer
             // reset.
-            bool facingRightTmp = facingRight;
+            bool wasFacingRight = facingRight;
 
             // Angles of exactly ±90 or 180 leave the facing unchanged.
             if (angle > 0 && angle < 90)
@@ -566,7 +566,7 @@ public class EnemyRobot : Enemy
             {
                 transform.eulerAngles = new Vector2(0, 180);
             }
-            if(facingRightTmp != facingRight)
+            if(wasFacingRight != facingRight)
             {
                 enemyRobotMachineGun01.elapsedTimeToFlip = 0;
             }
