@@ -163,24 +163,24 @@ public class EnemyOctopus : Enemy
         float newDistance = 0;
         // Nearest tagged player; ties keep the earlier one, and with no players the old target is
         // kept.
-        var objs = GameObject.FindGameObjectsWithTag("Player");
-        if (objs.Length > 1)
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        if (players.Length > 1)
         {
-            player = objs[0];
-            distance = GetDistance(this.gameObject, objs[0]);
-            for (int i = 1; i < objs.Length; i++)
+            player = players[0];
+            distance = GetDistance(this.gameObject, players[0]);
+            for (int i = 1; i < players.Length; i++)
             {
-                newDistance = GetDistance(this.gameObject, objs[i]);
+                newDistance = GetDistance(this.gameObject, players[i]);
                 if (newDistance < distance)
                 {
                     distance = newDistance;
-                    player = objs[i];
+                    player = players[i];
                 }
             }
         }
-        else if (objs.Length == 1)
+        else if (players.Length == 1)
         {
-            player = objs[0];
+            player = players[0];
         }
     }
 
@@ -216,16 +216,16 @@ public class EnemyOctopus : Enemy
     #endregion
 
     /* Return distance between two valid object */
-    private float GetDistance(GameObject target, GameObject player)
+    private float GetDistance(GameObject first, GameObject second)
     {
         // A null object counts as distance 0, so it passes every "<= 9" range test.
-        if (target == null || player == null)
+        if (first == null || second == null)
         {
             return 0;
         }
         else
         {
-            return Vector2.Distance(target.transform.position, player.transform.position);
+            return Vector2.Distance(first.transform.position, second.transform.position);
         }
     }
 
@@ -373,14 +373,14 @@ public class EnemyOctopus : Enemy
 
     public void ExplosionOrBlood()
     {
-        bool die = false;
+        bool explode = false;
         // Even odds between the two results: an explosion with sound, light, particles, shake and
         // a hole, or a blood stain.
         if (Random.Range(0, 2) == 0)
         {
-            die = true;
+            explode = true;
         }
-        if (die)
+        if (explode)
         {
             AudioManager.Instance.Explosion();
 
@@ -391,11 +391,11 @@ public class EnemyOctopus : Enemy
             // The point light is spawned only when that setting equals 1.
             if (SettingsManager.Instance.ExplosionLight == 1)
             {
-                GameObject go = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, transform.position, Quaternion.identity);
-                go.transform.position = transform.position;
+                GameObject explosionPointLight = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, transform.position, Quaternion.identity);
+                explosionPointLight.transform.position = transform.position;
             }
-            GameObject go1 = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, transform.position, Quaternion.identity);
-            go1.transform.position = transform.position;
+            GameObject explosionParticleSystem = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, transform.position, Quaternion.identity);
+            explosionParticleSystem.transform.position = transform.position;
             CameraFollow.Instance.ShakeCameraExplosion();
             InstantiateExplosionHole();
         }
