@@ -187,20 +187,20 @@ public class EnemyAlienGround : Enemy
     /// </summary>
     public void ChoosePlayerTarget()
     {
-        float distPrevious = 0;
-        float distCurrent = 0;
+        float nearestDistance = 0;
+        float distance = 0;
         
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
         if (players.Length > 1)  
         {
             player = players[0];
-            distPrevious = GetDistance(this.gameObject, players[0]);
+            nearestDistance = GetDistance(this.gameObject, players[0]);
             for (int i = 1; i < players.Length; i++)
             {
-                distCurrent = GetDistance(this.gameObject, players[i]);
-                if (distCurrent < distPrevious)
+                distance = GetDistance(this.gameObject, players[i]);
+                if (distance < nearestDistance)
                 {
-                    distPrevious = distCurrent;
+                    nearestDistance = distance;
                     player = players[i];
                 }
             }
@@ -244,13 +244,13 @@ public class EnemyAlienGround : Enemy
     /// Returns 0 when either object is null. Callers comparing against 9 therefore treat a missing
     /// target as in range.
     /// </summary>
-    private float GetDistance(GameObject target, GameObject player)
+    private float GetDistance(GameObject first, GameObject second)
     {
-        if (target == null || player == null)
+        if (first == null || second == null)
         {
             return 0;
         }
-        return Vector2.Distance(target.transform.position, player.transform.position);
+        return Vector2.Distance(first.transform.position, second.transform.position);
     }
 
     /// <summary>
@@ -328,20 +328,20 @@ public class EnemyAlienGround : Enemy
                         vectorToTarget = player.transform.position - transform.position;
                     }
 
-                    float inputXX = vectorToTarget.x;
-                    float inputYY = vectorToTarget.y;
+                    float dashX = vectorToTarget.x;
+                    float dashY = vectorToTarget.y;
                     float dashDuration = Random.Range(1.5f, 2f);
 
                     if (PhotonNetwork.offlineMode)
                     {
-                        StartCoroutine(Dash(inputXX, inputYY, dashDuration));
+                        StartCoroutine(Dash(dashX, dashY, dashDuration));
                     }
                     else
                     {
                         // Sent to every client so the ghosting effect shows for all. The coroutine
                         // waits for the same duration, so the dash ends before the next state is
                         // chosen.
-                        photonView.RPC("Dash", PhotonTargets.All, inputXX, inputYY, dashDuration);   
+                        photonView.RPC("Dash", PhotonTargets.All, dashX, dashY, dashDuration);   
                     }
 
                     yield return new WaitForSeconds(dashDuration);
@@ -356,12 +356,12 @@ public class EnemyAlienGround : Enemy
     /// actually applies the movement.
     /// </summary>
     [PunRPC]
-    IEnumerator Dash(float inputX, float inputY, float dashDuration)
+    IEnumerator Dash(float dashX, float dashY, float dashDuration)
     {
         ghostingEffect.GhostEffect(20, 0.1f);
 
-        this.inputX = inputX;
-        this.inputY = inputY;
+        this.inputX = dashX;
+        this.inputY = dashY;
         isDashing = true;
 
         yield return new WaitForSeconds(dashDuration);
