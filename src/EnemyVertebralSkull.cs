@@ -174,11 +174,11 @@ public class EnemyVertebralSkull : Enemy {
 	}
 
 	[PunRPC]
-	IEnumerator AttackAngleMachineGun(int maxBulletsPerAttackTmp, string seed){
+	IEnumerator AttackAngleMachineGun(int bulletCount, string seed){
 		// The same seed string gives the same sequence of inaccuracies on each peer that receives
 		// the RPC.
 		System.Random pseudoRandom = new System.Random (seed.GetHashCode());
-		for (int i = 0; i < maxBulletsPerAttackTmp; i++) {
+		for (int i = 0; i < bulletCount; i++) {
 			// If the skull dies mid-burst, the remaining iterations run without firing or waiting,
 			// so the coroutine ends in the same frame.
 			if (!isDead) {
@@ -195,21 +195,21 @@ public class EnemyVertebralSkull : Enemy {
 	/// players, the current target is kept.
 	/// </summary>
 	public void ChoosePlayerTarget() {
-		float tmpDistance = 0.0f;
-		float tmpDistance2 = 0.0f;
-		GameObject[] pgos = GameObject.FindGameObjectsWithTag("Player");
-		if (pgos.Length > 1) {
-			player = pgos[0];
-			tmpDistance = GetDistance(gameObject, pgos[0]);
-			for (int i = 1; i < pgos.Length; i++) {
-				tmpDistance2 = GetDistance (gameObject, pgos [i]);
-				if (tmpDistance2 < tmpDistance) {
-					tmpDistance = tmpDistance2;
-					player = pgos[i];
+		float nearestDistance = 0.0f;
+		float distance = 0.0f;
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		if (players.Length > 1) {
+			player = players[0];
+			nearestDistance = GetDistance(gameObject, players[0]);
+			for (int i = 1; i < players.Length; i++) {
+				distance = GetDistance (gameObject, players [i]);
+				if (distance < nearestDistance) {
+					nearestDistance = distance;
+					player = players[i];
 				}
 			}
-		} else if (pgos.Length == 1) {
-			player = pgos[0];
+		} else if (players.Length == 1) {
+			player = players[0];
 		}
 	}
 
@@ -241,11 +241,11 @@ public class EnemyVertebralSkull : Enemy {
 	/// <summary>
 	/// A null on either side returns 0, which counts as within every range check.
 	/// </summary>
-	float GetDistance(GameObject target, GameObject player) {
-		if (target == null || player == null) {
+	float GetDistance(GameObject first, GameObject second) {
+		if (first == null || second == null) {
 			return 0;
 		}
-		return Vector2.Distance(target.transform.position, player.transform.position);
+		return Vector2.Distance(first.transform.position, second.transform.position);
 	}
 
 	/// <summary>
@@ -379,15 +379,15 @@ public class EnemyVertebralSkull : Enemy {
 	/// less health, adds its own pickup, so one death can spawn several.
 	/// </summary>
 	public void DropItem() {
-		GameObject[] pgos = GameObject.FindGameObjectsWithTag("Player");
-		foreach (GameObject pgo in pgos) {
-			PlayerWeapon playerGunCS = pgo.GetComponentInChildren<PlayerWeapon>();
-			if (playerGunCS != null) {
-				if (playerGunCS.CurrentAmmo <= 3 && (int)playerGunCS.weaponType != 0) {
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		foreach (GameObject playerObject in players) {
+			PlayerWeapon playerWeapon = playerObject.GetComponentInChildren<PlayerWeapon>();
+			if (playerWeapon != null) {
+				if (playerWeapon.CurrentAmmo <= 3 && playerWeapon.weaponType != PlayerWeapon.WeaponType.Gun) {
 					DropPickupAmmo();
 				}
 			}
-			PlayerController playerController = pgo.GetComponent<PlayerController>();
+			PlayerController playerController = playerObject.GetComponent<PlayerController>();
 			if(playerController != null && playerController.Health <= 1){
 				DropHealth();
 			}
@@ -399,23 +399,23 @@ public class EnemyVertebralSkull : Enemy {
 	}
 
 	private void DropWeapon() {
-		GameObject go = null;
+		GameObject weaponClone = null;
 		int weaponToDrop = UnityEngine.Random.Range (0, 2); // Number represents weapon, 0 for revolver, 1 for machine gun, (2 is bouncing ball and 3 for machine gun 2, they are not droped randomly at this moment)
 		if (weaponToDrop == 0) {
-			go = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			weaponClone = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
 		if (weaponToDrop == 1) {
-			go = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			weaponClone = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
 		if (weaponToDrop == 2) {
-			go = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			weaponClone = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
 		if (weaponToDrop == 3) {
-			go = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
+			weaponClone = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
 		}
-		PickupWeapon pickupGunCS = go.GetComponent<PickupWeapon>();
-		if (pickupGunCS != null) {
-			pickupGunCS.KnockBackReversi(go, angle, 200);
+		PickupWeapon pickupWeapon = weaponClone.GetComponent<PickupWeapon>();
+		if (pickupWeapon != null) {
+			pickupWeapon.KnockBackReversi(weaponClone, angle, 200);
 		}
 	}
 
@@ -439,7 +439,7 @@ public class EnemyVertebralSkull : Enemy {
 
 	public void FaceRight() {
 		if (player != null){
-			bool oldVal = facingRight;
+			bool wasFacingRight = facingRight;
 			// Exact angles of 90, 180 and -90 match no range, so the previous facing is kept.
 			if (angle > 0f && angle <90.0f) {facingRight = true;}
 			if (angle > 90.0f && angle <180.0f) {facingRight = false;}
@@ -453,7 +453,7 @@ public class EnemyVertebralSkull : Enemy {
 
 			// Resetting the weapon timer makes it snap straight to the target for 0.2 s after a
 			// turn instead of easing.
-			if(oldVal != facingRight){
+			if(wasFacingRight != facingRight){
 				enemyVertebralSkullWeapon.elapsedTimeToFlip = 0f;
 			}
 		}
@@ -481,7 +481,7 @@ public class EnemyVertebralSkull : Enemy {
 
 	[PunRPC]
 	public void InstantiateExplosionHole() {		
-		GameObject go = Instantiate(Resources.Load ("MSExplosionHole"), transform.position,Quaternion.identity) as GameObject;		
+		Instantiate(Resources.Load ("MSExplosionHole"), transform.position,Quaternion.identity);		
 	}
 
 	/// <summary>
