@@ -38,8 +38,7 @@ public class EnemyVertebralSkullWeapon : Photon.MonoBehaviour {
 		} else {
 			vectorToTarget = playerPosition - transform.position;
 			angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;
-			Vector3 rotation = new Vector3(0, 0, angle);			
-			transform.rotation = Quaternion.Euler(rotation);
+			transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 		}
 	}
 
@@ -51,12 +50,12 @@ public class EnemyVertebralSkullWeapon : Photon.MonoBehaviour {
 	}
 
 	public void InstantiateBullet(string bulletName, float angleToShoot) {
-        GameObject go = (GameObject)Instantiate(Resources.Load(bulletName), weaponHead.position, Quaternion.Euler(new Vector3(0, 0, angleToShoot)));
-        Bullet bulletCS = go.transform.gameObject.GetComponent<Bullet>();
+        GameObject bulletClone = (GameObject)Instantiate(Resources.Load(bulletName), weaponHead.position, Quaternion.Euler(new Vector3(0, 0, angleToShoot)));
+        Bullet bulletCS = bulletClone.transform.gameObject.GetComponent<Bullet>();
 		bulletCS.isEnemyShot = true;
 		bulletCS.SetVelocity(angleToShoot);
 		AudioManager.Instance.BulletMachineGun ();
 		// Each bullet is removed 3 seconds after it is spawned, whatever it hits.
-		Destroy(go, 3f);
+		Destroy(bulletClone, 3f);
 	}
 }
