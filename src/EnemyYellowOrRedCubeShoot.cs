@@ -44,9 +44,9 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 					case KilledByManager.KilledBy.GBYellowCube:
 						// Random.Range with ints excludes the upper bound, so 0..3 yields 0, 1 or
 						// 2, one value per attack case below.
-						int currentState = Random.Range(0, 3);
+						int attackChoice = Random.Range(0, 3);
 
-						switch (currentState) {
+						switch (attackChoice) {
 						case 0:
 							AttackYellowCubeAngleSimetric (enemyMain.angle);
 							break;
@@ -60,9 +60,9 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 						break;
 					case KilledByManager.KilledBy.GBRedCube:
 						// Upper bound is exclusive, so 0..2 picks only cases 0 and 1.
-						currentState = Random.Range(0, 2);
+						attackChoice = Random.Range(0, 2);
 
-						switch (currentState) {
+						switch (attackChoice) {
 						case 0:
 							StartCoroutine (AttackRedCubeAngleSimetric (enemyMain.angle));
 							break;
@@ -316,9 +316,9 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 	/// Every spawn needs enemyMain, which Start assigned.
 	/// </summary>
 	public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease) {
-		GameObject BASpawn = TrashMan.spawn(TrashMan.instance.GBEnemyAngelBullet, weaponHead, Quaternion.Euler(0f, 0f, angleToShoot));
+		GameObject bulletObject = TrashMan.spawn(TrashMan.instance.GBEnemyAngelBullet, weaponHead, Quaternion.Euler(0f, 0f, angleToShoot));
 		
-		Bullet bullet = BASpawn.transform.gameObject.GetComponent <Bullet> ();
+		Bullet bullet = bulletObject.transform.gameObject.GetComponent <Bullet> ();
 		bullet.isEnemyShot = true;
 		
 		// Only yellow and red cubes are mapped; any other killedBy leaves the bullet's value as
@@ -334,8 +334,8 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 
 		// Position and rotation are set again after spawn, so a reused pooled object cannot keep a
 		// stale transform.
-		BASpawn.transform.position = weaponHead;
-		BASpawn.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angleToShoot));
+		bulletObject.transform.position = weaponHead;
+		bulletObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angleToShoot));
 		
 		bullet.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
 		
