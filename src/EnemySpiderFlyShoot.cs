@@ -52,9 +52,9 @@ public class EnemySpiderFlyShoot : MonoBehaviour
                     {
                         // Integer Random.Range excludes the max, so this yields 0, 1 or 2, one per
                         // case below.
-                        int valueRandom = Random.Range(0, 3);
+                        int attackChoice = Random.Range(0, 3);
 
-                        switch (valueRandom)
+                        switch (attackChoice)
                         {
                             case 0:
                                 AttackYellowCubeAngleSimetric(enemyMain.angle);
@@ -264,30 +264,30 @@ public class EnemySpiderFlyShoot : MonoBehaviour
     /// </summary>
     public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease)
     {
-        GameObject bullet = TrashMan.spawn(TrashMan.instance.GBEnemySpiderFlyBullet, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
+        GameObject bulletObject = TrashMan.spawn(TrashMan.instance.GBEnemySpiderFlyBullet, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
 
 
-        Bullet whichBullet = bullet.transform.gameObject.GetComponent<Bullet>();
-        whichBullet.isEnemyShot = true;
+        Bullet bullet = bulletObject.transform.gameObject.GetComponent<Bullet>();
+        bullet.isEnemyShot = true;
 
         // GBRedCube enemies also tag their bullets GBSpiderFly; other killedBy values leave the
         // bullet's existing killedBy unchanged.
         switch (enemyMain.killedBy)
         {
             case KilledByManager.KilledBy.GBSpiderFly:
-                whichBullet.killedBy = KilledByManager.KilledBy.GBSpiderFly;
+                bullet.killedBy = KilledByManager.KilledBy.GBSpiderFly;
                 break;
 
             case KilledByManager.KilledBy.GBRedCube:
-                whichBullet.killedBy = KilledByManager.KilledBy.GBSpiderFly;
+                bullet.killedBy = KilledByManager.KilledBy.GBSpiderFly;
                 break;
         }
 
         // Position and rotation are set again after the pool spawn, so a reused bullet starts from
         // this shot's position and angle.
-        bullet.transform.position =  weaponHead;
-        bullet.transform.rotation = Quaternion.Euler (new Vector3(0, 0, angleToShoot));
-        whichBullet.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
+        bulletObject.transform.position =  weaponHead;
+        bulletObject.transform.rotation = Quaternion.Euler (new Vector3(0, 0, angleToShoot));
+        bullet.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
         AudioManager.Instance.BulletEnemyGhostHumanWeapon();
 
     }
