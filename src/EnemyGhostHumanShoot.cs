@@ -256,37 +256,37 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
     /// </summary>
     public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease)
     {
-        int rotate = 0;
+        int spriteRotationY = 0;
         // Angles between 90 and 270 point left, so the sprite is flipped to keep it upright;
         // negative angles never meet this test.
         if (angleToShoot > 90 && angleToShoot < 270)
         {
-            rotate = 180;
+            spriteRotationY = 180;
         }
 
         // Pooled through TrashMan, so every field of the reused bullet must be set again below.
-        GameObject bulletdummy = TrashMan.spawn(TrashMan.instance.MSEnemyGhostHumanBullet, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
+        GameObject bulletObject = TrashMan.spawn(TrashMan.instance.MSEnemyGhostHumanBullet, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
         // Position and rotation are reassigned because a pooled object may keep its old transform.
-        bulletdummy.transform.position = weaponHead;
-        bulletdummy.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
-        bulletdummy.GetComponentInChildren<SpriteRenderer>().gameObject.transform.eulerAngles = new Vector2(0, rotate);
-        Bullet bulletscript = bulletdummy.transform.gameObject.GetComponent<Bullet>();
+        bulletObject.transform.position = weaponHead;
+        bulletObject.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
+        bulletObject.GetComponentInChildren<SpriteRenderer>().gameObject.transform.eulerAngles = new Vector2(0, spriteRotationY);
+        Bullet bullet = bulletObject.transform.gameObject.GetComponent<Bullet>();
 
         // Marks the shot as hostile so the bullet treats players, not enemies, as targets.
-        bulletscript.isEnemyShot = true;
+        bullet.isEnemyShot = true;
 
         // Copies the shooter type so a player death can be credited to this enemy kind.
         switch (enemyMain.killedBy)
         {
             case KilledByManager.KilledBy.MSGhostHuman:
-                bulletscript.killedBy = KilledByManager.KilledBy.MSGhostHuman;
+                bullet.killedBy = KilledByManager.KilledBy.MSGhostHuman;
                 break;
             case KilledByManager.KilledBy.MSGhostHumanSpecial:
-                bulletscript.killedBy = KilledByManager.KilledBy.MSGhostHumanSpecial;
+                bullet.killedBy = KilledByManager.KilledBy.MSGhostHumanSpecial;
                 break;
         }
 
-        bulletscript.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
+        bullet.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
         AudioManager.Instance.BulletEnemyGhostHumanWeapon();
     }
 }
