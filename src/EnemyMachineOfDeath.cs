@@ -173,26 +173,26 @@ public class EnemyMachineOfDeath : Enemy
     {
         float distance = 0;
         float newDistance = 0;
-        var objs = GameObject.FindGameObjectsWithTag("Player");
+        var players = GameObject.FindGameObjectsWithTag("Player");
         // Starting from the first object and replacing only on a strictly smaller distance means
         // ties go to the earlier object in the array.
-        if (objs.Length > 1)
+        if (players.Length > 1)
         {
-            player = objs[0];
-            distance = GetDistance(this.gameObject, objs[0]);
-            for (int i = 1; i < objs.Length; i++)
+            player = players[0];
+            distance = GetDistance(this.gameObject, players[0]);
+            for (int i = 1; i < players.Length; i++)
             {
-                newDistance = GetDistance(this.gameObject, objs[i]);
+                newDistance = GetDistance(this.gameObject, players[i]);
                 if (newDistance < distance)
                 {
                     distance = newDistance;
-                    player = objs[i];
+                    player = players[i];
                 }
             }
         }
-        else if (objs.Length == 1)
+        else if (players.Length == 1)
         {
-            player = objs[0];
+            player = players[0];
         }
     }
 
@@ -229,17 +229,17 @@ public class EnemyMachineOfDeath : Enemy
     #endregion
 
     /* Return distance between two valid object */
-    private float GetDistance(GameObject target, GameObject player)
+    private float GetDistance(GameObject objectA, GameObject objectB)
     {
         // A missing object gives a distance of 0, which counts as within range wherever the result
         // is compared with a limit.
-        if (target == null || player == null)
+        if (objectA == null || objectB == null)
         {
             return 0;
         }
         else
         {
-            return Vector2.Distance(target.transform.position, player.transform.position);
+            return Vector2.Distance(objectA.transform.position, objectB.transform.position);
         }
     }
 
@@ -400,20 +400,20 @@ public class EnemyMachineOfDeath : Enemy
     {
         GameObject weaponToDrop = null;
         // Random.Range(0, 2) only yields 0 or 1, so only the first two pickups can ever be chosen.
-        int random = Random.Range(0, 2);
-        if (random == 0)
+        int weaponIndex = Random.Range(0, 2);
+        if (weaponIndex == 0)
         {
             weaponToDrop = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
-        if (random == 1)
+        if (weaponIndex == 1)
         {
             weaponToDrop = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
-        if (random == 2)
+        if (weaponIndex == 2)
         {
             weaponToDrop = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
-        if (random == 3)
+        if (weaponIndex == 3)
         {
             weaponToDrop = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
