@@ -60,89 +60,89 @@ public abstract class Enemy : Photon.MonoBehaviour
 	{
 		if (coll.gameObject.CompareTag("Bullet") && !this.isDead)
 		{
-			Bullet component = coll.gameObject.GetComponent<Bullet>();
+			Bullet bullet = coll.gameObject.GetComponent<Bullet>();
 			// Shots fired by enemies are ignored here. Only player weapons hurt enemies.
-			if (!component.isEnemyShot)
+			if (!bullet.isEnemyShot)
 			{
-				switch (component.weaponType)
+				switch (bullet.weaponType)
 				{
 				case PlayerWeapon.WeaponType.MSPickupWeaponRevolver:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponMachineGun:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponBazooka:
-					component.Destroy();
+					bullet.Destroy();
 					AudioManager.Instance.BulletBazookaExplosion();
-					this.HitEnemy(component.damage);
+					this.HitEnemy(bullet.damage);
 					break;
 				// Bouncing balls, arrows and melee weapons are not destroyed on entry, so one
 				// swing or arrow can hit several enemies.
 				case PlayerWeapon.WeaponType.MSPickupWeaponBouncingBall:
-					this.HitEnemy(component.damage);
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponMachineGunTwo:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponShotGun:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponAssaultRiffle:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				// A grenade that touches an enemy does no direct damage. It explodes, and the
 				// damage comes from whatever the explosion spawns.
 				case PlayerWeapon.WeaponType.MSPickupWeaponGranadeLauncher:
 				{
-					BulletGranadeLauncher component2 = coll.gameObject.GetComponent<BulletGranadeLauncher>();
-					component2.Explode();
+					BulletGranadeLauncher grenade = coll.gameObject.GetComponent<BulletGranadeLauncher>();
+					grenade.Explode();
 					break;
 				}
 				case PlayerWeapon.WeaponType.MSGranadeLauncherExplosion:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponRevolverTwo:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponArrowBow:
-					this.HitEnemy(component.damage);
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponAxe:
-					this.HitEnemy(component.damage);
+					this.HitEnemy(bullet.damage);
 					AudioManager.Instance.AxeHitted();
 					CameraFollow.Instance.ShakeCameraBullet(CameraFollow.ShakeAmountType.ShakeAmountBulletRevolver);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponDevilFork:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponMaceOne:
-					this.HitEnemy(component.damage);
+					this.HitEnemy(bullet.damage);
 					AudioManager.Instance.AxeHitted();
 					CameraFollow.Instance.ShakeCameraBullet(CameraFollow.ShakeAmountType.ShakeAmountBulletRevolver);
 					break;
 				case PlayerWeapon.WeaponType.HSPickupWeaponRifle:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.HSPickupWeaponRiffleReflect:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.HSPickupWeaponRevolverReflect:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.DGPickupWeaponSwordOne:
-					this.HitEnemy(component.damage);
+					this.HitEnemy(bullet.damage);
 					AudioManager.Instance.AxeHitted();
 					CameraFollow.Instance.ShakeCameraBullet(CameraFollow.ShakeAmountType.ShakeAmountBulletRevolver);
 					break;
@@ -157,10 +157,10 @@ public abstract class Enemy : Photon.MonoBehaviour
 			{
 				this.HitEnemy(3);
 			}
-			PlayerController component3 = coll.GetComponent<PlayerController>();
-			if (component3 != null)
+			PlayerController playerController = coll.GetComponent<PlayerController>();
+			if (playerController != null)
 			{
-				component3.DealDamage(this.damage, this.killedBy, this.angle);
+				playerController.DealDamage(this.damage, this.killedBy, this.angle);
 			}
 		}
 		if (coll.gameObject.GetComponent<BetterTags.Tag>() != null && coll.gameObject.GetComponent<BetterTags.Tag>().HasTag("BetterTagExplosion"))
@@ -183,78 +183,78 @@ public abstract class Enemy : Photon.MonoBehaviour
 	{
 		if (coll.gameObject.CompareTag("Bullet") && !this.isDead)
 		{
-			Bullet component = coll.gameObject.GetComponent<Bullet>();
-			if (!component.isEnemyShot)
+			Bullet bullet = coll.gameObject.GetComponent<Bullet>();
+			if (!bullet.isEnemyShot)
 			{
-				switch (component.weaponType)
+				switch (bullet.weaponType)
 				{
 				case PlayerWeapon.WeaponType.MSPickupWeaponRevolver:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponMachineGun:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponBazooka:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponBouncingBall:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponMachineGunTwo:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponShotGun:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponAssaultRiffle:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponGranadeLauncher:
 				{
-					BulletGranadeLauncher component2 = coll.gameObject.GetComponent<BulletGranadeLauncher>();
-					component2.Explode();
+					BulletGranadeLauncher grenade = coll.gameObject.GetComponent<BulletGranadeLauncher>();
+					grenade.Explode();
 					break;
 				}
 				case PlayerWeapon.WeaponType.MSGranadeLauncherExplosion:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponRevolverTwo:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponArrowBow:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponAxe:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.GBPickupWeaponDevilFork:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				case PlayerWeapon.WeaponType.MSPickupWeaponMaceOne:
-					component.Destroy();
-					this.HitEnemy(component.damage);
+					bullet.Destroy();
+					this.HitEnemy(bullet.damage);
 					break;
 				}
 			}
 		}
 		if (coll.gameObject.CompareTag("Player") && !this.isDead)
 		{
-			PlayerController component3 = coll.GetComponent<PlayerController>();
-			if (component3 != null)
+			PlayerController playerController = coll.GetComponent<PlayerController>();
+			if (playerController != null)
 			{
-				component3.DealDamage(this.damage, this.killedBy, this.angle);
+				playerController.DealDamage(this.damage, this.killedBy, this.angle);
 			}
 		}
 	}
@@ -284,14 +284,14 @@ public abstract class Enemy : Photon.MonoBehaviour
 	/// </summary>
 	public void SetDifficult()
 	{
-		EnemyHealth component = base.GetComponent<EnemyHealth>();
+		EnemyHealth enemyHealth = base.GetComponent<EnemyHealth>();
 		int difficultyLevels = SettingsManager.Instance.DifficultyLevels;
 		if (difficultyLevels != 0)
 		{
 			if (difficultyLevels == 2)
 			{
-				component.maxHP += component.maxHP / 2;
-				component.SetHealth(component.currentHP + component.currentHP / 2);
+				enemyHealth.maxHP += enemyHealth.maxHP / 2;
+				enemyHealth.SetHealth(enemyHealth.currentHP + enemyHealth.currentHP / 2);
 				this.Damage += this.Damage / 2;
 			}
 		}
@@ -299,8 +299,8 @@ public abstract class Enemy : Photon.MonoBehaviour
 		{
 			// Max health and current health are scaled separately, so they can drift apart by
 			// rounding.
-			component.maxHP /= 2;
-			component.SetHealth(component.currentHP / 2);
+			enemyHealth.maxHP /= 2;
+			enemyHealth.SetHealth(enemyHealth.currentHP / 2);
 			this.Damage /= 2;
 		}
 	}
