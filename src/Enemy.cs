@@ -265,15 +265,14 @@ public abstract class Enemy : Photon.MonoBehaviour
 	/// </summary>
 	public void HitEnemy(int damage)
 	{
-		int num = damage;
 		if (PickupItemManager.Instance.doubleDamage && UnityEngine.Random.Range(0, 100) < 30)
 		{
-			num *= 2;
-			this.Hit(num);
+			damage *= 2;
+			this.Hit(damage);
 		}
 		else
 		{
-			this.Hit(num);
+			this.Hit(damage);
 		}
 	}
 
