@@ -34,11 +34,11 @@ public class Explosion : MonoBehaviour
 		// The extra light is spawned only when the setting is exactly 1.
 		if (SettingsManager.Instance.ExplosionLight == 1)
 		{
-			GameObject gameObject = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, base.transform.position, Quaternion.identity);
-			gameObject.transform.position = base.transform.position;
+			GameObject pointLight = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, base.transform.position, Quaternion.identity);
+			pointLight.transform.position = base.transform.position;
 		}
-		GameObject gameObject2 = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, base.transform.position, Quaternion.identity);
-		gameObject2.transform.position = base.transform.position;
+		GameObject particles = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, base.transform.position, Quaternion.identity);
+		particles.transform.position = base.transform.position;
 	}
 
 	private void DisableCircleCollider()
@@ -52,10 +52,10 @@ public class Explosion : MonoBehaviour
 		// player is a fixed 7.
 		if (coll.gameObject.GetComponent<BetterTags.Tag>() != null && coll.gameObject.GetComponent<BetterTags.Tag>().HasTag("BetterTagPlayer") && this.hitPlayer)
 		{
-			PlayerController component = coll.GetComponent<PlayerController>();
-			if (component != null)
+			PlayerController playerController = coll.GetComponent<PlayerController>();
+			if (playerController != null)
 			{
-				component.DealDamage(7, KilledByManager.KilledBy.HSExplosion);
+				playerController.DealDamage(7, KilledByManager.KilledBy.HSExplosion);
 			}
 		}
 	}
