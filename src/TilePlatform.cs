@@ -28,30 +28,30 @@ public class TilePlatform : MonoBehaviour
     {
         if (coll.gameObject.CompareTag("Bullet"))
         {
-            Bullet enemyBullet = coll.gameObject.GetComponent<Bullet>();
+            Bullet bullet = coll.gameObject.GetComponent<Bullet>();
             AudioManager.Instance.BulletRicochet();
             GameObject newGameObject = null;
-            switch (enemyBullet.weaponType)
+            switch (bullet.weaponType)
             {
                 case PlayerWeapon.WeaponType.MSPickupWeaponRevolver:
-                    enemyBullet.Destroy();
+                    bullet.Destroy();
                     newGameObject = TrashMan.spawn(TrashMan.instance.MSShootImpact, this.transform.position, Quaternion.identity);
                     newGameObject.transform.position = transform.position;
                     break;
                 case PlayerWeapon.WeaponType.MSPickupWeaponMachineGun:
-                    enemyBullet.Destroy();
+                    bullet.Destroy();
                     newGameObject = TrashMan.spawn(TrashMan.instance.MSShootImpact, this.transform.position, Quaternion.identity);
                     newGameObject.transform.position = transform.position;
                     break;
                 case PlayerWeapon.WeaponType.GBPickupWeaponBazooka:
-                    enemyBullet.Destroy();
+                    bullet.Destroy();
                     newGameObject = TrashMan.spawn(TrashMan.instance.MSShootImpact, this.transform.position, Quaternion.identity);
                     newGameObject.transform.position = transform.position;
                     break;
                 case PlayerWeapon.WeaponType.MSPickupWeaponBouncingBall:
                     break;
                 case PlayerWeapon.WeaponType.MSPickupWeaponMachineGunTwo:
-                    enemyBullet.Destroy();
+                    bullet.Destroy();
                     newGameObject = TrashMan.spawn(TrashMan.instance.MSShootImpact, this.transform.position, Quaternion.identity);
                     newGameObject.transform.position = transform.position;
                     break;
@@ -65,18 +65,18 @@ public class TilePlatform : MonoBehaviour
                         GameObject light2D = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, this.transform.position, Quaternion.identity);
                         light2D.transform.position = transform.position;
                     }
-                    GameObject newGameObject3 = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, this.transform.position, Quaternion.identity);
-                    newGameObject3.transform.position = transform.position;
+                    GameObject particles = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, this.transform.position, Quaternion.identity);
+                    particles.transform.position = transform.position;
                     CameraFollow.Instance.ShakeCameraExplosion();
-                    enemyBullet.Destroy();
+                    bullet.Destroy();
                     break;
             }
             // Impact effects play for any bullet, but only non-enemy shots damage the tile. A
             // bouncing ball gets no effect and is not destroyed here, yet it can still deal
             // damage.
-            if (!enemyBullet.isEnemyShot && canBeDestroyedByShoot)
+            if (!bullet.isEnemyShot && canBeDestroyedByShoot)
             {
-                Hit(enemyBullet.damage, true);
+                Hit(bullet.damage, true);
             }
         }
         if (coll.gameObject.CompareTag("PlayerTrigger"))
@@ -136,16 +136,16 @@ public class TilePlatform : MonoBehaviour
         AudioManager.Instance.Explosion();
         if (SettingsManager.Instance.ExplosionLight == 1)
         {
-            GameObject newGameObject3 = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, this.transform.position, Quaternion.identity);
-            newGameObject3.transform.position = transform.position;
+            GameObject light2D = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, this.transform.position, Quaternion.identity);
+            light2D.transform.position = transform.position;
             // The pooled light's intensity is forced to 2 on every tile explosion.
-            newGameObject3.GetComponent<Light>().intensity = 2f;
-            newGameObject3.SetActive(true);
+            light2D.GetComponent<Light>().intensity = 2f;
+            light2D.SetActive(true);
         }
         // The prefab must exist under that name in a Resources folder. Otherwise the cast gives
         // null and the next line throws.
-        GameObject newGameObject = Instantiate(Resources.Load("GeneralExplosionParticleSystem"), transform.position, Quaternion.identity) as GameObject;
-        newGameObject.GetComponent<RendererSortLayer>().sortingLayerName = "PlayerBehind";
+        GameObject particles = Instantiate(Resources.Load("GeneralExplosionParticleSystem"), transform.position, Quaternion.identity) as GameObject;
+        particles.GetComponent<RendererSortLayer>().sortingLayerName = "PlayerBehind";
         CameraFollow.Instance.ShakeCameraExplosion();
         Destroy(gameObject);
     }
