@@ -108,8 +108,8 @@ public class Obstacle : MonoBehaviour
                 case PlayerWeapon.WeaponType.MSPickupWeaponGranadeLauncher:
                     // Grenade launcher rounds are removed through their own BulletGranadeLauncher
                     // component instead of Bullet.
-                    BulletGranadeLauncher theBullet2 = coll.gameObject.GetComponent<BulletGranadeLauncher>();
-                    theBullet2.Destroy();
+                    BulletGranadeLauncher grenade = coll.gameObject.GetComponent<BulletGranadeLauncher>();
+                    grenade.Destroy();
                     break;
                 case PlayerWeapon.WeaponType.MSGranadeLauncherExplosion:
                     theBullet.Destroy();
