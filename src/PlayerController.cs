@@ -109,7 +109,7 @@ public abstract class PlayerController : Photon.MonoBehaviour
 
     public abstract void SendPickupFirstAid(int healAmount);
 
-    public abstract void SendPickupAmmo(int pickupAmmoMultiplayer);
+    public abstract void SendPickupAmmo(int ammoMultiplier);
 
     public abstract void SendPickupMoney(int moneyAmount);
 

@@ -254,13 +254,13 @@ public class PlayerControllerTopDown : PlayerController
     /// Sets the rigidbody velocity from input each physics step. Speed is speed times input, 1.8
     /// times that while dashing, and one more unit of speed with the moveFaster pickup.
     /// </summary>
-    public void Move(float inputXNeo, float inputYNeo)
+    public void Move(float moveX, float moveY)
     {
         if (!isDead)
         {
             // The sum of the axis magnitudes, not the vector length; the animator uses it, and any
             // non-zero value counts as moving.
-            velocity = Mathf.Abs(inputXNeo) + Mathf.Abs(inputYNeo);
+            velocity = Mathf.Abs(moveX) + Mathf.Abs(moveY);
 
             if (velocity > 0)
             {
@@ -273,8 +273,8 @@ public class PlayerControllerTopDown : PlayerController
                     dashTimeDuration = 0.3f;
                     dashTimeInterval = 1f;
                     gameObject.GetComponent<GhostingEffect>().GhostEffect(9, 0.04f);
-                    inputX = inputXNeo;
-                    inputY = inputYNeo;
+                    inputX = moveX;
+                    inputY = moveY;
                 }
 
                 if (isDashing)
@@ -294,12 +294,12 @@ public class PlayerControllerTopDown : PlayerController
                 {
                     if (PickupItemManager.Instance.moveFaster)
                     {
-                        movement = new Vector2((speed + 1f) * inputXNeo, (speed + 1f) * inputYNeo);
+                        movement = new Vector2((speed + 1f) * moveX, (speed + 1f) * moveY);
                     }
 
                     else
                     {
-                        movement = new Vector2(speed * inputXNeo, speed * inputYNeo);
+                        movement = new Vector2(speed * moveX, speed * moveY);
                     }
                 }
 
@@ -332,9 +332,9 @@ public class PlayerControllerTopDown : PlayerController
             carGO.transform.position = transform.position;
 
             // Get the input vector and its corresponding direction
-            Vector3 vector = new Vector3(playerActions.Move.X, playerActions.Move.Y);
-            Debug.Log("Vector: " + vector);
-            Vector3 vectorDirection = vector.normalized;
+            Vector3 inputVector = new Vector3(playerActions.Move.X, playerActions.Move.Y);
+            Debug.Log("Vector: " + inputVector);
+            Vector3 vectorDirection = inputVector.normalized;
             Debug.Log("vectorDirection: " + vectorDirection);
 
             // Get the angle of the direction, counterclockwise from the right, from 0 to 360
@@ -417,25 +417,25 @@ public class PlayerControllerTopDown : PlayerController
         canvasMessage.GetComponentInChildren<UnityEngine.UI.Text>().text = ("+" + healAmount + " HP");
     }
 
-    public override void SendPickupAmmo(int pickupAmmoMultiplayer)
+    public override void SendPickupAmmo(int ammoMultiplier)
     {
         if (PhotonNetwork.offlineMode)
         {
-            OnPickupAmmo(pickupAmmoMultiplayer);
+            OnPickupAmmo(ammoMultiplier);
         }
         else
         {
             if (photonView.isMine)
             {
-                photonView.RPC("OnPickupAmmo", PhotonTargets.All, pickupAmmoMultiplayer);
+                photonView.RPC("OnPickupAmmo", PhotonTargets.All, ammoMultiplier);
             }
         }
     }
 
     [PunRPC]
-    void OnPickupAmmo(int pickupAmmoMultiplayer)
+    void OnPickupAmmo(int ammoMultiplier)
     {
-        playerWeapon.OnPickupAmmoIncreaseCurrentAmmo(pickupAmmoMultiplayer);
+        playerWeapon.OnPickupAmmoIncreaseCurrentAmmo(ammoMultiplier);
 
         AudioManager.Instance.PickupAmmo();
     }
@@ -701,10 +701,10 @@ public class PlayerControllerTopDown : PlayerController
         DontDestroyOnLoad(playerCrosshairGO);
         playerCrosshairGO.name = "Crosshair";
 
-        PlayerCrosshair playerCrosshair = playerCrosshairGO.GetComponentInChildren<PlayerCrosshair>();
-        playerCrosshair.OnCrosshairCreated(this);
+        PlayerCrosshair crosshair = playerCrosshairGO.GetComponentInChildren<PlayerCrosshair>();
+        crosshair.OnCrosshairCreated(this);
 
-        this.playerCrosshair = playerCrosshair;
+        this.playerCrosshair = crosshair;
     }
 
 
