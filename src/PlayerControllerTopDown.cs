@@ -133,7 +133,6 @@ public class PlayerControllerTopDown : PlayerController
                 // aim is measured from the weapon head.
                 if (playerActions.Device == null)
                 {
-                    Vector3 mousePos = Input.mousePosition;
                     Vector3 mouseWorldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
                     playerCrosshair.MoveByMouse(mouseWorldPosition.x, mouseWorldPosition.y);
@@ -628,16 +627,16 @@ public class PlayerControllerTopDown : PlayerController
             switch (GameManager.Instance.gameModeCartridge)
             {
                 case GameManager.GameModeCartridge.MS:
-                    GameObject canvasMS = (GameObject)Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
                 case GameManager.GameModeCartridge.HS:
-                    GameObject canvasHS = (GameObject)Instantiate(Resources.Load("HSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    Instantiate(Resources.Load("HSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
                 case GameManager.GameModeCartridge.GB:
-                    GameObject canvasGB = (GameObject)Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
                 case GameManager.GameModeCartridge.RD:
-                    GameObject canvasRD = (GameObject)Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
             }
         }
@@ -723,16 +722,14 @@ public class PlayerControllerTopDown : PlayerController
     /// </summary>
     public override void KnockBack(float angle, int force)
     {
-        var angleInDegrees = angle;
-        var v = Quaternion.AngleAxis(angleInDegrees, Vector3.forward) * -(Vector3.right);
-        GetComponent<Rigidbody2D>().AddForce(v * force);
+        var direction = Quaternion.AngleAxis(angle, Vector3.forward) * -(Vector3.right);
+        GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     public override void KnockBackReverse(float angle, int force)
     {
-        var angleInDegrees = angle;
-        var v = Quaternion.AngleAxis(angleInDegrees, Vector3.forward) * (Vector3.right);
-        GetComponent<Rigidbody2D>().AddForce(v * force);
+        var direction = Quaternion.AngleAxis(angle, Vector3.forward) * (Vector3.right);
+        GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     void OnTriggerEnter2D(Collider2D coll)
@@ -828,8 +825,6 @@ public class PlayerControllerTopDown : PlayerController
         else
         {
             //Network player, receive data
-            float oldHealt = health;
-
             this.health = (int)stream.ReceiveNext();
             this.velocity = (float)stream.ReceiveNext();
             this.facingFront = (bool)stream.ReceiveNext();
