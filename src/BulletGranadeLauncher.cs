@@ -35,14 +35,13 @@ public class BulletGranadeLauncher : MonoBehaviour {
         //Camera Shake
         CameraFollow.Instance.ShakeCameraExplosion();
 
-        //Spawn launched rockets
-        GameObject _rockets = TrashMan.spawn(TrashMan.instance.MSBulletGranadeLauncherExplosion, transform.position, Quaternion.identity);
-        _rockets.transform.position = transform.position;
-        Bullet BulletInstance;
-        BulletInstance = BulletInstance = _rockets.transform.gameObject.GetComponent<Bullet>(); ;
+        //Spawn the blast
+        GameObject _blast = TrashMan.spawn(TrashMan.instance.MSBulletGranadeLauncherExplosion, transform.position, Quaternion.identity);
+        _blast.transform.position = transform.position;
+        Bullet blastBullet = _blast.GetComponent<Bullet>();
         // The follow-up blast counts as a player shot, credited to this grenade's player.
-        BulletInstance.isEnemyShot = false;
-        BulletInstance.playerController = playerController;
+        blastBullet.isEnemyShot = false;
+        blastBullet.playerController = playerController;
 
         Destroy();
     }
