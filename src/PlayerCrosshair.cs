@@ -114,8 +114,7 @@ public class PlayerCrosshair : MonoBehaviour
 
     public void UpdateJoystickCursorPosition(float startPosX, float startPosY, float playerActionsTargetMoveX, float playerActionsTargetMoveY)
     {
-        Vector2 direction = new Vector2(playerActionsTargetMoveX, playerActionsTargetMoveY);
-        Vector2 dir = direction.normalized;
+        Vector2 dir = new Vector2(playerActionsTargetMoveX, playerActionsTargetMoveY).normalized;
 
         UpdateJoystickCursorPosition(startPosX, startPosY, dir);
         
