@@ -133,7 +133,6 @@ public class PlayerControllerTopDown : PlayerController
                 // aim is measured from the weapon head.
                 if (playerActions.Device == null)
                 {
-                    Vector3 mousePos = Input.mousePosition;
                     Vector3 mouseWorldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
                     playerCrosshair.MoveByMouse(mouseWorldPosition.x, mouseWorldPosition.y);
@@ -254,13 +253,13 @@ public class PlayerControllerTopDown : PlayerController
     /// Sets the rigidbody velocity from input each physics step. Speed is speed times input, 1.8
     /// times that while dashing, and one more unit of speed with the moveFaster pickup.
     /// </summary>
-    public void Move(float inputXNeo, float inputYNeo)
+    public void Move(float moveX, float moveY)
     {
         if (!isDead)
         {
             // The sum of the axis magnitudes, not the vector length; the animator uses it, and any
             // non-zero value counts as moving.
-            velocity = Mathf.Abs(inputXNeo) + Mathf.Abs(inputYNeo);
+            velocity = Mathf.Abs(moveX) + Mathf.Abs(moveY);
 
             if (velocity > 0)
             {
@@ -273,8 +272,8 @@ public class PlayerControllerTopDown : PlayerController
                     dashTimeDuration = 0.3f;
                     dashTimeInterval = 1f;
                     gameObject.GetComponent<GhostingEffect>().GhostEffect(9, 0.04f);
-                    inputX = inputXNeo;
-                    inputY = inputYNeo;
+                    inputX = moveX;
+                    inputY = moveY;
                 }
 
                 if (isDashing)
@@ -294,12 +293,12 @@ public class PlayerControllerTopDown : PlayerController
                 {
                     if (PickupItemManager.Instance.moveFaster)
                     {
-                        movement = new Vector2((speed + 1f) * inputXNeo, (speed + 1f) * inputYNeo);
+                        movement = new Vector2((speed + 1f) * moveX, (speed + 1f) * moveY);
                     }
 
                     else
                     {
-                        movement = new Vector2(speed * inputXNeo, speed * inputYNeo);
+                        movement = new Vector2(speed * moveX, speed * moveY);
                     }
                 }
 
@@ -332,9 +331,9 @@ public class PlayerControllerTopDown : PlayerController
             carGO.transform.position = transform.position;
 
             // Get the input vector and its corresponding direction
-            Vector3 vector = new Vector3(playerActions.Move.X, playerActions.Move.Y);
-            Debug.Log("Vector: " + vector);
-            Vector3 vectorDirection = vector.normalized;
+            Vector3 inputVector = new Vector3(playerActions.Move.X, playerActions.Move.Y);
+            Debug.Log("Vector: " + inputVector);
+            Vector3 vectorDirection = inputVector.normalized;
             Debug.Log("vectorDirection: " + vectorDirection);
 
             // Get the angle of the direction, counterclockwise from the right, from 0 to 360
@@ -417,25 +416,25 @@ public class PlayerControllerTopDown : PlayerController
         canvasMessage.GetComponentInChildren<UnityEngine.UI.Text>().text = ("+" + healAmount + " HP");
     }
 
-    public override void SendPickupAmmo(int pickupAmmoMultiplayer)
+    public override void SendPickupAmmo(int ammoMultiplier)
     {
         if (PhotonNetwork.offlineMode)
         {
-            OnPickupAmmo(pickupAmmoMultiplayer);
+            OnPickupAmmo(ammoMultiplier);
         }
         else
         {
             if (photonView.isMine)
             {
-                photonView.RPC("OnPickupAmmo", PhotonTargets.All, pickupAmmoMultiplayer);
+                photonView.RPC("OnPickupAmmo", PhotonTargets.All, ammoMultiplier);
             }
         }
     }
 
     [PunRPC]
-    void OnPickupAmmo(int pickupAmmoMultiplayer)
+    void OnPickupAmmo(int ammoMultiplier)
     {
-        playerWeapon.OnPickupAmmoIncreaseCurrentAmmo(pickupAmmoMultiplayer);
+        playerWeapon.OnPickupAmmoIncreaseCurrentAmmo(ammoMultiplier);
 
         AudioManager.Instance.PickupAmmo();
     }
@@ -628,16 +627,16 @@ public class PlayerControllerTopDown : PlayerController
             switch (GameManager.Instance.gameModeCartridge)
             {
                 case GameManager.GameModeCartridge.MS:
-                    GameObject canvasMS = (GameObject)Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
                 case GameManager.GameModeCartridge.HS:
-                    GameObject canvasHS = (GameObject)Instantiate(Resources.Load("HSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    Instantiate(Resources.Load("HSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
                 case GameManager.GameModeCartridge.GB:
-                    GameObject canvasGB = (GameObject)Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
                 case GameManager.GameModeCartridge.RD:
-                    GameObject canvasRD = (GameObject)Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
+                    Instantiate(Resources.Load("MSCanvasGameOverPC"), Vector2.zero, Quaternion.identity);
                     break;
             }
         }
@@ -701,10 +700,10 @@ public class PlayerControllerTopDown : PlayerController
         DontDestroyOnLoad(playerCrosshairGO);
         playerCrosshairGO.name = "Crosshair";
 
-        PlayerCrosshair playerCrosshair = playerCrosshairGO.GetComponentInChildren<PlayerCrosshair>();
-        playerCrosshair.OnCrosshairCreated(this);
+        PlayerCrosshair crosshair = playerCrosshairGO.GetComponentInChildren<PlayerCrosshair>();
+        crosshair.OnCrosshairCreated(this);
 
-        this.playerCrosshair = playerCrosshair;
+        this.playerCrosshair = crosshair;
     }
 
 
@@ -723,16 +722,14 @@ public class PlayerControllerTopDown : PlayerController
     /// </summary>
     public override void KnockBack(float angle, int force)
     {
-        var angleInDegrees = angle;
-        var v = Quaternion.AngleAxis(angleInDegrees, Vector3.forward) * -(Vector3.right);
-        GetComponent<Rigidbody2D>().AddForce(v * force);
+        var direction = Quaternion.AngleAxis(angle, Vector3.forward) * -(Vector3.right);
+        GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     public override void KnockBackReverse(float angle, int force)
     {
-        var angleInDegrees = angle;
-        var v = Quaternion.AngleAxis(angleInDegrees, Vector3.forward) * (Vector3.right);
-        GetComponent<Rigidbody2D>().AddForce(v * force);
+        var direction = Quaternion.AngleAxis(angle, Vector3.forward) * (Vector3.right);
+        GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
 
     void OnTriggerEnter2D(Collider2D coll)
@@ -828,8 +825,6 @@ public class PlayerControllerTopDown : PlayerController
         else
         {
             //Network player, receive data
-            float oldHealt = health;
-
             this.health = (int)stream.ReceiveNext();
             this.velocity = (float)stream.ReceiveNext();
             this.facingFront = (bool)stream.ReceiveNext();
