@@ -43,22 +43,22 @@ public class LevelManagerSurvival : Photon.MonoBehaviour {
     /// </summary>
     public void InstantiateInitialEnemies(int numTotal) {
         for (int i = 0; i < numTotal; i++) {
-            int enemyLocal = Random.Range(0, 4);
+            int edge = Random.Range(0, 4);
             // Prefabs are spawned by name, so each entry needs a matching prefab that Photon can
             // load.
             int enemyTypeRand = Random.Range(0, enemies.Length);
-            switch (enemyLocal) {
+            switch (edge) {
                 case 0:
-                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, (Vector2)new Vector2(Random.Range(-28f, 28f), 19), Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, new Vector2(Random.Range(-28f, 28f), 19), Quaternion.identity, 0, null);
                     break;
                 case 1:
-                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, (Vector2)new Vector2(Random.Range(-28f, 28f), -19), Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, new Vector2(Random.Range(-28f, 28f), -19), Quaternion.identity, 0, null);
                     break;
                 case 2:
-                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, (Vector2)new Vector2(32, Random.Range(-14f, 14f)), Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, new Vector2(32, Random.Range(-14f, 14f)), Quaternion.identity, 0, null);
                     break;
                 case 3:
-                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, (Vector2)new Vector2(-32, Random.Range(-14f, 14f)), Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, new Vector2(-32, Random.Range(-14f, 14f)), Quaternion.identity, 0, null);
                     break;
             }
         }
@@ -79,23 +79,23 @@ public class LevelManagerSurvival : Photon.MonoBehaviour {
     public void InstantiateRandomEnemyRPC(int numTotal) {
         Debug.Log("novo inimigo criado");
         for (int i = 0; i < numTotal; i++) {
-            int enemyLocal = Random.Range(0, 4);
+            int edge = Random.Range(0, 4);
             int enemyTypeRand = Random.Range(0, enemies.Length);
-            switch (enemyLocal) {
+            switch (edge) {
                 case 0:
-                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, (Vector2)new Vector2(Random.Range(-28f, 28f), 19), Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, new Vector2(Random.Range(-28f, 28f), 19), Quaternion.identity, 0, null);
                     Debug.Log("Tipo 0");
                     break;
                 case 1:
-                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, (Vector2)new Vector2(Random.Range(-28f, 28f), -19), Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, new Vector2(Random.Range(-28f, 28f), -19), Quaternion.identity, 0, null);
                     Debug.Log("Tipo 1");
                     break;
                 case 2:
-                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, (Vector2)new Vector2(32, Random.Range(-14f, 14f)), Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, new Vector2(32, Random.Range(-14f, 14f)), Quaternion.identity, 0, null);
                     Debug.Log("Tipo 2");
                     break;
                 case 3:
-                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, (Vector2)new Vector2(-32, Random.Range(-14f, 14f)), Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(enemies[enemyTypeRand].name, new Vector2(-32, Random.Range(-14f, 14f)), Quaternion.identity, 0, null);
                     Debug.Log("Tipo 3");
                     break;
             }
@@ -109,14 +109,14 @@ public class LevelManagerSurvival : Photon.MonoBehaviour {
     public void InstantiateCharacterSelected() {
         
         // Spawns the chosen character near the origin, owned by this client.
-        GameObject playerTwo = PhotonNetwork.Instantiate(GameManager.Instance.charactersMSTopDown[GameManager.Instance.characterType].name, (Vector2)new Vector2(Random.Range(-0.2f, 0.2f), Random.Range(-0.2f, 0.2f)), Quaternion.identity, 0);
-        GameObject[] position = GameObject.FindGameObjectsWithTag("Player");
-        for (int i = 0; i < position.Length; i++) {
-            playerTwo.transform.position = position[i].transform.position;
+        GameObject player = PhotonNetwork.Instantiate(GameManager.Instance.charactersMSTopDown[GameManager.Instance.characterType].name, new Vector2(Random.Range(-0.2f, 0.2f), Random.Range(-0.2f, 0.2f)), Quaternion.identity, 0);
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+        for (int i = 0; i < players.Length; i++) {
+            player.transform.position = players[i].transform.position;
         }
         // Assigns each entry in turn, so the controller ends up with the last one.
         for (int i = 0; i < GameManager.Instance.playerActions.Count; i++) {
-            playerTwo.GetComponent<PlayerController>().playerActions = GameManager.Instance.playerActions[i];
+            player.GetComponent<PlayerController>().playerActions = GameManager.Instance.playerActions[i];
         }
         
     }
