@@ -87,17 +87,14 @@ public class CameraFollow : MonoBehaviour {
             newPosition.y = RoundToNearestPixel(newPosition.y, pixelsPerUnity);
         }
 
-        Vector3 _velocity;
-        _velocity = new Vector3(newPosition.x, newPosition.y, transform.position.z);
-        transform.position = _velocity;
+        transform.position = new Vector3(newPosition.x, newPosition.y, transform.position.z);
 
-        Vector3 fp = Camera.main.transform.position;
+        Vector3 cameraPosition = Camera.main.transform.position;
 
         if (shakeBullet || shakeExplosion || shakeSpawn)
         {
             // Shakes around Camera.main's position with z fixed at −10; shakeAmount sets how far.
-            Vector3 v3 = new Vector3(fp.x + Random.insideUnitSphere.x * shakeAmount, fp.y + Random.insideUnitSphere.y * shakeAmount, -10f);
-            transform.localPosition = v3;
+            transform.localPosition = new Vector3(cameraPosition.x + Random.insideUnitSphere.x * shakeAmount, cameraPosition.y + Random.insideUnitSphere.y * shakeAmount, -10f);
         }
 
         // The timers count down every step, even when their shake is off.
