@@ -113,15 +113,15 @@ public class Dungeon : MonoBehaviour {
 
 	public DungeonRoom FindRoomWorld(float x, float y)
 	{
-		int x_i, y_i;
+		int gridX, gridY;
 		// Rounds to the nearest grid cell, so a point within half a room of a room centre resolves
 		// to it.
-		x_i = Mathf.RoundToInt(x/RoomWidth);
-		y_i = -Mathf.RoundToInt(y/RoomHeight);
+		gridX = Mathf.RoundToInt(x/RoomWidth);
+		gridY = -Mathf.RoundToInt(y/RoomHeight);
 
-		DungeonRoom room = this.FindRoom(x_i, y_i);
+		DungeonRoom room = this.FindRoom(gridX, gridY);
 		if (room == null) {
-			Debug.Log ("Found No room at (" + x_i + ", " + y_i + ")");
+			Debug.Log ("Found No room at (" + gridX + ", " + gridY + ")");
 		}
 		return room;
 	}
@@ -200,10 +200,10 @@ public class Dungeon : MonoBehaviour {
         DungeonRoom currentRoom = start;
         Debug.Log(wing.Name + " starts at " + start.X + " : " + start.Y);
         int i = start.Index;
-        int j = 0;
-        // j caps the loop at 1000 tries so a wing boxed in by other rooms cannot loop forever.
-        while (i < wing.PathLength && j < 1000) {
-            j++;
+        int tries = 0;
+        // tries caps the loop at 1000 so a wing boxed in by other rooms cannot loop forever.
+        while (i < wing.PathLength && tries < 1000) {
+            tries++;
             if (currentRoom == null) {
                 // After a dead end the walk restarts from a random room of the same wing,
                 // branching the path.
