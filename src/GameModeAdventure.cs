@@ -42,33 +42,33 @@ public class GameModeAdventure : GameModeBase
     /// </summary>
     public void SetTotalCreatedEnemies(int totalCreatedEnemies)
     {
-        string tag = "TCE";
+        string key = "TCE";
         ExitGames.Client.Photon.Hashtable command = new ExitGames.Client.Photon.Hashtable();
-        if (PhotonNetwork.room.customProperties.ContainsKey(tag))
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            command[tag] = totalCreatedEnemies;
+            command[key] = totalCreatedEnemies;
         }
         PhotonNetwork.room.SetCustomProperties(command);
     }
 
     public void SetSeed(string seed)
     {
-        string tag = "MS";
+        string key = "MS";
         ExitGames.Client.Photon.Hashtable command = new ExitGames.Client.Photon.Hashtable();
-        if (PhotonNetwork.room.customProperties.ContainsKey(tag))
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            command[tag] = seed;
+            command[key] = seed;
         }
         PhotonNetwork.room.SetCustomProperties(command);
     }
 
     public void SetMapCreated(int mapCreated)
     {
-        string tag = "MC";
+        string key = "MC";
         ExitGames.Client.Photon.Hashtable command = new ExitGames.Client.Photon.Hashtable();
-        if (PhotonNetwork.room.customProperties.ContainsKey(tag))
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            command[tag] = mapCreated;
+            command[key] = mapCreated;
         }
         PhotonNetwork.room.SetCustomProperties(command);
     }
@@ -79,11 +79,11 @@ public class GameModeAdventure : GameModeBase
     /// </summary>
     public void IncreaseTotalDeadEnemies()
     {
-        string tag = "TDE";
+        string key = "TDE";
         ExitGames.Client.Photon.Hashtable command = new ExitGames.Client.Photon.Hashtable();
-        if (PhotonNetwork.room.customProperties.ContainsKey(tag))
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            command[tag] = (int)PhotonNetwork.room.customProperties[tag] + 1;
+            command[key] = (int)PhotonNetwork.room.customProperties[key] + 1;
         }
         PhotonNetwork.room.SetCustomProperties(command);
     }
@@ -135,7 +135,7 @@ public class GameModeAdventure : GameModeBase
         switch (GameManager.Instance.gameModeCartridge)
         {
             case GameManager.GameModeCartridge.MS:
-                GameObject msPickupNextLevel = PhotonNetwork.InstantiateSceneObject("HSPickupNextLevel", GameManager.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
+                PhotonNetwork.InstantiateSceneObject("HSPickupNextLevel", GameManager.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
                 // The coroutine runs its first blast, and so its explosion shake, before
                 // EffectSpawn starts the one-second spawn shake. Later blasts in that second
                 // cannot shake the camera, because ShakeCameraExplosion is ignored while the spawn
@@ -148,7 +148,7 @@ public class GameModeAdventure : GameModeBase
                 break;
 
             case GameManager.GameModeCartridge.GB:
-                GameObject gbPickupNextLevel = PhotonNetwork.InstantiateSceneObject("HSPickupNextLevel", GameManager.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
+                PhotonNetwork.InstantiateSceneObject("HSPickupNextLevel", GameManager.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
                 StartCoroutine(ExplosionEffect(GameManager.Instance.lastEnemy.transform.position));
                 EffectSpawn(GameManager.Instance.lastEnemy.transform.position);
                 InstantiateExplosion(GameManager.Instance.lastEnemy.transform.position);
@@ -156,7 +156,7 @@ public class GameModeAdventure : GameModeBase
                 break;
 
             case GameManager.GameModeCartridge.HS:
-                GameObject hsPickupNextLevel = PhotonNetwork.InstantiateSceneObject("HSPickupNextLevel", GameManager.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
+                PhotonNetwork.InstantiateSceneObject("HSPickupNextLevel", GameManager.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
                 StartCoroutine(ExplosionEffect(GameManager.Instance.lastEnemy.transform.position));
                 EffectSpawn(GameManager.Instance.lastEnemy.transform.position);
                 InstantiateExplosion(GameManager.Instance.lastEnemy.transform.position);
@@ -164,7 +164,7 @@ public class GameModeAdventure : GameModeBase
                 break;
 
             case GameManager.GameModeCartridge.RD:
-                GameObject rdPickupNextLevel = PhotonNetwork.InstantiateSceneObject("HSPickupNextLevel", GameManager.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
+                PhotonNetwork.InstantiateSceneObject("HSPickupNextLevel", GameManager.Instance.lastEnemy.transform.position, Quaternion.identity, 0, null);
                 StartCoroutine(ExplosionEffect(GameManager.Instance.lastEnemy.transform.position));
                 EffectSpawn(GameManager.Instance.lastEnemy.transform.position);
                 InstantiateExplosion(GameManager.Instance.lastEnemy.transform.position);
@@ -190,11 +190,11 @@ public class GameModeAdventure : GameModeBase
 
     public void InstantiateExplosion(Vector2 pos)
     {
-        GameObject gunShot = TrashMan.spawn(TrashMan.instance.HSExplosion, pos, Quaternion.identity);
-        Explosion explosionComponent = gunShot.GetComponent<Explosion>();
+        GameObject explosion = TrashMan.spawn(TrashMan.instance.HSExplosion, pos, Quaternion.identity);
+        Explosion explosionComponent = explosion.GetComponent<Explosion>();
         // Explosions spawned here never damage players.
         explosionComponent.hitPlayer = false;
-        gunShot.transform.position = pos;
+        explosion.transform.position = pos;
     }
 
     private void EffectSpawnSFXImpact()
