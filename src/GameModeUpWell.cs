@@ -29,44 +29,44 @@ public class GameModeUpWell : GameModeBase
 
     public void SetTotalCreatedEnemies(int totalCreatedEnemies)
     {
-        string tag = "TCE";
+        string key = "TCE";
         ExitGames.Client.Photon.Hashtable command = new ExitGames.Client.Photon.Hashtable();
-        if (PhotonNetwork.room.customProperties.ContainsKey(tag))
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            command[tag] = totalCreatedEnemies;
+            command[key] = totalCreatedEnemies;
         }
         PhotonNetwork.room.SetCustomProperties(command);
     }
 
     public void SetSeed(string seed)
     {
-        string tag = "MS";
+        string key = "MS";
         ExitGames.Client.Photon.Hashtable command = new ExitGames.Client.Photon.Hashtable();
-        if (PhotonNetwork.room.customProperties.ContainsKey(tag))
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            command[tag] = seed;
+            command[key] = seed;
         }
         PhotonNetwork.room.SetCustomProperties(command);
     }
 
     public void SetMapCreated(int mapCreated)
     {
-        string tag = "MC";
+        string key = "MC";
         ExitGames.Client.Photon.Hashtable command = new ExitGames.Client.Photon.Hashtable();
-        if (PhotonNetwork.room.customProperties.ContainsKey(tag))
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            command[tag] = mapCreated;
+            command[key] = mapCreated;
         }
         PhotonNetwork.room.SetCustomProperties(command);
     }
 
     public void IncreaseTotalDeadEnemies()
     {
-        string tag = "TDE";
+        string key = "TDE";
         ExitGames.Client.Photon.Hashtable command = new ExitGames.Client.Photon.Hashtable();
-        if (PhotonNetwork.room.customProperties.ContainsKey(tag))
+        if (PhotonNetwork.room.customProperties.ContainsKey(key))
         {
-            command[tag] = (int)PhotonNetwork.room.customProperties[tag] + 1;
+            command[key] = (int)PhotonNetwork.room.customProperties[key] + 1;
         }
         PhotonNetwork.room.SetCustomProperties(command);
     }
