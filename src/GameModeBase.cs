@@ -87,10 +87,10 @@ public abstract class GameModeBase : MonoBehaviour
         {
             MapQueueEntry nextMap = MapQueue.GetNextMap();
 
-            int prevMapCacheIndex = (int)PhotonNetwork.room.customProperties["MI"];
+            int mapIndex = (int)PhotonNetwork.room.customProperties["MI"];
             // Wraps around the queue; e.g. with a length of 3, index 2 becomes 0. A queue length
             // of 0 would divide by zero.
-            int mapCacheIndex = (prevMapCacheIndex + 1) % MapQueue.GetCurrentMapQueueLength();
+            int nextMapIndex = (mapIndex + 1) % MapQueue.GetCurrentMapQueueLength();
 
             ExitGames.Client.Photon.Hashtable newProps = new ExitGames.Client.Photon.Hashtable()
             {
@@ -99,7 +99,7 @@ public abstract class GameModeBase : MonoBehaviour
                 { "TCE", 1 },
                 { "TDE", 0 },
                 { "MC", 0 },
-                { "MI", mapCacheIndex },
+                { "MI", nextMapIndex },
                 { "C0", nextMap.Name },
                 { "C1", (int)nextMap.Mode }
             };
