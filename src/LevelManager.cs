@@ -52,10 +52,10 @@ public class LevelManager : Photon.MonoBehaviour
         Invoke("SetAllSpriteShapes", 10f);
     }
     public void SetAllSpriteShapes() {
-        GameObject[] spritShape = GameObject.FindGameObjectsWithTag("SpriteShape");
-        for (int i = 0; i < spritShape.Length; i++) {
+        GameObject[] spriteShapes = GameObject.FindGameObjectsWithTag("SpriteShape");
+        for (int i = 0; i < spriteShapes.Length; i++) {
             // Each object tagged SpriteShape must carry a GeneralSpriteShape, or this throws.
-            spritShape[i].GetComponent<GeneralSpriteShape>().SetSpriteShape();
+            spriteShapes[i].GetComponent<GeneralSpriteShape>().SetSpriteShape();
         } 
     }
 
@@ -69,8 +69,7 @@ public class LevelManager : Photon.MonoBehaviour
             Invoke("HideTextMessage", showMessageCurrenteLevelWaitTime);
         }
         // Range(0, 6) gives 0–5, so the chime plays about one start in six, and only in HS mode.
-        int rand = Random.Range(0, 6);
-        if (rand == 0 && GameManager.Instance.gameModeCartridge == GameManager.GameModeCartridge.HS) {
+        if (Random.Range(0, 6) == 0 && GameManager.Instance.gameModeCartridge == GameManager.GameModeCartridge.HS) {
             AudioManager.Instance.DingDing();
         }
     }
