@@ -203,16 +203,16 @@ public class MSGameModeAdventureGUI : MonoBehaviour{
                     // Read through GetComponentInChildren while the switch above uses
                     // GetComponent<PlayerController>().playerWeapon; both must point at the same
                     // list for the slots to match.
-                    PlayerWeapon.Weapon playerWeapon = playersLive[i].GetComponentInChildren<PlayerWeapon>().listWeapons[k];
+                    PlayerWeapon.Weapon weapon = playersLive[i].GetComponentInChildren<PlayerWeapon>().listWeapons[k];
 
                     // Melee weapons have no ammo, so they show dashes instead of a count.
-                    if (playerWeapon.weaponType == WeaponType.AXE || playerWeapon.weaponType == WeaponType.MACE)
+                    if (weapon.weaponType == WeaponType.AXE || weapon.weaponType == WeaponType.MACE)
                     {
                         GameObject.Find(i + "HudAmmoText" + k).GetComponent<Text>().text = "---";
                     }
                     else
                     {
-                        GameObject.Find(i + "HudAmmoText" + k).GetComponent<Text>().text = playerWeapon.ammoAmount.ToString();
+                        GameObject.Find(i + "HudAmmoText" + k).GetComponent<Text>().text = weapon.ammoAmount.ToString();
                     }
 
                     // The ammo text of the selected weapon is colored green; all others are white.
@@ -286,19 +286,19 @@ public class MSGameModeAdventureGUI : MonoBehaviour{
         }
         else
         {
-            GameObject[] playersLiveBoss = GameObject.FindGameObjectsWithTag("EnemyLiveBoss");
+            GameObject[] bosses = GameObject.FindGameObjectsWithTag("EnemyLiveBoss");
 
             // The loop always breaks after the first boss, so only slot 0 is ever drawn even when
             // several bosses are live.
-            for (int i = 0; i < playersLiveBoss.Length; i++)
+            for (int i = 0; i < bosses.Length; i++)
             {
-                GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().maxValue = playersLiveBoss[i].GetComponent<EnemyHealth>().maxHP;
+                GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().maxValue = bosses[i].GetComponent<EnemyHealth>().maxHP;
                 GameObject.Find("HudHealthPadImageBoss" + i).GetComponent<Image>().sprite = enemyBossPad;
                 // The boss slider is scaled up instead of set to 1, unlike the player sliders.
                 GameObject.Find("HealthSliderBoss" + i).transform.localScale = new Vector3(1.6875f, 1.6875f, 1.6875f);
-                GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().maxValue = playersLiveBoss[i].GetComponent<EnemyHealth>().maxHP;
-                GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().value = playersLiveBoss[i].GetComponent<EnemyHealth>().currentHP;
-                GameObject.Find("HudHealthTextBoss" + i).GetComponent<Text>().text = playersLiveBoss[i].GetComponent<EnemyHealth>().currentHP.ToString();
+                GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().maxValue = bosses[i].GetComponent<EnemyHealth>().maxHP;
+                GameObject.Find("HealthSliderBoss" + i).GetComponent<Slider>().value = bosses[i].GetComponent<EnemyHealth>().currentHP;
+                GameObject.Find("HudHealthTextBoss" + i).GetComponent<Text>().text = bosses[i].GetComponent<EnemyHealth>().currentHP.ToString();
                 break;
             }
         }
