@@ -27,7 +27,7 @@ public class MapGeneratorPlatofm : MonoBehaviour {
         {
             // New piece is placed 7 units below the y of the piece that triggered it, always
             // centred at x 0.
-            GameObject piece = (GameObject)Instantiate(pieces[Random.Range(0, pieces.Length)], new Vector2(0, positionY - 7), Quaternion.identity);
+            GameObject piece = Instantiate(pieces[Random.Range(0, pieces.Length)], new Vector2(0, positionY - 7), Quaternion.identity);
             piece.transform.parent = transform;
 
             GameObject[] spawnPoints = piece.GetComponent<Piece>().spawnPoints;
