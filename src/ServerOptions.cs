@@ -91,7 +91,7 @@ public class ServerOptions
     public static void CreateRoom(string name, string mapQueueString, int skillLevel = 5)
     {
         // Entry 0 of the queue string supplies the name and mode advertised below.
-        MapQueueEntry mapQueue = MapQueue.GetSingleEntryInMapQueue(mapQueueString, 0);
+        MapQueueEntry firstMap = MapQueue.GetSingleEntryInMapQueue(mapQueueString, 0);
 
         RoomOptions roomOptions = new RoomOptions();
         // Four matches the four player slots on the HUD.
@@ -105,8 +105,8 @@ public class ServerOptions
         roomOptions.customRoomProperties.Add("TDE", 0); // Total Deaths 
         roomOptions.customRoomProperties.Add("MC", 0); // Map Checkpoint
         roomOptions.customRoomProperties.Add("MI", 0);
-        roomOptions.customRoomProperties.Add("C0", mapQueue.Name);
-        roomOptions.customRoomProperties.Add("C1", (int)mapQueue.Mode); // Game mode
+        roomOptions.customRoomProperties.Add("C0", firstMap.Name);
+        roomOptions.customRoomProperties.Add("C1", (int)firstMap.Mode); // Game mode
         roomOptions.customRoomProperties.Add("MS", string.Empty);   
         // Only the map name and game mode are visible to clients browsing the lobby; the other
         // properties can be read only after joining.
