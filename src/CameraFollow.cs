@@ -198,16 +198,16 @@ public class CameraFollow : MonoBehaviour {
         Camera.main.transform.position = originalCamPos;
     }
 
-    private float GetDistance(GameObject target, GameObject player)
+    private float GetDistance(GameObject first, GameObject second)
     {
         // A missing object reads as distance 0, the same as two objects at one spot.
-        if (target == null || player == null)
+        if (first == null || second == null)
         {
             return 0f;
         }
         else
         {
-            return Vector2.Distance(target.transform.position, player.transform.position);
+            return Vector2.Distance(first.transform.position, second.transform.position);
         }
     }
 

@@ -284,13 +284,13 @@ public class EnemyBossAlien : Enemy
     /// <summary>
     /// Returns 0 when either object is null, so a missing target counts as in range.
     /// </summary>
-    float GetDistance(GameObject origin, GameObject target)
+    float GetDistance(GameObject first, GameObject second)
     {
-        if (origin == null || target == null)
+        if (first == null || second == null)
         {
             return 0f;
         }
-        return Vector2.Distance(origin.transform.position, target.transform.position);
+        return Vector2.Distance(first.transform.position, second.transform.position);
     }
 
     public void PlayCutScene()
@@ -439,12 +439,12 @@ public class EnemyBossAlien : Enemy
     }
 
     [PunRPC]
-    IEnumerator WeaponAttackPlayer(int maxBulletsPerAttackTmp)
+    IEnumerator WeaponAttackPlayer(int bulletCount)
     {
 
         // Fires 8 to 12 shots, 0.5 seconds apart, along the weapon's current z rotation. Once
         // dead, the remaining iterations skip without waiting.
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < bulletCount; i++)
         {
             if (!isDead)
             {

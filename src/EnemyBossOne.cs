@@ -290,14 +290,14 @@ public class EnemyBossOne : Enemy
     /// <summary>
     /// Returns 0 when either object is missing, which makes the chase range check pass.
     /// </summary>
-    private float GetDistance(GameObject origin, GameObject target)
+    private float GetDistance(GameObject first, GameObject second)
     {
-        if (origin == null || target == null)
+        if (first == null || second == null)
         {
             return 0;
         }
 
-        return (Vector2.Distance(origin.transform.position, target.transform.position));
+        return (Vector2.Distance(first.transform.position, second.transform.position));
     }
 
     public void PlayCutScene()
@@ -430,9 +430,9 @@ public class EnemyBossOne : Enemy
     /// without yielding and fire nothing.
     /// </summary>
     [PunRPC]
-    IEnumerator AttackAngleMachineGunLeft(int maxBulletsPerAttackTmp)
+    IEnumerator AttackAngleMachineGunLeft(int bulletCount)
     {
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < bulletCount; i++)
         {
             if (!isDead)
             {
@@ -443,9 +443,9 @@ public class EnemyBossOne : Enemy
     }
 
     [PunRPC]
-    IEnumerator AttackAngleMachineGunRight(int maxBulletsPerAttackTmp)
+    IEnumerator AttackAngleMachineGunRight(int bulletCount)
     {
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < bulletCount; i++)
         {
             if (!isDead)
             {
@@ -460,9 +460,9 @@ public class EnemyBossOne : Enemy
     {
         // 1 to 3 rockets, chosen separately on each client that runs this RPC, so counts can
         // differ between clients.
-        int maxBulletsPerAttackTmp = Random.Range(1, 4);
+        int bulletCount = Random.Range(1, 4);
 
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < bulletCount; i++)
         {
             if (!isDead)
             {
@@ -475,9 +475,9 @@ public class EnemyBossOne : Enemy
     [PunRPC]
     IEnumerator AttackRocketLauncherRight()
     {
-        int maxBulletsPerAttackTmp = Random.Range(1, 4);
+        int bulletCount = Random.Range(1, 4);
 
-        for (int i = 0; i < maxBulletsPerAttackTmp; i++)
+        for (int i = 0; i < bulletCount; i++)
         {
             if (!isDead)
             {

@@ -265,12 +265,12 @@ public class EnemyGhostHumanShoot : MonoBehaviour {
         }
 
         // Pooled through TrashMan, so every field of the reused bullet must be set again below.
-        GameObject bulletObject = TrashMan.spawn(TrashMan.instance.MSEnemyGhostHumanBullet, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
+        GameObject bulletGameObject = TrashMan.spawn(TrashMan.instance.MSEnemyGhostHumanBullet, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
         // Position and rotation are reassigned because a pooled object may keep its old transform.
-        bulletObject.transform.position = weaponHead;
-        bulletObject.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
-        bulletObject.GetComponentInChildren<SpriteRenderer>().gameObject.transform.eulerAngles = new Vector2(0, spriteRotationY);
-        Bullet bullet = bulletObject.transform.gameObject.GetComponent<Bullet>();
+        bulletGameObject.transform.position = weaponHead;
+        bulletGameObject.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angleToShoot));
+        bulletGameObject.GetComponentInChildren<SpriteRenderer>().gameObject.transform.eulerAngles = new Vector2(0, spriteRotationY);
+        Bullet bullet = bulletGameObject.transform.gameObject.GetComponent<Bullet>();
 
         // Marks the shot as hostile so the bullet treats players, not enemies, as targets.
         bullet.isEnemyShot = true;

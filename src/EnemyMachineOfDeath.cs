@@ -229,17 +229,17 @@ public class EnemyMachineOfDeath : Enemy
     #endregion
 
     /* Return distance between two valid object */
-    private float GetDistance(GameObject objectA, GameObject objectB)
+    private float GetDistance(GameObject first, GameObject second)
     {
         // A missing object gives a distance of 0, which counts as within range wherever the result
         // is compared with a limit.
-        if (objectA == null || objectB == null)
+        if (first == null || second == null)
         {
             return 0;
         }
         else
         {
-            return Vector2.Distance(objectA.transform.position, objectB.transform.position);
+            return Vector2.Distance(first.transform.position, second.transform.position);
         }
     }
 
@@ -400,20 +400,20 @@ public class EnemyMachineOfDeath : Enemy
     {
         GameObject weaponToDrop = null;
         // Random.Range(0, 2) only yields 0 or 1, so only the first two pickups can ever be chosen.
-        int weaponIndex = Random.Range(0, 2);
-        if (weaponIndex == 0)
+        int random = Random.Range(0, 2);
+        if (random == 0)
         {
             weaponToDrop = PhotonNetwork.Instantiate("PickupWeaponRevolver", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
-        if (weaponIndex == 1)
+        if (random == 1)
         {
             weaponToDrop = PhotonNetwork.Instantiate("PickupWeaponMachineGun", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
-        if (weaponIndex == 2)
+        if (random == 2)
         {
             weaponToDrop = PhotonNetwork.Instantiate("PickupWeaponBouncingBall", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }
-        if (weaponIndex == 3)
+        if (random == 3)
         {
             weaponToDrop = PhotonNetwork.Instantiate("PickupWeaponMachineGunTwo", new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity, 0);
         }

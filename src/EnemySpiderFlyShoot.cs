@@ -264,10 +264,10 @@ public class EnemySpiderFlyShoot : MonoBehaviour
     /// </summary>
     public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease)
     {
-        GameObject bulletObject = TrashMan.spawn(TrashMan.instance.GBEnemySpiderFlyBullet, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
+        GameObject bulletGameObject = TrashMan.spawn(TrashMan.instance.GBEnemySpiderFlyBullet, weaponHead, Quaternion.Euler(0, 0, angleToShoot));
 
 
-        Bullet bullet = bulletObject.transform.gameObject.GetComponent<Bullet>();
+        Bullet bullet = bulletGameObject.transform.gameObject.GetComponent<Bullet>();
         bullet.isEnemyShot = true;
 
         // GBRedCube enemies also tag their bullets GBSpiderFly; other killedBy values leave the
@@ -285,8 +285,8 @@ public class EnemySpiderFlyShoot : MonoBehaviour
 
         // Position and rotation are set again after the pool spawn, so a reused bullet starts from
         // this shot's position and angle.
-        bulletObject.transform.position =  weaponHead;
-        bulletObject.transform.rotation = Quaternion.Euler (new Vector3(0, 0, angleToShoot));
+        bulletGameObject.transform.position =  weaponHead;
+        bulletGameObject.transform.rotation = Quaternion.Euler (new Vector3(0, 0, angleToShoot));
         bullet.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
         AudioManager.Instance.BulletEnemyGhostHumanWeapon();
 

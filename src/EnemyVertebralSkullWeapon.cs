@@ -50,12 +50,12 @@ public class EnemyVertebralSkullWeapon : Photon.MonoBehaviour {
 	}
 
 	public void InstantiateBullet(string bulletName, float angleToShoot) {
-        GameObject bulletClone = (GameObject)Instantiate(Resources.Load(bulletName), weaponHead.position, Quaternion.Euler(new Vector3(0, 0, angleToShoot)));
-        Bullet bulletCS = bulletClone.transform.gameObject.GetComponent<Bullet>();
+        GameObject bulletGameObject = (GameObject)Instantiate(Resources.Load(bulletName), weaponHead.position, Quaternion.Euler(new Vector3(0, 0, angleToShoot)));
+        Bullet bulletCS = bulletGameObject.transform.gameObject.GetComponent<Bullet>();
 		bulletCS.isEnemyShot = true;
 		bulletCS.SetVelocity(angleToShoot);
 		AudioManager.Instance.BulletMachineGun ();
 		// Each bullet is removed 3 seconds after it is spawned, whatever it hits.
-		Destroy(bulletClone, 3f);
+		Destroy(bulletGameObject, 3f);
 	}
 }

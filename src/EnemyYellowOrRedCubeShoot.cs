@@ -316,9 +316,9 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 	/// Every spawn needs enemyMain, which Start assigned.
 	/// </summary>
 	public void InstantiateBullet(float angleToShoot, Vector3 weaponHead, float speedBulletVelocityIncrease) {
-		GameObject bulletObject = TrashMan.spawn(TrashMan.instance.GBEnemyAngelBullet, weaponHead, Quaternion.Euler(0f, 0f, angleToShoot));
+		GameObject bulletGameObject = TrashMan.spawn(TrashMan.instance.GBEnemyAngelBullet, weaponHead, Quaternion.Euler(0f, 0f, angleToShoot));
 		
-		Bullet bullet = bulletObject.transform.gameObject.GetComponent <Bullet> ();
+		Bullet bullet = bulletGameObject.transform.gameObject.GetComponent <Bullet> ();
 		bullet.isEnemyShot = true;
 		
 		// Only yellow and red cubes are mapped; any other killedBy leaves the bullet's value as
@@ -334,8 +334,8 @@ public class EnemyYellowOrRedCubeShoot : MonoBehaviour {
 
 		// Position and rotation are set again after spawn, so a reused pooled object cannot keep a
 		// stale transform.
-		bulletObject.transform.position = weaponHead;
-		bulletObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angleToShoot));
+		bulletGameObject.transform.position = weaponHead;
+		bulletGameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angleToShoot));
 		
 		bullet.SetVelocity(angleToShoot, speedBulletVelocityIncrease);
 		

@@ -56,8 +56,8 @@ public class GBEnemyBossOneWeapon : MonoBehaviour {
 		}
 	}
 
-	IEnumerator WeaponAttackPlayer(int maxBulletsPerAttackTmp) {
-		for (int i = 0; i < maxBulletsPerAttackTmp; i ++) {
+	IEnumerator WeaponAttackPlayer(int bulletCount) {
+		for (int i = 0; i < bulletCount; i ++) {
 			// A dead boss skips the remaining iterations without yielding, so the loop then ends
 			// at once.
 			if (!enemyMain.isDead) {
