@@ -598,8 +598,8 @@ public class EnemyBossAlien : Enemy
 
             // Instantiate explosion
 
-            GameObject explosionTmp = TrashMan.spawn(TrashMan.instance.MSExplosion, transform.position, Quaternion.identity);
-            explosionTmp.transform.position = pos;
+            GameObject explosion = TrashMan.spawn(TrashMan.instance.MSExplosion, transform.position, Quaternion.identity);
+            explosion.transform.position = pos;
 
 
             // Instantiate explosion point light
