@@ -100,10 +100,9 @@ public class ServerOptions
         roomOptions.customRoomProperties.Add("MQ", mapQueueString);
         roomOptions.customRoomProperties.Add("RS", (int)RoomState.Lobby); // Room State
         roomOptions.customRoomProperties.Add("BS", (int)BattleState.Lobby); // Battle State
-        // Starts at 1 because the creating client counts as the first.
-        roomOptions.customRoomProperties.Add("TCE", 1); // Total Clients Ever (in the room)
-        roomOptions.customRoomProperties.Add("TDE", 0); // Total Deaths 
-        roomOptions.customRoomProperties.Add("MC", 0); // Map Checkpoint
+        roomOptions.customRoomProperties.Add("TCE", 1); // Total Created Enemies
+        roomOptions.customRoomProperties.Add("TDE", 0); // Total Dead Enemies
+        roomOptions.customRoomProperties.Add("MC", 0); // Map Created
         roomOptions.customRoomProperties.Add("MI", 0);
         roomOptions.customRoomProperties.Add("C0", firstMap.Name);
         roomOptions.customRoomProperties.Add("C1", (int)firstMap.Mode); // Game mode
