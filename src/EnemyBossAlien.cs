@@ -606,15 +606,15 @@ public class EnemyBossAlien : Enemy
 
             if (SettingsManager.Instance.ExplosionLight == 1)
             {
-                GameObject explosionPointLightTmp = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, transform.position, Quaternion.identity);
-                explosionPointLightTmp.transform.position = transform.position;
+                GameObject explosionPointLight = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, transform.position, Quaternion.identity);
+                explosionPointLight.transform.position = transform.position;
             }
 
 
             // Instantiate explosion particle system
 
-            GameObject explosionParticleSystemTmp = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, transform.position, Quaternion.identity);
-            explosionParticleSystemTmp.transform.position = transform.position;
+            GameObject explosionParticleSystem = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, transform.position, Quaternion.identity);
+            explosionParticleSystem.transform.position = transform.position;
 
             CameraFollow.Instance.ShakeCameraExplosion();
 

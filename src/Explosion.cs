@@ -34,11 +34,11 @@ public class Explosion : MonoBehaviour
 		// The extra light is spawned only when the setting is exactly 1.
 		if (SettingsManager.Instance.ExplosionLight == 1)
 		{
-			GameObject pointLight = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, base.transform.position, Quaternion.identity);
-			pointLight.transform.position = base.transform.position;
+			GameObject explosionPointLight = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, base.transform.position, Quaternion.identity);
+			explosionPointLight.transform.position = base.transform.position;
 		}
-		GameObject particles = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, base.transform.position, Quaternion.identity);
-		particles.transform.position = base.transform.position;
+		GameObject explosionParticleSystem = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, base.transform.position, Quaternion.identity);
+		explosionParticleSystem.transform.position = base.transform.position;
 	}
 
 	private void DisableCircleCollider()

@@ -62,11 +62,11 @@ public class TilePlatform : MonoBehaviour
                     // The light spawns only when the setting is exactly 1.
                     if (SettingsManager.Instance.ExplosionLight == 1)
                     {
-                        GameObject light2D = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, this.transform.position, Quaternion.identity);
-                        light2D.transform.position = transform.position;
+                        GameObject explosionPointLight = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, this.transform.position, Quaternion.identity);
+                        explosionPointLight.transform.position = transform.position;
                     }
-                    GameObject particles = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, this.transform.position, Quaternion.identity);
-                    particles.transform.position = transform.position;
+                    GameObject explosionParticleSystem = TrashMan.spawn(TrashMan.instance.GEExplosionParticleSystem, this.transform.position, Quaternion.identity);
+                    explosionParticleSystem.transform.position = transform.position;
                     CameraFollow.Instance.ShakeCameraExplosion();
                     bullet.Destroy();
                     break;
@@ -136,16 +136,16 @@ public class TilePlatform : MonoBehaviour
         AudioManager.Instance.Explosion();
         if (SettingsManager.Instance.ExplosionLight == 1)
         {
-            GameObject light2D = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, this.transform.position, Quaternion.identity);
-            light2D.transform.position = transform.position;
+            GameObject explosionPointLight = TrashMan.spawn(TrashMan.instance.GEExplosionPointLight, this.transform.position, Quaternion.identity);
+            explosionPointLight.transform.position = transform.position;
             // The pooled light's intensity is forced to 2 on every tile explosion.
-            light2D.GetComponent<Light>().intensity = 2f;
-            light2D.SetActive(true);
+            explosionPointLight.GetComponent<Light>().intensity = 2f;
+            explosionPointLight.SetActive(true);
         }
         // The prefab must exist under that name in a Resources folder. Otherwise the cast gives
         // null and the next line throws.
-        GameObject particles = Instantiate(Resources.Load("GeneralExplosionParticleSystem"), transform.position, Quaternion.identity) as GameObject;
-        particles.GetComponent<RendererSortLayer>().sortingLayerName = "PlayerBehind";
+        GameObject explosionParticleSystem = Instantiate(Resources.Load("GeneralExplosionParticleSystem"), transform.position, Quaternion.identity) as GameObject;
+        explosionParticleSystem.GetComponent<RendererSortLayer>().sortingLayerName = "PlayerBehind";
         CameraFollow.Instance.ShakeCameraExplosion();
         Destroy(gameObject);
     }
